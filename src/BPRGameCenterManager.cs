@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing; all behaviour comes from SocialGamingManager.
+/// </summary>
+public class BPRGameCenterManager : SocialGamingManager
+{
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using ProtoBuf;
+using poro;
+using System.Runtime.Serialization.Formatters.Binary;
+/// <summary>
+/// Only stores a name.
+/// </summary>
+public  class RpcInit{
+	private string name;
+	public RpcInit(string name){
+		this.name=name;
+	}
+}
