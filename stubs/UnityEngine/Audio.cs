@@ -1,0 +1,40 @@
+// A plain stand-in for the Unity engine: AudioClip and AudioSource (no audio device; they keep their state).
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length { get; internal set; }
+        public int samples { get { return (int)(length * frequency); } }
+        public int frequency { get { return 44100; } }
+        public int channels { get { return 1; } }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        bool playing;
+        float startedAt;
+
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public float time { get { return playing ? Time.time - startedAt : 0f; } set { startedAt = Time.time - value; } }
+        // A clip plays for its length (a looping one until stopped).
+        public bool isPlaying
+        {
+            get
+            {
+                if (playing && !loop && (clip == null || Time.time - startedAt >= clip.length)) playing = false;
+                return playing;
+            }
+        }
+
+        public void Play() { playing = clip != null; startedAt = Time.time; }
+        public void Stop() { playing = false; }
+        public void Pause() { playing = false; }
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    }
+}

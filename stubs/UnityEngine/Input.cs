@@ -1,0 +1,62 @@
+// A plain stand-in for the Unity engine: Input (keys, mouse and touches as the host sets them).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> heldLastFrame = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> heldThisFrame = new HashSet<KeyCode>();
+        static Touch[] touchList = new Touch[0];
+
+        public static Vector3 mousePosition { get; internal set; }
+        public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
+        public static int touchCount { get { return touchList.Length; } }
+        public static bool multiTouchEnabled { get; set; } = true;
+        public static bool anyKey { get { return heldThisFrame.Count > 0; } }
+        public static bool anyKeyDown { get { foreach (KeyCode k in heldThisFrame) if (!heldLastFrame.Contains(k)) return true; return false; } }
+
+        public static Touch GetTouch(int index) { return touchList[index]; }
+        public static bool GetKey(KeyCode key) { return heldThisFrame.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return heldThisFrame.Contains(key) && !heldLastFrame.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return !heldThisFrame.Contains(key) && heldLastFrame.Contains(key); }
+        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+        public static float GetAxis(string axisName) { return 0f; }
+
+        internal static void Set(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
+        internal static void SetTouches(Touch[] touches) { touchList = touches ?? new Touch[0]; }
+
+        // At the start of each frame: what the host holds now becomes this frame's state.
+        internal static void NextFrame()
+        {
+            heldLastFrame.Clear();
+            heldLastFrame.UnionWith(heldThisFrame);
+            heldThisFrame.Clear();
+            heldThisFrame.UnionWith(held);
+        }
+
+        internal static void Reset()
+        {
+            held.Clear();
+            heldLastFrame.Clear();
+            heldThisFrame.Clear();
+            touchList = new Touch[0];
+            mousePosition = Vector3.zero;
+        }
+    }
+}

@@ -1,0 +1,64 @@
+// A plain stand-in for the Unity engine: renderers and materials (no drawing; they keep their values).
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        bool enabledFlag = true;
+        Material ownMaterial;
+
+        public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
+        public bool isVisible { get { return enabledFlag && gameObject.activeInHierarchy; } }
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public Material material
+        {
+            get { if (ownMaterial == null) ownMaterial = new Material(sharedMaterial ?? new Material((Shader)null)); return ownMaterial; }
+            set { ownMaterial = value; }
+        }
+        public Material sharedMaterial { get; set; }
+        public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
+        internal override bool IsEnabledFlag { get { return enabledFlag; } }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class TrailRenderer : Renderer
+    {
+        public float time { get; set; } = 5f;
+        public float startWidth { get; set; } = 1f;
+        public float endWidth { get; set; } = 1f;
+    }
+
+    public class LineRenderer : Renderer
+    {
+        public Color startColor { get; set; } = Color.white;
+        public Color endColor { get; set; } = Color.white;
+        public float startWidth { get; set; } = 1f;
+        public float endWidth { get; set; } = 1f;
+        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public class Material : Object
+    {
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source)
+        {
+            shader = source.shader;
+            color = source.color;
+            mainTexture = source.mainTexture;
+            name = source.name;
+        }
+
+        public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+        public Vector2 mainTextureOffset { get; set; }
+        public Vector2 mainTextureScale { get; set; } = Vector2.one;
+    }
+}
