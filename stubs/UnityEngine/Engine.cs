@@ -469,7 +469,7 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f)
         {
-            if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
 
@@ -480,7 +480,7 @@ namespace UnityEngine
             if (typeof(Delegate).IsAssignableFrom(type)) return false;
             if (type.IsArray) return SerializableValue(type.GetElementType());
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return SerializableValue(type.GetGenericArguments()[0]);
-            return !type.IsAbstract && !type.IsInterface && type.IsSerializable;
+            return !type.IsAbstract && !type.IsInterface && type.IsDefined(typeof(SerializableAttribute), false);
         }
 
         static object MapReference(object value, Dictionary<Object, Object> map)
