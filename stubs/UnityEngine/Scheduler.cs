@@ -50,7 +50,14 @@ namespace UnityEngine
             try { moved = co.routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); moved = false; }
             if (co.done) return;
-            if (!moved) { Finish(co); return; }
+            if (!moved)
+            {
+                Finish(co);
+                // A coroutine waiting on this one goes on at once, in the same frame.
+                foreach (Coroutine parent in coroutines.ToArray())
+                    if (!parent.done && parent.waitingOn == co && Time.frameCount >= parent.resumeFrame) Advance(parent);
+                return;
+            }
             object current = co.routine.Current;
             co.waitingOn = null;
             co.endOfFrame = false;

@@ -90,6 +90,14 @@ namespace UnityEngine
             return done();
         }
 
+        /// <summary>Not in Unity's host contract: the application going to the background (true) or coming back
+        /// (false), as OnApplicationFocus / OnApplicationPause to every script of every active object.</summary>
+        public static void Pause(bool paused)
+        {
+            if (paused) { Engine.SendToAll("OnApplicationFocus", false); Engine.SendToAll("OnApplicationPause", true); }
+            else { Engine.SendToAll("OnApplicationPause", false); Engine.SendToAll("OnApplicationFocus", true); }
+        }
+
         public static void SetKey(KeyCode key, bool held) { Input.Set(key, held); }
 
         /// <summary>Input.mousePosition and mouse button 0.</summary>
