@@ -12,6 +12,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         bool playing;
+        float position;
         float startedAt;
 
         public AudioClip clip { get; set; }
@@ -20,20 +21,21 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float time { get { return playing ? Time.time - startedAt : 0f; } set { startedAt = Time.time - value; } }
+        public float time { get { return playing ? Time.time - startedAt : position; } set { position = value; startedAt = Time.time - value; } }
         // A clip plays for its length (a looping one until stopped).
         public bool isPlaying
         {
             get
             {
-                if (playing && !loop && (clip == null || Time.time - startedAt >= clip.length)) playing = false;
+                if (playing && !loop && (clip == null || Time.time - startedAt >= clip.length)) { playing = false; position = 0f; }
                 return playing;
             }
         }
 
-        public void Play() { playing = clip != null; startedAt = Time.time; }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
+        public void Play() { playing = clip != null; position = 0f; startedAt = Time.time; }
+        public void Stop() { playing = false; position = 0f; }
+        public void Pause() { if (isPlaying) { position = Time.time - startedAt; playing = false; } }
+        public void UnPause() { if (!playing && clip != null) { playing = true; startedAt = Time.time - position; } }
         public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }

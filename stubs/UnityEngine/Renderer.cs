@@ -37,6 +37,11 @@ namespace UnityEngine
         public float endWidth { get; set; } = 1f;
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public int positionCount { get { return positions.Length; } }
+        public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
+        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+        public Vector3 GetPosition(int index) { return positions[index]; }
+        Vector3[] positions = new Vector3[0];
     }
 
     public class Shader : Object
