@@ -11,12 +11,11 @@ namespace UnityEngine
             get
             {
                 foreach (Object o in Engine.FindObjectsOfType(typeof(Camera)))
-                    if (((Camera)o).CompareTag("MainCamera")) return (Camera)o;
+                    if (((Camera)o).enabled && ((Camera)o).CompareTag("MainCamera")) return (Camera)o;
                 return null;
             }
         }
         public static Camera current { get { return main; } }
-        public static Camera[] allCameras { get { return System.Array.ConvertAll(Object.FindObjectsOfType(typeof(Camera)), o => (Camera)o); } }
 
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;

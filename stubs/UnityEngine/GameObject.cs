@@ -105,12 +105,19 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
+            // A prefab asset counts as active here, as in Unity.
+            if (!includeInactive && !(isAsset ? transform.ActiveUpTo(transform) : activeInHierarchy)) return list.ToArray();
             Collect(this, includeInactive, list);
             return list.ToArray();
         }
+        static bool ActiveUpTo(Transform t)
+        {
+            for (; t != null; t = t.parent) if (!t.gameObject.activeSelf) return false;
+            return true;
+        }
         static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
+            if (!includeInactive && !go.activeSelf) return;
             foreach (Component c in go.components) if (!c.destroyed && c is T t) list.Add(t);
             foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, list);
         }

@@ -20,6 +20,7 @@ namespace UnityEngine
         {
             touching.Clear();
             contacts.Clear();
+            seen.Clear();
         }
 
         struct Box
@@ -56,6 +57,7 @@ namespace UnityEngine
             List<Component> solids = new List<Component>();
             List<Rigidbody2D> bodies = new List<Rigidbody2D>();
             List<ParticleSystem> systems = new List<ParticleSystem>();
+            List<Renderer> renderers = new List<Renderer>();
             foreach (GameObject go in Engine.objects)
             {
                 if (go.destroyed || !go.activeInHierarchy) continue;
@@ -65,11 +67,47 @@ namespace UnityEngine
                     else if (c is BoxCollider2D b2 && b2.enabled && !b2.isTrigger) solids.Add(b2);
                     else if (c is Rigidbody2D rb) bodies.Add(rb);
                     else if (c is ParticleSystem ps) systems.Add(ps);
+                    else if (c is Renderer r) renderers.Add(r);
                 }
             }
             foreach (ParticleSystem ps in systems) ps.Advance(Time.deltaTime);
             foreach (Rigidbody2D rb in bodies) Fall(rb, solids, dt);
             Triggers(boxes);
+            Visibility(renderers);
+        }
+
+        static readonly HashSet<Renderer> seen = new HashSet<Renderer>();
+
+        // A renderer is seen while its box (its object's BoxCollider, else a unit box scaled by the object)
+        // overlaps the main camera's view; OnBecameVisible / OnBecameInvisible mark the changes, also when
+        // a seen renderer is disabled, deactivated or destroyed.
+        static void Visibility(List<Renderer> renderers)
+        {
+            Camera cam = Camera.main;
+            Box view = new Box();
+            if (cam != null)
+            {
+                Vector3 a = cam.ViewportToWorldPoint(new Vector3(0f, 0f, 1f)), b = cam.ViewportToWorldPoint(new Vector3(1f, 1f, 1f));
+                view.min = new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), 0f);
+                view.max = new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), 0f);
+            }
+            HashSet<Renderer> now = new HashSet<Renderer>();
+            foreach (Renderer r in renderers)
+            {
+                if (cam == null || !r.enabled) continue;
+                BoxCollider box = r.GetComponent<BoxCollider>();
+                Box w = box != null ? WorldBox(box.center, box.size, r.transform) : WorldBox(Vector3.zero, Vector3.one, r.transform);
+                if (w.Overlaps(view, true)) now.Add(r);
+            }
+            foreach (Renderer r in now) if (!seen.Contains(r)) { r.seen = true; Engine.Send(r.gameObject, "OnBecameVisible", null); }
+            foreach (Renderer r in seen)
+                if (!now.Contains(r))
+                {
+                    r.seen = false;
+                    if (!r.destroyed) Engine.Send(r.gameObject, "OnBecameInvisible", null);
+                }
+            seen.Clear();
+            seen.UnionWith(now);
         }
 
         static void Triggers(List<BoxCollider> boxes)

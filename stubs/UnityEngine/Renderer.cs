@@ -7,7 +7,9 @@ namespace UnityEngine
         Material ownMaterial;
 
         public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
-        public bool isVisible { get { return enabledFlag && gameObject.activeInHierarchy; } }
+        // Whether the main camera saw it at the last frame (see PhysicsWorld.Visibility).
+        public bool isVisible { get { return seen; } }
+        internal bool seen;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public Material material
