@@ -106,7 +106,7 @@ namespace UnityEngine
         {
             List<T> list = new List<T>();
             // A prefab asset counts as active here, as in Unity.
-            if (!includeInactive && !(isAsset ? transform.ActiveUpTo(transform) : activeInHierarchy)) return list.ToArray();
+            if (!includeInactive && !(isAsset ? ActiveUpTo(transform) : activeInHierarchy)) return list.ToArray();
             Collect(this, includeInactive, list);
             return list.ToArray();
         }
