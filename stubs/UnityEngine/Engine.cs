@@ -365,6 +365,7 @@ namespace UnityEngine
                 else DestroyGameObject(go, true);
             }
             loadedLevel = index;
+            Time.levelLoadTime = Time.time;
             Build(builder);
             if (!sendLevelLoaded) return;
             foreach (GameObject root in survivors)
@@ -480,6 +481,8 @@ namespace UnityEngine
             if (typeof(Delegate).IsAssignableFrom(type)) return false;
             if (type.IsArray) return SerializableValue(type.GetElementType());
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return SerializableValue(type.GetGenericArguments()[0]);
+            // Unity serializes the game's own [Serializable] classes, not the framework's collections.
+            if (type.Namespace != null && type.Namespace.StartsWith("System")) return false;
             return !type.IsAbstract && !type.IsInterface && type.IsDefined(typeof(SerializableAttribute), false);
         }
 
