@@ -69,13 +69,20 @@ namespace UnityEngine
             MethodInfo m = FindMethod(c.GetType(), name);
             if (m == null) return null;
             object result;
+            ParameterInfo[] ps = m.GetParameters();
+            if (ps.Length == 1 && arg == null && ps[0].ParameterType.IsValueType) arg = Activator.CreateInstance(ps[0].ParameterType);
             try
             {
-                result = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
+                result = m.Invoke(c, ps.Length == 1 ? new[] { arg } : null);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
+                return null;
+            }
+            catch (ArgumentException)
+            {
+                Debug.LogError("Failed to call function " + name + " of class " + c.GetType().Name + ": the parameter does not match");
                 return null;
             }
             if (!returnRoutine && result is IEnumerator routine && !c.destroyed) return mb.StartCoroutine(routine);
