@@ -39,11 +39,27 @@ namespace UnityEngine
         public static float GetAxis(string axisName) { return 0f; }
 
         internal static void Set(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
-        internal static void SetTouches(Touch[] touches) { touchList = touches ?? new Touch[0]; }
+        internal static void SetTouches(Touch[] touches) { touchList = touches ?? new Touch[0]; touchesFresh = true; }
+        static bool touchesFresh;
 
-        // At the start of each frame: what the host holds now becomes this frame's state.
+        // At the start of each frame: what the host holds now becomes this frame's state. Touches the host
+        // set last frame go on as in Unity: a Began or Moved touch is Stationary, an Ended or Canceled one is gone.
         internal static void NextFrame()
         {
+            if (!touchesFresh)
+            {
+                List<Touch> next = new List<Touch>();
+                foreach (Touch t in touchList)
+                {
+                    if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) continue;
+                    Touch n = t;
+                    n.phase = TouchPhase.Stationary;
+                    n.deltaPosition = Vector2.zero;
+                    next.Add(n);
+                }
+                touchList = next.ToArray();
+            }
+            touchesFresh = false;
             heldLastFrame.Clear();
             heldLastFrame.UnionWith(heldThisFrame);
             heldThisFrame.Clear();
@@ -56,6 +72,7 @@ namespace UnityEngine
             heldLastFrame.Clear();
             heldThisFrame.Clear();
             touchList = new Touch[0];
+            touchesFresh = false;
             mousePosition = Vector3.zero;
         }
     }
