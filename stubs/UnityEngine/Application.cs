@@ -7,7 +7,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string persistentDataPath { get { return StandIn.persistentDataPath; } }
+        public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(StandIn.persistentDataPath); return StandIn.persistentDataPath; } }
         public static string dataPath { get { return System.AppContext.BaseDirectory; } }
         public static string streamingAssetsPath { get { return System.IO.Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
