@@ -1,17 +1,21 @@
 // Replaces NGUI's EventDelegate: a target MonoBehaviour and a method name, called by reflection
-// (private methods too), or a plain callback; lists of them run with Execute.
+// (private methods too), or a plain callback; lists of them run with Execute. The target and
+// method name are what a copy (Instantiate) keeps.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	MonoBehaviour mTarget;
-	string mMethodName;
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
 	Callback mCallback;
+
+	EventDelegate() { }
 
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
@@ -22,6 +26,8 @@ public class EventDelegate
 	public EventDelegate(Callback call)
 	{
 		mCallback = call;
+		mTarget = call.Target as MonoBehaviour;
+		mMethodName = call.Method.Name;
 	}
 
 	/// <summary>
