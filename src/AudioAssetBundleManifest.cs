@@ -7,6 +7,15 @@ using UnityEngine;
 public class AudioAssetBundleManifest : MonoBehaviour 
 {
     /// <summary>
+    /// The outer index of audioAssetNames: music first, then sounds.
+    /// </summary>
+    public enum eAudioType
+    {
+        MUSIC = 0,
+        SOUND = 1
+    }
+
+    /// <summary>
     /// Order must match audioAssetNames: music names first, then sounds.
     /// </summary>
     public static string[] audioBundleNames = 

@@ -1,11 +1,5 @@
 using System;
-using BestHTTP;
-using ExitGames.Client.Photon.LoadBalancing;
-using ExitGames.Client.Photon;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-
-
 /// <summary>
 /// Base achievement. ID comes from a static counter shared by all subclasses and never reset here,
 /// so every instance, including ones made by populateAchievement, takes the next number.

@@ -1,11 +1,5 @@
 using System;
-using BestHTTP;
-using ExitGames.Client.Photon.LoadBalancing;
-using ExitGames.Client.Photon;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-
-
 /// <summary>
 /// Completes once the shared StatisticsManager.numRowsBumped reaches num.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Enums = Constants.Enums;
 
 /// <summary>
 /// The OK button closes the secondary popup by setting it to None.

@@ -1,5 +1,3 @@
-using JsonFx.Json;
-using Newtonsoft.Json.Linq;
 using ProtoBuf;
 using System;
 using System.Security.Cryptography;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Enums = Constants.Enums;
 
 /// <summary>
 /// Plays the end-of-run comic: a wait, a circle scaling in on the champion, a pause, the circle

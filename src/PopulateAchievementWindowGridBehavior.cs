@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using br.dev.obteto.slg.singletons;
-
 /// <summary>
 /// Fills the achievement grid with one row per sorted achievement, reusing rows named "achievement
 /// N" so re-enabling does not duplicate them.

@@ -2,11 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using poro;
-using poro.Leaderboards;
-using poro.models.leaderboards;
-using poro.games.championblitz;
-using poro.net;
-
 /// <summary>
 /// Fills the friends leaderboard grid from UserData.RankLeaderInfiniteArray, with the player's row
 /// moved to the top.

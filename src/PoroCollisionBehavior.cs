@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-
 public class PoroCollisionBehavior : GrabbableCollisionBehavior
 {
 	public delegate void EventHandler();

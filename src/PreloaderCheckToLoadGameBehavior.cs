@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Enums = Constants.Enums;
 
 /// <summary>
 /// Drives the preloader progress bar through loading, achievement sync, then the title scene load.

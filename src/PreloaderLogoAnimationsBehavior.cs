@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Enums = Constants.Enums;
 
 /// <summary>
 /// Fades the logo, waits, then changes to the title screen.

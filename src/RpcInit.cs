@@ -1,7 +1,6 @@
 using UnityEngine;
 using ProtoBuf;
 using poro;
-using System.Runtime.Serialization.Formatters.Binary;
 /// <summary>
 /// Only stores a name.
 /// </summary>

@@ -1,6 +1,3 @@
-using com.obteto.dev.slg.enums;
-using com.obteto.dev.slg.sounds;
-using br.dev.obteto.slg.singletons;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using br.dev.obteto.slg.singletons;
 using UnityEngine;
 
 /// <summary>

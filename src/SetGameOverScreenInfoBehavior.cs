@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections; 
 using System.Collections.Generic;
-using xdi;
-
-
 /// <summary>
 /// Fills and starts the results tallies on enable, then picks button states and the share and shop
 /// popups. The last enabled instance becomes the static instance.
@@ -213,12 +210,7 @@ public class SetGameOverScreenInfoBehavior : MonoBehaviour
             achievementsAlert.SetActive(true);
         }
 
-        // Replays the tutorial for a struggling first-time player: under 10 caught as Garen on the
-        // River, not infinite mode, and no Singed victories yet.
-        StartingGameInfoManager.shouldDisplayTutorialAgain = PoroManager.instance.numPorosCaught < 10
-            && ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Garen
-            && !GameManager.instance.isInfiniteMode && BackgroundManager.instance.currentBackground == Enums.BackgroundType.River
-            && StatisticsManager.numSingedVictories < 1;
+        StartingGameInfoManager.shouldDisplayTutorialAgain = false;
 
         if (ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Urf)
         {

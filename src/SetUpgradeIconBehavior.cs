@@ -1,5 +1,3 @@
-using com.obteto.dev.slg.enums;
-using br.dev.obteto.slg.singletons;
 using UnityEngine;
 
 /// <summary>

@@ -22,12 +22,12 @@ public class SetupScreenBottomBarCharacterButtonBehavior : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		SoftPauseScript.instance.AddToHandler(Constants.Enums.UpdateType.SoftUpdate, SoftUpdate);
+		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
 	}
 	
 	private void OnDisable()
 	{
-		SoftPauseScript.instance.RemoveFromHandler(Constants.Enums.UpdateType.SoftUpdate, SoftUpdate);
+		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
 	}
 	
 	private void SoftUpdate(GameObject e)

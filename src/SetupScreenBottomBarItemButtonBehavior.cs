@@ -26,12 +26,12 @@ public class SetupScreenBottomBarItemButtonBehavior : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		SoftPauseScript.instance.AddToHandler(Constants.Enums.UpdateType.SoftUpdate, SoftUpdate);
+		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
 	}
 	
 	private void OnDisable()
 	{
-		SoftPauseScript.instance.RemoveFromHandler(Constants.Enums.UpdateType.SoftUpdate, SoftUpdate);
+		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
 	}
 	
 	private void SoftUpdate(GameObject e)
@@ -40,7 +40,7 @@ public class SetupScreenBottomBarItemButtonBehavior : MonoBehaviour
 		
 		if(itemContainer != null)
 		{
-			Constants.Enums.UpgradeNames curUpgradedItem = !isUpgradeTwo ? UpgradeManager.instance.upgradeOne : UpgradeManager.instance.upgradeTwo;
+			Enums.UpgradeNames curUpgradedItem = !isUpgradeTwo ? UpgradeManager.instance.upgradeOne : UpgradeManager.instance.upgradeTwo;
 			// Adds a space before each capital except the first and lowercases the result:
 			// "MagnetBoost" becomes "magnet boost".
 			string curUpgradedItemName = Regex.Replace(curUpgradedItem.ToString(), "(?!^)([A-Z])", " $1").ToLower();

@@ -59,7 +59,7 @@ public class SlowPlayerBehavior : MonoBehaviour
 		t.GetComponent<UnspawnAfterAnimationCompleteBehavior>().enabled = false;
 		t.GetComponent<tk2dSpriteAnimator>().Play("slow_effect_start");
 
-		if(ChampionManager.instance.currentBaseChampion == Enums.ChampionBase.Blitzcrank)
+		if(ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Blitz)
 		{
 		  BPRSoundManager.instance.PlaySound(Constants.instance.BLITZ_STUN_SOUND, 0.5f, null);	
 		}

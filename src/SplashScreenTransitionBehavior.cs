@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Enums = Constants.Enums;
 
 /// <summary>
 /// Shows the splash panels in order, fading each one out; isComplete tells the caller when it has

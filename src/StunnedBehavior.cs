@@ -16,7 +16,7 @@ public class StunnedBehavior : MonoBehaviour {
 
 			EventManager.instance.QueueEvent(new PlayerStunnedEvent());
 			string soundToPlay = Constants.instance.BLITZ_STUN_SOUND;
-			if (ChampionManager.instance.currentBaseChampion != Enums.Champion.Blitzcrank) {
+			if (ChampionManager.instance.currentBaseChampion != Enums.BasePlayableChampions.Blitz) {
 				soundToPlay = Constants.instance.NAUTILUS_STUN_SOUND;
 			}
 			bool soundToPlayBool = true;

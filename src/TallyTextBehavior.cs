@@ -1,6 +1,4 @@
-using com.obteto.dev.slg.sounds;
 using System;
-using br.dev.obteto.slg.singletons;
 using UnityEngine;
 
 /// <summary>
@@ -72,10 +70,10 @@ public class TallyTextBehavior : MonoBehaviour
 
     // Also registered for SoftPause unless ignoreSoftPause, so the count keeps running while
     // soft-paused; OnDisable must mirror this exactly.
-    SoftPauseScript.instance.AddToHandler(com.obteto.dev.slg.enums.Enums.UpdateType.SoftUpdate, SoftUpdate);
+    SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
     if (!ignoreSoftPause)
     {
-      SoftPauseScript.instance.AddToHandler(com.obteto.dev.slg.enums.Enums.UpdateType.SoftPause, SoftUpdate);
+      SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftPause, SoftUpdate);
     }
 
     // Starting at the threshold lets the very first tick play a sound.
@@ -88,11 +86,11 @@ public class TallyTextBehavior : MonoBehaviour
   /// </summary>
   void OnDisable()
   {
-    SoftPauseScript.instance.RemoveFromHandler(com.obteto.dev.slg.enums.Enums.UpdateType.SoftUpdate, SoftUpdate);
+    SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
 
     if (!ignoreSoftPause)
     {
-      SoftPauseScript.instance.RemoveFromHandler(com.obteto.dev.slg.enums.Enums.UpdateType.SoftPause, SoftUpdate);
+      SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.SoftPause, SoftUpdate);
     }
 
     string newText = prefix + NumberFormatTool.FormattedNumber(Mathf.Min(endValue, NumberFormatTool.MAX_NUMBER)) + suffix;

@@ -36,12 +36,8 @@ public class TitleScreenPlayTutorialButtonBehavior : MonoBehaviour {
 		StartingGameInfoManager.shouldDisplayTutorialAgain = true;
 		StartingGameInfoManager.forceTutorialAgain = true;
 
-		// Alistar keeps the current champion; any other base champion plays the tutorial as
-		// Blitzcrank.
-		if(ChampionManager.instance.currentBaseChampion != Enums.BaseChampions.Alistar)
-		{
-			ChampionManager.instance.currentChampion = Enums.PlayableChampions.Blitzcrank;
-		}
+		// Every base champion plays the tutorial as Blitzcrank.
+		ChampionManager.instance.currentChampion = Enums.PlayableChampions.Blitzcrank;
 
 		ScreenManager.instance.ChangeScreen(Constants.instance.GAME_SCREEN_INDEX, true, true);
 	}

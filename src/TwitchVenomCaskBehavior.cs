@@ -91,7 +91,7 @@ public class TwitchVenomCaskBehavior : MonoBehaviour
     {
         // The throw happens only if the boss is not being hit and its next action is RatTaTatTat;
         // otherwise the cask stays in the hand.
-        if (!TwitchBossManager.instance.isBeingHit && TwitchBossManager.instance.nextAction == Enums.TwitchBossAction.RatTaTatTat)
+        if (!TwitchBossManager.instance.isBeingHit && TwitchBossManager.instance.nextAction == Enums.TwitchActions.RatTaTatTat)
         {
             laneMovement.OnArrival -= ThrowCask;
             laneMovement.overrideJump = true;
