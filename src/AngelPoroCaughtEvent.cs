@@ -1,0 +1,6 @@
+/// <summary>
+/// An angel poro is caught.
+/// </summary>
+public class AngelPoroCaughtEvent : IEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A poro's armor is bumped off.
+/// </summary>
+public class ArmorBumpedOffEvent : IEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A flung poro is caught in the air.
+/// </summary>
+public class CaughtFlungPoroInAirEvent : IEvent
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// A listener's handler for one event name.
+/// </summary>
+public delegate bool DelegateEventHandler(IEvent e);

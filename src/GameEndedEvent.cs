@@ -1,0 +1,6 @@
+/// <summary>
+/// A run ends in game over (EndGameBehavior).
+/// </summary>
+public class GameEndedEvent : IEvent
+{
+}

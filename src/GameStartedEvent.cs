@@ -1,0 +1,6 @@
+/// <summary>
+/// A run begins (GameManager).
+/// </summary>
+public class GameStartedEvent : IEvent
+{
+}

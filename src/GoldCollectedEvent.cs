@@ -1,0 +1,6 @@
+/// <summary>
+/// Gold is added to the player's total.
+/// </summary>
+public class GoldCollectedEvent : IEvent
+{
+}

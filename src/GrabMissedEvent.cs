@@ -1,0 +1,6 @@
+/// <summary>
+/// A grab comes back empty.
+/// </summary>
+public class GrabMissedEvent : IEvent
+{
+}

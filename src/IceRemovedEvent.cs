@@ -1,0 +1,6 @@
+/// <summary>
+/// A poro's ice is gone.
+/// </summary>
+public class IceRemovedEvent : IEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A life is gained.
+/// </summary>
+public class LifeCollectedEvent : IEvent
+{
+}

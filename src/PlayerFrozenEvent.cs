@@ -1,0 +1,6 @@
+/// <summary>
+/// The player is frozen.
+/// </summary>
+public class PlayerFrozenEvent : IEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The player grabs into fire.
+/// </summary>
+public class PlayerHitFireEvent : IEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The player is hit by poison.
+/// </summary>
+public class PlayerHitPoisonEvent : IEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The player loses a life.
+/// </summary>
+public class PlayerLostLifeEvent : IEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The player punches a barrier.
+/// </summary>
+public class PlayerPunchedBarrierEvent : IEvent
+{
+}

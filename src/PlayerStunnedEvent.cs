@@ -1,0 +1,6 @@
+/// <summary>
+/// The player is stunned.
+/// </summary>
+public class PlayerStunnedEvent : IEvent
+{
+}

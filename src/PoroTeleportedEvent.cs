@@ -1,0 +1,6 @@
+/// <summary>
+/// A poro is caught by a powerup and teleported.
+/// </summary>
+public class PoroTeleportedEvent : IEvent
+{
+}
