@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using KLSDKMessage;
-using XUPorterJSON;
-using KLSDKMessage.MessageData;
 
 /// <summary>
 /// MonoBehaviour that receives JSON callbacks from the native SDK through SDKHandler and forwards
