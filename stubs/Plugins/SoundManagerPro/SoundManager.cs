@@ -2,7 +2,7 @@
 // members BPRSoundManager calls. There is no audio device: it keeps the song that is playing, its
 // volume and fade, the effects (one child object with an AudioSource per effect, named after the
 // clip, as the asset does) and the pause state, and calls the song callback when a song ends and
-// the CrossOut callback when a fade-out ends. Time runs unscaled, as sound does.
+// the CrossOut callback when a fade-out ends. Song time and fades run unscaled, as sound does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -43,7 +43,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     private float songLevel;
 
-    private class Sfx { public AudioSource source; public float delay; public float time; }
+    private class Sfx { public AudioSource source; public float delay; public float pausedAt; }
     private readonly List<Sfx> sfx = new List<Sfx>();
 
     private class Fade { public GameObject target; public float duration; public float time; public float from; public SongCallBack onDone; }
@@ -146,6 +146,7 @@ public class SoundManager : MonoBehaviour
         Instance.isPaused = true;
         foreach (Sfx s in Instance.sfx)
         {
+            s.pausedAt = s.source.time;
             s.source.Pause();
         }
     }
@@ -155,7 +156,11 @@ public class SoundManager : MonoBehaviour
         Instance.isPaused = false;
         foreach (Sfx s in Instance.sfx)
         {
-            s.source.UnPause();
+            if (s.delay <= 0f)
+            {
+                s.source.Play();
+                s.source.time = s.pausedAt;
+            }
         }
     }
 
@@ -195,8 +200,7 @@ public class SoundManager : MonoBehaviour
                 }
                 continue;
             }
-            s.time += dt;
-            if (!s.source.loop && s.time >= s.source.clip.length)
+            if (!s.source.isPlaying)
             {
                 sfx.RemoveAt(i);
                 Destroy(s.source.gameObject);
