@@ -1,6 +1,7 @@
 /// <summary>
 /// The player's settings. Each setter applies the setting at once and saves it; SaveDataManager's
-/// LoadSaveData sets them back from the saved values at start.
+/// LoadSaveData sets them back from the saved values at start. Turning music off stops it and
+/// turning it on plays the current track again; turning sounds off stops the effects playing.
 /// </summary>
 public static class OptionsManager
 {
@@ -18,8 +19,18 @@ public static class OptionsManager
         get { return mMusicEnabled; }
         set
         {
+            if (value != mMusicEnabled)
+            {
+                if (value)
+                {
+                    BPRSoundManager.instance.PlayCurrentMusic();
+                }
+                else
+                {
+                    BPRSoundManager.instance.StopAllMusic();
+                }
+            }
             mMusicEnabled = value;
-            SoundManager.MuteMusic(!value);
             SaveDataManager.instance.SetBool(Constants.instance.MUSIC_ENABLED_KEY, value, true);
         }
     }
@@ -29,8 +40,11 @@ public static class OptionsManager
         get { return mSoundsEnabled; }
         set
         {
+            if (!value)
+            {
+                BPRSoundManager.instance.StopAllSFX();
+            }
             mSoundsEnabled = value;
-            SoundManager.MuteSFX(!value);
             SaveDataManager.instance.SetBool(Constants.instance.SOUNDS_ENABLED_KEY, value, true);
         }
     }
