@@ -41,8 +41,7 @@ public class DefeatBossWithNoUpgradesAchievement : BPRAchievement
 
 	private bool onTick(IEvent e)
 	{
-		// An empty slot holds the enum's first value, as UIVisibilityManager reads it.
-		if (!this.completed && ((BossFightEndedEvent)e).boss == this.boss && UpgradeManager.instance.upgradeOne == 0 && UpgradeManager.instance.upgradeTwo == 0)
+		if (!this.completed && ((BossFightEndedEvent)e).boss == this.boss && UpgradeManager.instance.upgradeOne == Enums.UpgradeNames.None && UpgradeManager.instance.upgradeTwo == Enums.UpgradeNames.None)
 		{
 			this._completed = true;
 			this.removeEventListeners();
