@@ -257,7 +257,7 @@ public class BaronNasherBossManager : BossAttackManager {
         PlayerMovementBehavior speedController = ChampionManager.instance.player.GetComponent<PlayerMovementBehavior>();
         speedController.groundIsFrozen = false;
         speedController.speedFactor = 1f;
-        PlayerAnimationController.instance.PlayPixSlowDownSequence();
+        PlayerAnimationController.instance.PlayPixSlowDownSequence(false);
     }
 
     /// <summary>

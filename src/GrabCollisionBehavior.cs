@@ -405,6 +405,8 @@ public class GrabCollisionBehavior : MonoBehaviour
 					if (BossManager.instance.currentManager.currentHealth <= 0)
 					{
 						EventManager.instance.QueueEvent(new BossFightEndedEvent(BossManager.instance.currentBoss));
+						BossManager.instance.CheckForConsecutiveKills();
+						BossDefeatEffectManager.instance.enabled = true;
 					}
 				}
 			}
