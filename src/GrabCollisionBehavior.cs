@@ -254,7 +254,7 @@ public class GrabCollisionBehavior : MonoBehaviour
 						// remaining hits.
 						if (pirate.enabled && pirate.currentHits < pirate.numHits)
 						{
-							collision.BumpPoros(collision.moveToLane.currentLane);
+							collision.BumpPoros(collision.moveToLane.currentLane, false, false);
 							grabs = grabsFinished = UpgradeManager.instance.grabStrength;
 							grab.hasStartedWaiting = true;
 							grab.timeLeftToEnd = grab.timeToWaitAfterMiss;

@@ -110,7 +110,7 @@ public class LaneManager : MonoBehaviour
                     {
                         // During a summon each lane spawns only for open-ended under-construction
                         // signs (end row -1); the loop repeats for each matching entry.
-                        if (info.specialSpawns[j] == Constants.SpecialSpawnTypes.UnderConstructionSign && info.specialSpawnEndRows[j] == -1)
+                        if (info.specialSpawns[j] == Enums.SpecialSpawnableObjects.UnderConstructionSign && info.specialSpawnEndRows[j] == -1)
                         {
                             spawns[i].InitialSpawn(this.isIntro);
                         }
@@ -304,7 +304,7 @@ public class LaneManager : MonoBehaviour
                         {
                             if (this._numRowsCleared == currInfo.specialSpawnEndRows[i])
 							{
-                                if (currInfo.specialSpawns[i] == Constants.SpecialSpawnTypes.UnderConstructionSign)
+                                if (currInfo.specialSpawns[i] == Enums.SpecialSpawnableObjects.UnderConstructionSign)
 								{
                                     // The sign is taken to be the first item in its lane.
                                     spawns[currInfo.specialSpawnLanes[i]].laneContents[0].GetComponent<UnderConstructionSignBehavior>().enabled = false;

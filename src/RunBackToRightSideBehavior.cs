@@ -85,7 +85,7 @@ public class RunBackToRightSideBehavior : MonoBehaviour {
 	
 	private void SoftUpdate(GameObject dispatcher) {
 		if(myTransform.parent == null && GameManager.instance.isSummoningBoss == false) {
-			if(BossManager.instance.currentBoss == Enums.BossTypes.None || BossManager.instance.bossIsBeingHit == false) {
+			if(BossManager.instance.currentBoss == Enums.BossType.None || BossManager.instance.bossIsBeingHit == false) {
 				if(ChampionManager.instance.player.GetComponent<GuardianAngelBehavior>().isReviving == false) {
 					if(canStartRunning) {
 						if(runWithTrack.enabled) {
