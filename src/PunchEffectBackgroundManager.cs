@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -13,7 +14,7 @@ public class PunchEffectBackgroundManager : MonoBehaviour
     public float timeToShow;
 
     private PunchEffectBackgroundFlashBehavior flash;
-    private PunchEffectBackgroundStreakBehavior[] streaks;
+    private List<PunchEffectBackgroundStreakBehavior> streaks;
     private float currentTime;
 
     void Awake()
@@ -21,7 +22,15 @@ public class PunchEffectBackgroundManager : MonoBehaviour
         mInstance = this;
 
         flash = transform.Find("flash").GetComponent<PunchEffectBackgroundFlashBehavior>();
-        streaks = GetComponentsInChildren<PunchEffectBackgroundStreakBehavior>();
+        streaks = new List<PunchEffectBackgroundStreakBehavior>();
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            PunchEffectBackgroundStreakBehavior streak = transform.GetChild(i).GetComponent<PunchEffectBackgroundStreakBehavior>();
+            if (streak != null)
+            {
+                streaks.Add(streak);
+            }
+        }
     }
 
     void OnEnable()
@@ -30,7 +39,7 @@ public class PunchEffectBackgroundManager : MonoBehaviour
         SoftPauseScript.softPaused = true;
 
         flash.enabled = true;
-        for (int i = 0; i < streaks.Length; i++)
+        for (int i = 0; i < streaks.Count; i++)
         {
             streaks[i].enabled = true;
         }
@@ -55,7 +64,7 @@ public class PunchEffectBackgroundManager : MonoBehaviour
 
         if (currentTime >= timeToShow)
         {
-            for (int i = 0; i < streaks.Length; i++)
+            for (int i = 0; i < streaks.Count; i++)
             {
                 streaks[i].enabled = false;
             }
