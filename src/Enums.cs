@@ -337,7 +337,8 @@ namespace Enums
 		None,
 		SummonPoros,
 		Fling,
-		PoisonTrail
+		PoisonTrail,
+		InsanityPotion
 	}
 
 	public enum JinxActions
@@ -381,7 +382,8 @@ namespace Enums
 	{
 		None,
 		SummonPoros,
-		Parrley
+		Parrley,
+		CannonBarrage
 	}
 
 	public enum TwitchActions
