@@ -245,7 +245,7 @@ public class TwitchBossManager : BossAttackManager {
         if (yordleSnapTrap != null && yordleSnapTrap.Length > 0) {
             // Iterates backwards in case removing a trap changes the tagged set.
             for (int i = yordleSnapTrap.Length - 1; i >= 0; i--) {
-                yordleSnapTrap[i].GetComponent<RemovePastBoundaryBehavior>().RemoveObject();
+                yordleSnapTrap[i].GetComponent<RemovePastBoundaryBehavior>().RemoveObject(false);
             }
         }
 
