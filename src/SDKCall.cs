@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using KLSDKMessage;
+
 /// <summary>
 /// MonoBehaviour that receives JSON callbacks from the native SDK through SDKHandler and forwards
 /// game requests to SelteNorSdk; a single instance survives scene loads.
