@@ -159,7 +159,7 @@ public class GrabRetractBehavior : MonoBehaviour {
 				PlayerAnimationController.instance.doorState = 1;
 			}
 			if (myTransform.localPosition.x <= CameraManager.instance.main.transform.position.x - 1 && poro != null && !hasMadeText) {
-				poro.GetComponent<PoroRunFramerateBehavior>().CreateTextEffects();
+				poro.GetComponent<PoroRunFramerateBehavior>().CreateTextEffects(false);
 				hasMadeText = true;
 			}
 		} else {

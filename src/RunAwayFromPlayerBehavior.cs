@@ -147,7 +147,7 @@ public class RunAwayFromPlayerBehavior : MonoBehaviour {		//used to handle the p
 		if(GetComponent<PoroCollisionBehavior>() != null && GetComponent<PoroCollisionBehavior>().hasStartedSqueeze == false) {		//won't reset the poro if it has started the squeeze sequence
 			if(reset) {
 				int lane = GetComponent<MoveToLaneBehavior>().currentLane;
-				(LaneManager.instance.spawns[lane].poroSpawn as PoroSpawn).ResetPoro(gameObject, value, speedType, lane);
+				(LaneManager.instance.spawns[lane].poroSpawn as PoroSpawn).ResetPoro(gameObject, value, speedType, lane, 0);
 			}
 		}
 		
