@@ -1,14 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the font of the label beside it right for the language: the Chinese font while the
-/// language is Chinese, the default font otherwise. Checked when the label appears and whenever
-/// the language changes (SelectLanguageButtonBehavior).
+/// Keeps the label beside it in step with the language: it shows the text of its key in the
+/// current language, checked when the label appears and whenever the language changes
+/// (SelectLanguageButtonBehavior). The labels' fonts are art and not part of the stand-in UI.
 /// </summary>
 public class UILabelFontSwitch : MonoBehaviour
 {
-    public UIFont defaultFont;
-    public UIFont chineseFont;
+    public string key;
 
     private UILabel label;
 
@@ -24,6 +23,6 @@ public class UILabelFontSwitch : MonoBehaviour
 
     public void DoLocalizationCheck()
     {
-        label.bitmapFont = OptionsManager.IsLanguageChinese ? chineseFont : defaultFont;
+        label.text = Localization.Get(key);
     }
 }
