@@ -31,9 +31,17 @@ namespace Game.Tests
                 managers.AddComponent<ScreenManager>();
                 managers.AddComponent<UpgradeManager>();
                 managers.AddComponent<TimeManager>().enabled = false;
-                managers.AddComponent<ControlArrowManager>();
+                GameObject arrows = new GameObject("control arrows");
+                foreach (string arrow in new[] { "up arrow", "down arrow" })
+                {
+                    GameObject arrowObject = new GameObject(arrow);
+                    arrowObject.transform.parent = arrows.transform;
+                    arrowObject.AddComponent<UIWidget>();
+                    arrowObject.AddComponent<TweenAlpha>().enabled = false;
+                }
+                arrows.AddComponent<ControlArrowManager>();
                 managers.AddComponent<TutorialSequenceBehavior>().enabled = false;
-                managers.AddComponent<IntroSequenceBehavior>().canGrab = true;
+                managers.AddComponent<IntroSequenceBehavior>().enabled = false;
                 managers.AddComponent<EndGameBehavior>().enabled = false;
                 GameManager game = managers.AddComponent<GameManager>();
                 game.gameTimeScale = 1f;
@@ -76,6 +84,8 @@ namespace Game.Tests
                 controls.AddComponent<ControlsManager>();
             });
             StatisticsManager.InitializeStatistics();
+            // The intro is over: grabbing is allowed.
+            IntroSequenceBehavior.instance.canGrab = true;
             champion.bodyAnimator.Play("run_body");
         }
 
