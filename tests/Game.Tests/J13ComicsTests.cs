@@ -1,0 +1,76 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J13: the intro comic before the first run, and the outro comic after the victory.</summary>
+    public class J13ComicsTests
+    {
+        private static void Comic()
+        {
+            GameObject comic = new GameObject("comic");
+            SetupHost.Child<UISprite>(comic.transform, "panel");
+            IntroComicBehavior behavior = comic.AddComponent<IntroComicBehavior>();
+            behavior.numPages = 3;
+            behavior.timePerPage = 2f;
+        }
+
+        private static bool Arrived(int level)
+        {
+            return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
+        }
+
+        [Fact]
+        public void TheTitlesFirstPlayShowsTheIntroComicThenTheGame()
+        {
+            SetupHost.Start(1, () =>
+            {
+                new GameObject("initial play button").AddComponent<TitleScreenInitialPlayButtonBehavior>();
+                GameObject replay = new GameObject("intro comic button");
+                replay.AddComponent<UIButton>();
+                replay.AddComponent<TitleScreenIntroComicButtonBehavior>();
+            });
+            SetupHost.Register(2, Comic);
+            Assert.False(GameObject.Find("intro comic button").GetComponent<UIButton>().isEnabled);
+
+            SetupHost.Click(GameObject.Find("initial play button"));
+            Assert.True(StandIn.RunUntil(() => Arrived(2), 600));
+            UISprite panel = SetupHost.Find("comic/panel").GetComponent<UISprite>();
+            Assert.Equal("comic-intro-blitz-1", panel.spriteName);
+
+            // A click turns the page; so does the page's time running out.
+            SetupHost.Click(GameObject.Find("comic"));
+            Assert.Equal("comic-intro-blitz-2", panel.spriteName);
+            StandIn.Run(130);
+            Assert.Equal("comic-intro-blitz-3", panel.spriteName);
+            Assert.False(SaveDataManager.instance.hasSeenIntroComic);
+
+            SetupHost.Click(GameObject.Find("comic"));
+            Assert.True(SaveDataManager.instance.hasSeenIntroComic);
+            Assert.True(StandIn.RunUntil(() => Arrived(4), 600));
+            Assert.Equal(Enums.BackgroundAreas.SummonersRift, StartingGameInfoManager.startingBackground);
+            Assert.Equal(Enums.BossType.Singed, StartingGameInfoManager.startingNextBoss);
+        }
+
+        [Fact]
+        public void TheOutroComicClosesOnTheChampionThenShowsTheResults()
+        {
+            SetupHost.Start(1, () => { });
+            GameObject outro = new GameObject("outro comic popup");
+            SetupHost.Child<TweenScale>(outro.transform, "circle").enabled = false;
+            SetupHost.Child<UISprite>(outro.transform, "panel");
+            OutroComicBehavior comic = outro.AddComponent<OutroComicBehavior>();
+            comic.preCircleTime = comic.initialCircleScaleTime = comic.winkTime = comic.finalCircleScaleTime = comic.blackScreenTime = 0.5f;
+            outro.SetActive(false);
+            PopupCollection.instance.outroComicPopup = outro;
+
+            // The victory holds the game soft-paused while the comic plays.
+            SoftPauseScript.softPaused = true;
+            PopupManager.instance.currentPopup = Enums.PopupType.OutroComic;
+            Assert.Equal("comic-end-blitz", outro.transform.Find("panel").GetComponent<UISprite>().spriteName);
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.GameOver, 600));
+            Assert.True(PopupCollection.instance.gameOverPopup.activeSelf);
+            Assert.False(outro.activeSelf);
+        }
+    }
+}

@@ -1,0 +1,204 @@
+using System.IO;
+using UnityEngine;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Builds, as the preloader's universal managers and the setup screen's scene would hold them, the
+    /// objects the setup screen, title and comic tests need (art and sound are placeholders).
+    /// </summary>
+    public static class SetupHost
+    {
+        public static GameObject Child(Transform parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = parent;
+            return go;
+        }
+
+        public static T Child<T>(Transform parent, string name) where T : Component
+        {
+            return Child(parent, name).AddComponent<T>();
+        }
+
+        public static void Click(GameObject go)
+        {
+            UICamera.Notify(go, "OnClick", null);
+        }
+
+        public static GameObject Find(string path)
+        {
+            string[] parts = path.Split(new[] { '/' }, 2);
+            GameObject root = GameObject.Find(parts[0]);
+            return parts.Length == 1 ? root : root.transform.FindChildRecursive(parts[1]).gameObject;
+        }
+
+        /// <summary>
+        /// A fresh engine with its save in a new folder, and scene index starting on its builder.
+        /// Blitzcrank is owned; champion prices are 100 × (index + 1), upgrade prices 50 × index.
+        /// </summary>
+        public static void Start(int index, System.Action screen)
+        {
+            StandIn.Reset();
+            string save = Path.Combine(Path.GetTempPath(), "setup-tests-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(save);
+            StandIn.persistentDataPath = save;
+            StandIn.Reset();
+            SoftPauseScript.softPaused = false;
+            DebugData.SkipToBoss = DebugData.AreLevelsUnlocked = DebugData.AreChampsUnlocked = DebugData.AreItemsUnlocked = false;
+            StartingGameInfoManager.startingBackground = Enums.BackgroundAreas.SummonersRift;
+            StartingGameInfoManager.startingNextBoss = Enums.BossType.Singed;
+            StartingGameInfoManager.shouldDisplayTutorialAgain = StartingGameInfoManager.forceTutorialAgain = false;
+            for (int i = 1; i <= 4; i++)
+            {
+                int level = i;
+                Register(level, () => new GameObject("screen " + level));
+            }
+            StandIn.RegisterScene(index, () => { Managers(); Popups(); screen(); });
+            StandIn.LoadScene(index);
+            BPRSoundManager.instance.InitializeDictionaries();
+            StatisticsManager.InitializeStatistics();
+            AchievementsManager.LoadAchievements();
+            StandIn.Step();
+        }
+
+        private static void Managers()
+        {
+            GameObject transition = new GameObject("Transition Panel");
+            transition.AddComponent<BoxCollider>();
+            Child<TweenPosition>(transition.transform, "left half");
+            Child<TweenPosition>(transition.transform, "right half");
+            Child<UISprite>(transition.transform, "logo");
+            Child<UIProgressBar>(transition.transform, "progress bar");
+            Child(transition.transform, "text");
+            transition.AddComponent<ScreenTransitionManager>();
+
+            GameObject managers = new GameObject("_UniversalManagers");
+            managers.AddComponent<Constants>();
+            managers.AddComponent<SoftPauseScript>();
+            managers.AddComponent<EventManager>();
+            managers.AddComponent<ScreenManager>();
+            managers.AddComponent<SaveDataManager>();
+            managers.AddComponent<SoundManager>();
+            managers.AddComponent<BPRSoundManager>();
+            ChampionManager champions = managers.AddComponent<ChampionManager>();
+            int numChampions = System.Enum.GetValues(typeof(Enums.PlayableChampions)).Length;
+            champions.championPrices = new int[numChampions];
+            for (int i = 0; i < numChampions; i++)
+            {
+                champions.championPrices[i] = 100 * (i + 1);
+            }
+            champions.hasPurchasedChampion = new bool[numChampions];
+            champions.hasPurchasedChampion[0] = true;
+            champions.hasShownNotificationForChampion = new bool[numChampions];
+            champions.hasHadPerfectRunWithChampion = new bool[numChampions];
+            managers.AddComponent<CurrencyManager>();
+            UpgradeManager upgrades = managers.AddComponent<UpgradeManager>();
+            upgrades.upgradePrices = new[] { 0, 50, 100, 150, 200, 250 };
+            upgrades.hasPurchasedUpgrade = new bool[6];
+            TutorialSequenceBehavior tutorial = managers.AddComponent<TutorialSequenceBehavior>();
+            tutorial.enabled = false;
+        }
+
+        /// <summary>
+        /// A screen other than the first: its builder with the scene's popups.
+        /// </summary>
+        public static void Register(int index, System.Action screen)
+        {
+            StandIn.RegisterScene(index, () => { Popups(); screen(); });
+        }
+
+        /// <summary>
+        /// Each screen's "_ScreenAndPopupManager" with the popups the tests open.
+        /// </summary>
+        private static void Popups()
+        {
+            GameObject popups = new GameObject("_ScreenAndPopupManager");
+            popups.AddComponent<ShowPopupsBehavior>();
+            popups.AddComponent<PopupManager>();
+            PopupCollection collection = popups.AddComponent<PopupCollection>();
+            collection.confirmMessagePopup = Child(popups.transform, "confirm message popup");
+            Child<UILabel>(collection.confirmMessagePopup.transform, "text");
+            collection.confirmMessagePopup.SetActive(false);
+            collection.selectItemPopup = Child(popups.transform, "select item popup");
+            foreach (string name in new[] { "buy button", "equip one button", "equip two button", "close button" })
+            {
+                Child(collection.selectItemPopup.transform, name);
+            }
+            Child<UILabel>(collection.selectItemPopup.transform, "name");
+            Child<UILabel>(collection.selectItemPopup.transform, "price");
+            Child<UISprite>(collection.selectItemPopup.transform, "icon");
+            collection.selectItemPopup.SetActive(false);
+            collection.gameOverPopup = Child(popups.transform, "game over popup");
+            collection.gameOverPopup.SetActive(false);
+        }
+
+        /// <summary>
+        /// The setup screen: the map window with a button per area, and the champion and item windows.
+        /// </summary>
+        public static void SetupScreen()
+        {
+            Transform root = new GameObject("Setup Panel").transform;
+
+            Transform map = Child(root, "map window").transform;
+            Child(map, "back button");
+            Child(map, "start button");
+            foreach (Enums.BackgroundAreas area in System.Enum.GetValues(typeof(Enums.BackgroundAreas)))
+            {
+                Transform button = Child(map, area.ToString()).transform;
+                Child<UISprite>(button, "portrait");
+                Child<UILabel>(button, "text");
+                Child<UISprite>(button, "frame");
+                button.gameObject.AddComponent<SetupScreenSetUpMapButtonBehavior>();
+            }
+            map.gameObject.AddComponent<SetupScreenSetMapButtonsBehavior>();
+
+            Transform windows = Child(root, "character windows").transform;
+            Child(windows, "map button");
+            Child(windows, "item callout");
+            Transform wrapper = Child(windows, "wrapper").transform;
+            float x = 0f;
+            foreach (Enums.BasePlayableChampions champion in System.Enum.GetValues(typeof(Enums.BasePlayableChampions)))
+            {
+                Child(wrapper, champion.ToString().ToLower()).transform.localPosition = new Vector3(x, 0f, 0f);
+                x += 400f;
+            }
+            foreach (Enums.PlayableChampions champion in System.Enum.GetValues(typeof(Enums.PlayableChampions)))
+            {
+                Transform window = wrapper.Find(ChampionWindow(champion));
+                Transform button = Child(window, champion.ToString()).transform;
+                Child<UILabel>(button, "name");
+                Child<UILabel>(button, "price");
+                Child(button, "lock");
+                Child<UISprite>(button, "frame");
+            }
+            wrapper.gameObject.AddComponent<TweenPosition>().enabled = false;
+            wrapper.gameObject.AddComponent<SetupScreenMoveCharacterWindowsBehavior>();
+            wrapper.gameObject.AddComponent<SetupScreenSetUpChampionButtonsBehavior>();
+
+            Transform items = Child(windows, "items").transform;
+            for (int i = 1; i < 6; i++)
+            {
+                Child<UILabel>(Child(items, ((Enums.UpgradeNames)i).ToString()).transform, "price");
+            }
+            Child(items, "reset upgrades button").AddComponent<ResetUpgradesButtonBehavior>();
+            items.gameObject.AddComponent<SetupScreenSetUpItemButtonsBehavior>();
+
+            Transform bottomBar = Child(root, "bottom bar").transform;
+            Child(bottomBar, "character button").AddComponent<SetupScreenBottomBarCharacterButtonBehavior>().enabled = false;
+            Child(bottomBar, "item one button").AddComponent<SetupScreenBottomBarItemButtonBehavior>().enabled = false;
+            Child<UILabel>(bottomBar, "total gold").gameObject.AddComponent<SetTotalGoldTextBehavior>();
+
+            root.gameObject.AddComponent<SetupScreenWindowManager>();
+        }
+
+        private static string ChampionWindow(Enums.PlayableChampions champion)
+        {
+            string name = champion.ToString().ToLower();
+            if (name.Contains("thresh")) return "thresh";
+            if (name.Contains("nautilus")) return "nautilus";
+            if (name == "urf") return "urf";
+            return "blitz";
+        }
+    }
+}
