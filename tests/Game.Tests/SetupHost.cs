@@ -81,6 +81,7 @@ namespace Game.Tests
             managers.AddComponent<SaveDataManager>();
             managers.AddComponent<SoundManager>();
             managers.AddComponent<BPRSoundManager>();
+            managers.AddComponent<PrefabManager>();
             ChampionManager champions = managers.AddComponent<ChampionManager>();
             int numChampions = System.Enum.GetValues(typeof(Enums.PlayableChampions)).Length;
             champions.championPrices = new int[numChampions];
