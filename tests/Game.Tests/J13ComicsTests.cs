@@ -72,5 +72,41 @@ namespace Game.Tests
             Assert.True(PopupCollection.instance.gameOverPopup.activeSelf);
             Assert.False(outro.activeSelf);
         }
+
+        [Fact]
+        public void BeatingBaronCountsAGameBeatenAsTheChampionThenShowsTheVictoryPopup()
+        {
+            GameObject player = null;
+            SetupHost.Start(1, () =>
+            {
+                Transform target = new GameObject("camera target").transform;
+                GameObject flash = SetupHost.Child<UISprite>(target, "camera flash").gameObject;
+                FadeInOrOutSpriteBehavior fade = flash.AddComponent<FadeInOrOutSpriteBehavior>();
+                fade.isUI = true;
+                fade.endAlpha = 1f;
+                fade.alphaCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+                fade.enabled = false;
+                new GameObject("cameras").AddComponent<CameraManager>().cameraTarget = target;
+                new GameObject("victory border").AddComponent<UISprite>().enabled = false;
+                GameObject card = SetupHost.Child(new GameObject("notifications").transform, "card");
+                SetupHost.Child<UISprite>(card.transform, "icon");
+                SetupHost.Child<UILabel>(card.transform, "text");
+                card.transform.parent.gameObject.AddComponent<NotificationsManager>();
+                new GameObject("social").AddComponent<SocialGamingManager>();
+                player = new GameObject("blitzcrank");
+                player.AddComponent<PlayerVictoryMovementBehavior>().enabled = false;
+            });
+            PopupCollection.instance.victoryPopup = new GameObject("victory popup");
+            PopupCollection.instance.victoryPopup.SetActive(false);
+            Assert.False(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
+
+            // The champion's victory jump ends in the victory sequence.
+            player.GetComponent<PlayerVictoryMovementBehavior>().StartVictorySequence();
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.Victory, 120));
+            Assert.True(GameObject.Find("victory border").GetComponent<UISprite>().enabled);
+            Assert.Equal(1, StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey));
+            Assert.Single(AchievementsManager.achievements, a => a is CompleteStoryModeAsCharacterAchievement && a.completed);
+            Assert.True(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
+        }
     }
 }
