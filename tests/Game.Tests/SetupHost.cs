@@ -102,6 +102,66 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The child at path under parent, making the missing links.
+        /// </summary>
+        public static GameObject ChildPath(Transform parent, string path)
+        {
+            foreach (string name in path.Split('/'))
+            {
+                Transform child = parent.Find(name);
+                parent = child != null ? child : Child(parent, name).transform;
+            }
+            return parent.gameObject;
+        }
+
+        /// <summary>
+        /// The game screen entered directly (the first scene): placeholder prefabs for what the game
+        /// and champion managers spawn, the run's managers, and the game-over popup with its results
+        /// panel (shown, so that it wakes as the scene's transition shows it once; the caller hides it).
+        /// </summary>
+        public static void GameScreen(bool infinite)
+        {
+            Application.targetFrameRate = 60;
+            foreach (string name in new[] { "blitzcrank", "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher" })
+            {
+                GameObject prefab = new GameObject(name);
+                prefab.AddComponent<FollowTargetScript>();
+                StandIn.RegisterPrefab(name, StandIn.Prefab(prefab));
+            }
+            new GameObject("camera target");
+            new GameObject("Boss Title Card Panel");
+            new GameObject("level title card unit");
+            GameObject game = new GameObject("_GameManagers");
+            game.AddComponent<PoroManager>();
+            game.AddComponent<EndGameBehavior>().enabled = false;
+            game.AddComponent<LaneManager>().summonBoss = true;
+            GameManager manager = game.AddComponent<GameManager>();
+            manager.gameTimeScale = 1f;
+            manager.isInfiniteMode = infinite;
+
+            Transform panel = Child(new GameObject("results popup").transform, "results panel").transform;
+            foreach (string tally in new[] { "score area/gold collected/number", "score area/breakthrough bonuses/number", "score area/boss streak bonuses/number",
+                "score area/current gold/label", "top bar/total gold/label", "poros saved area/poros" })
+            {
+                GameObject label = ChildPath(panel, tally);
+                label.AddComponent<UILabel>();
+                label.AddComponent<TallyTextBehavior>().enabled = false;
+            }
+            foreach (string button in new[] { "achievements button", "leaderboards button", "main menu button" })
+            {
+                GameObject buttonObject = ChildPath(panel, "buttons/" + button);
+                buttonObject.AddComponent<UISprite>();
+                buttonObject.AddComponent<UIButton>();
+                Child(buttonObject.transform, "shop alert").SetActive(false);
+            }
+            ChildPath(panel, "buttons/play again button");
+            ChildPath(panel, "buttons/shop button").AddComponent<ResultsScreenShopButtonBehavior>();
+            SetGameOverScreenInfoBehavior info = panel.parent.gameObject.AddComponent<SetGameOverScreenInfoBehavior>();
+            info.timeToArriveAtEndValue = 2f;
+            info.enabled = false;
+        }
+
+        /// <summary>
         /// A screen other than the first: its builder with the scene's popups.
         /// </summary>
         public static void Register(int index, System.Action screen)
