@@ -405,8 +405,12 @@ public class GrabCollisionBehavior : MonoBehaviour
 					if (BossManager.instance.currentManager.currentHealth <= 0)
 					{
 						EventManager.instance.QueueEvent(new BossFightEndedEvent(BossManager.instance.currentBoss));
-						BossManager.instance.CheckForConsecutiveKills();
-						BossDefeatEffectManager.instance.enabled = true;
+						// A strong grab runs this more than once; the kill is counted once.
+						if (!BossDefeatEffectManager.instance.enabled)
+						{
+							BossManager.instance.CheckForConsecutiveKills();
+							BossDefeatEffectManager.instance.enabled = true;
+						}
 					}
 				}
 			}
