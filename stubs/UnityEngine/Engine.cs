@@ -69,13 +69,20 @@ namespace UnityEngine
             MethodInfo m = FindMethod(c.GetType(), name);
             if (m == null) return null;
             object result;
+            ParameterInfo[] ps = m.GetParameters();
+            if (ps.Length == 1 && arg == null && ps[0].ParameterType.IsValueType) arg = Activator.CreateInstance(ps[0].ParameterType);
             try
             {
-                result = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
+                result = m.Invoke(c, ps.Length == 1 ? new[] { arg } : null);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
+                return null;
+            }
+            catch (ArgumentException)
+            {
+                Debug.LogError("Failed to call function " + name + " of class " + c.GetType().Name + ": the parameter does not match");
                 return null;
             }
             if (!returnRoutine && result is IEnumerator routine && !c.destroyed) return mb.StartCoroutine(routine);
@@ -249,7 +256,7 @@ namespace UnityEngine
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) { found.Add(go); continue; }
                 foreach (Component c in go.components)
-                    if (!c.destroyed && type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+                    if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
             }
             return found;
         }
@@ -365,6 +372,7 @@ namespace UnityEngine
                 else DestroyGameObject(go, true);
             }
             loadedLevel = index;
+            Time.levelLoadTime = Time.time;
             Build(builder);
             if (!sendLevelLoaded) return;
             foreach (GameObject root in survivors)
@@ -480,6 +488,8 @@ namespace UnityEngine
             if (typeof(Delegate).IsAssignableFrom(type)) return false;
             if (type.IsArray) return SerializableValue(type.GetElementType());
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return SerializableValue(type.GetGenericArguments()[0]);
+            // Unity serializes the game's own [Serializable] classes, not the framework's collections.
+            if (type.Namespace != null && type.Namespace.StartsWith("System")) return false;
             return !type.IsAbstract && !type.IsInterface && type.IsDefined(typeof(SerializableAttribute), false);
         }
 
