@@ -18,7 +18,7 @@ namespace UnityEngine
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { StandIn.Write("Exception: ", exception); }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void Break() { Log("Debug.Break"); }
+        public static void Break() { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
