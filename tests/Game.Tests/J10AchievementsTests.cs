@@ -8,15 +8,16 @@ namespace Game.Tests
     /// <summary>
     /// J10: catches in a run complete an achievement, which shows its notification card and is
     /// saved, while a stun keeps a no-stun streak from completing; the achievements button opens
-    /// the list, newly completed first, with progress and the completed/total count.
+    /// the list, newly completed first, with progress and the completed/total count, and its share
+    /// button shares one.
     /// </summary>
     public class J10AchievementsTests
     {
-        GameObject achievementsButton, grid;
+        GameObject achievementsButton, shareButton, grid;
         UILabel cardText, totals;
 
         [Fact]
-        public void CatchesCompleteAnAchievementAndTheWindowListsIt()
+        public void CatchesCompleteAnAchievementThatTheWindowListsAndShares()
         {
             StandIn.Reset();
             StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "j10-" + Guid.NewGuid());
@@ -58,6 +59,12 @@ namespace Game.Tests
             int noStunRow = AchievementsManager.sortedAchievements.IndexOf(noStun) + 1;
             Assert.Equal("在一局中不被眩晕连续抓到150只魄罗\n60 / 150", Row(noStunRow, "description"));
             Assert.Equal("1/" + total, totals.text);
+
+            // Sharing hands a screenshot and the achievement text to the share service.
+            UICamera.Notify(shareButton, "OnClick", null);
+            StandIn.Run(2);
+            Assert.Contains(StandIn.log, line => line.StartsWith("UMeng share") && line.Contains("我获得了一个新成就！") && line.Contains("Sceenshot.png"));
+            Assert.True(File.Exists(Path.Combine(StandIn.persistentDataPath, "Sceenshot.png")));
 
             // A fresh load reads the completion back from the save.
             AchievementsManager.LoadAchievements();
@@ -109,6 +116,7 @@ namespace Game.Tests
             managers.AddComponent<ShowPopupsBehavior>();
             managers.AddComponent<PopupManager>();
             PopupCollection popups = managers.AddComponent<PopupCollection>();
+            new GameObject("SDK").AddComponent<SDKCall>();
 
             GameObject panel = new GameObject("Notification Card Panel");
             GameObject card = Child(panel, "card");
@@ -131,6 +139,8 @@ namespace Game.Tests
             Child(row, "icon").AddComponent<UISprite>();
             Child(row, "shop alert");
             grid.AddComponent<PopulateAchievementWindowGridBehavior>().achievementWindowPrefab = StandIn.Prefab(row);
+            shareButton = Child(window, "share button");
+            shareButton.AddComponent<AchievementShareButton>();
             window.SetActive(false);
 
             achievementsButton = new GameObject("achievements button");
