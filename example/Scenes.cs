@@ -87,7 +87,6 @@ public static class Scenes
         infinite.AddComponent<TweenAnchors>().enabled = false;
         infinite.AddComponent<UISprite>();
         infinite.AddComponent<UIButton>();
-        Child<UILabel>(infinite.transform, "text");
         infinite.AddComponent<TitleScreenInfiniteModeButtonBehavior>();
 
         Child<BoxCollider>(title, "retract options hit box").enabled = false;
@@ -130,8 +129,9 @@ public static class Scenes
         create.notificationCardPrefab = notificationCardPrefab;
         create.debugPanelPrefab = debugPanelPrefab;
         create.transitionPanelPrefab = transitionPanelPrefab;
-        creator.AddComponent<PreloaderCheckToLoadGameBehavior>().minDisplayTime = 1f;
-        creator.GetComponent<PreloaderCheckToLoadGameBehavior>().enabled = false;
+        PreloaderCheckToLoadGameBehavior loading = creator.AddComponent<PreloaderCheckToLoadGameBehavior>();
+        loading.minDisplayTime = 1f;
+        loading.enabled = false;
     }
 
     /// <summary>
