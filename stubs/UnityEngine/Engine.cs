@@ -364,20 +364,20 @@ namespace UnityEngine
             Action builder;
             if (!scenes.TryGetValue(index, out builder))
                 throw new InvalidOperationException("Scene " + index + " has no builder (StandIn.RegisterScene).");
-            List<GameObject> survivors = new List<GameObject>();
             foreach (GameObject go in objects.ToArray())
             {
                 if (go.destroyed || go.transform.parentTransform != null) continue;
-                if (go.persistent) survivors.Add(go);
-                else DestroyGameObject(go, true);
+                if (!go.persistent) DestroyGameObject(go, true);
             }
             loadedLevel = index;
             Time.levelLoadTime = Time.time;
             Build(builder);
             if (!sendLevelLoaded) return;
-            foreach (GameObject root in survivors)
-                foreach (Transform t in Descendants(root.transform, false))
-                    Send(t.gameObject, "OnLevelWasLoaded", index);
+            // As in Unity, the surviving objects and those of the new scene all hear of the load.
+            foreach (GameObject root in objects.ToArray())
+                if (!root.destroyed && root.transform.parentTransform == null)
+                    foreach (Transform t in Descendants(root.transform, false))
+                        Send(t.gameObject, "OnLevelWasLoaded", index);
         }
 
         // ---- Instantiate ----
