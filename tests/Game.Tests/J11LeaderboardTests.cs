@@ -113,6 +113,7 @@ namespace Game.Tests
             managers.AddComponent<Constants>();
             managers.AddComponent<ScreenManager>();
             managers.AddComponent<SaveDataManager>();
+            managers.AddComponent<StatisticsManager>();
             managers.AddComponent<ShowPopupsBehavior>();
             managers.AddComponent<PopupManager>();
             PopupCollection popups = managers.AddComponent<PopupCollection>();
