@@ -79,6 +79,8 @@ namespace Game.Tests
             }
             finally
             {
+                // Later tests post nothing to the stopped server.
+                UserData.hasLogined = false;
                 poroServer.Stop();
             }
         }
