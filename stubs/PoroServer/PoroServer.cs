@@ -61,9 +61,10 @@ public class PoroServer
                 {
                     Answer(client.GetStream());
                 }
-                catch (IOException)
+                catch (Exception e) when (e is IOException || e is FormatException || e is OverflowException)
                 {
-                    // The client went away mid-request.
+                    // The client went away mid-request, or sent no HTTP request: the connection
+                    // closes unanswered.
                 }
             }
         }
@@ -163,7 +164,7 @@ public class PoroServer
                     return Error(1, "unknown action: " + act);
             }
         }
-        catch (Exception e) when (e is ProtoException || e is EndOfStreamException || e is InvalidOperationException)
+        catch (InvalidDataException e)
         {
             return Error(2, "undecodable request for " + act + ": " + e.Message);
         }
@@ -273,9 +274,19 @@ public class PoroServer
         return new S_common_response { retStat = stat, retMsg = message };
     }
 
+    /// <summary>
+    /// Whatever the decoder throws on bytes that are not a T comes out as InvalidDataException.
+    /// </summary>
     private static T Deserialize<T>(byte[] body)
     {
-        return Serializer.Deserialize<T>(new MemoryStream(body));
+        try
+        {
+            return Serializer.Deserialize<T>(new MemoryStream(body));
+        }
+        catch (Exception e)
+        {
+            throw new InvalidDataException(e.Message, e);
+        }
     }
 
     private static byte[] Serialize(object message)
