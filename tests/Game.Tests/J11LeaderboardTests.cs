@@ -79,6 +79,8 @@ namespace Game.Tests
             }
             finally
             {
+                // Later tests post nothing to the stopped server.
+                UserData.hasLogined = false;
                 poroServer.Stop();
             }
         }
@@ -113,6 +115,7 @@ namespace Game.Tests
             managers.AddComponent<Constants>();
             managers.AddComponent<ScreenManager>();
             managers.AddComponent<SaveDataManager>();
+            managers.AddComponent<StatisticsManager>();
             managers.AddComponent<ShowPopupsBehavior>();
             managers.AddComponent<PopupManager>();
             PopupCollection popups = managers.AddComponent<PopupCollection>();
