@@ -12,14 +12,14 @@ namespace Game.Tests
             GameObject managers = null;
             StandIn.Build(() =>
             {
-                managers = new GameObject("_UniversalManagers");
-                managers.AddComponent<SoftPauseScript>();
-                managers.AddComponent<Constants>();
+                // Awake order is creation order: the screen manager comes first, as the others read it.
                 GameObject screens = new GameObject("_ScreenAndPopupManager");
-                screens.transform.parent = managers.transform;
                 screens.AddComponent<ScreenManager>();
                 screens.AddComponent<ShowPopupsBehavior>();
                 screens.AddComponent<PopupManager>();
+                managers = new GameObject("_UniversalManagers");
+                managers.AddComponent<SoftPauseScript>();
+                managers.AddComponent<Constants>();
                 managers.AddComponent<EventManager>();
                 managers.AddComponent<SaveDataManager>();
                 managers.AddComponent<SocialGamingManager>();

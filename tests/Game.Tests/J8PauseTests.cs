@@ -1,0 +1,126 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J8: pause, resume countdown, pause on focus loss, home with the lose-progress warning.</summary>
+    public class J8PauseTests
+    {
+        private static GameObject pauseButton, pausePopup, resumeButton, homeButton, countdown, warning, noButton;
+
+        private static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child;
+        }
+
+        // The game screen's pause button and popups over the managers the pause reads.
+        private static void BuildGameScreen()
+        {
+            StandIn.persistentDataPath = SaveManagers.NewSaveFolder();
+            StandIn.Reset();
+            SoftPauseScript.softPaused = false;
+            StandIn.Build(() =>
+            {
+                // Awake order is creation order: the screen manager comes first, as the others read it.
+                GameObject screens = new GameObject("_ScreenAndPopupManager");
+                screens.AddComponent<ScreenManager>();
+                screens.AddComponent<ShowPopupsBehavior>();
+                screens.AddComponent<PopupManager>();
+                GameObject managers = new GameObject("_UniversalManagers");
+                managers.AddComponent<SoftPauseScript>();
+                managers.AddComponent<Constants>().GAME_SCREEN_INDEX = 0;
+                managers.AddComponent<EventManager>();
+                managers.AddComponent<SaveDataManager>();
+                managers.AddComponent<SocialGamingManager>();
+                managers.AddComponent<GameManager>().gameTimeScale = 1f;
+
+                GameObject uiRoot = new GameObject("UI Root");
+                pauseButton = Child(uiRoot, "pause button");
+                pauseButton.AddComponent<PauseButtonBehavior>();
+
+                pausePopup = Child(uiRoot, "Pause Panel");
+                foreach (string button in new[] { "leaderboards button", "achievements button", "restart button", "music button", "sound button" })
+                {
+                    Child(pausePopup, button);
+                }
+                homeButton = Child(pausePopup, "home button");
+                homeButton.AddComponent<HomeButtonBehavior>();
+                resumeButton = Child(pausePopup, "resume button");
+                resumeButton.AddComponent<PauseButtonBehavior>();
+
+                countdown = Child(uiRoot, "Resume Countdown Panel");
+                countdown.AddComponent<UILabel>();
+                countdown.AddComponent<TweenScale>();
+                countdown.AddComponent<TweenAlpha>();
+                ResumeCountdownBehavior resume = countdown.AddComponent<ResumeCountdownBehavior>();
+                resume.timeToCountdown = 3f;
+                resume.timeToSayGo = 0.5f;
+                resume.timeFactor = 1f;
+                countdown.SetActive(false);
+
+                warning = Child(uiRoot, "Progress Warning Panel");
+                warning.AddComponent<ProgressWarningPopupButtonsBehavior>();
+                noButton = Child(warning, "no button");
+                noButton.AddComponent<ProgressWarningPopupNoButtonBehavior>();
+
+                PopupCollection popups = uiRoot.AddComponent<PopupCollection>();
+                popups.pausePopup = pausePopup;
+                popups.resumeCountdownPopup = countdown;
+                popups.progressWarningSecondaryPopup = warning;
+            });
+            AchievementsManager.LoadAchievements();
+            // As the doors open on a new screen, no popup is up.
+            PopupManager.instance.currentPopup = Enums.PopupType.None;
+            PopupManager.instance.currentSecondaryPopup = Enums.SecondaryPopupType.None;
+        }
+
+        [Fact]
+        public void PauseButtonPausesAndResumeCountsDownLosingFocusPausesAndHomeAsksFirst()
+        {
+            BuildGameScreen();
+            Assert.False(pausePopup.activeSelf);
+            Assert.False(warning.activeSelf);
+
+            UICamera.Notify(pauseButton, "OnClick", null);
+            StandIn.Step();
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(SoftPauseScript.softPaused);
+            Assert.Equal(Enums.PopupType.Pause, PopupManager.instance.currentPopup);
+            Assert.True(pausePopup.activeInHierarchy);
+            // Story mode: no leaderboard in the pause popup.
+            Assert.False(pausePopup.transform.Find("leaderboards button").gameObject.activeSelf);
+
+            // Resume: the countdown replaces the pause popup and runs in real time.
+            UICamera.Notify(resumeButton, "OnClick", null);
+            StandIn.Step();
+            Assert.False(pausePopup.activeSelf);
+            Assert.True(countdown.activeInHierarchy);
+            Assert.Equal("3", countdown.GetComponent<UILabel>().text);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.None, 300));
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(SoftPauseScript.softPaused);
+            Assert.False(countdown.activeSelf);
+
+            // Losing focus pauses.
+            StandIn.Pause(true);
+            StandIn.Step();
+            Assert.Equal(Enums.PopupType.Pause, PopupManager.instance.currentPopup);
+            Assert.Equal(0f, Time.timeScale);
+
+            // Home from the pause popup asks first; "no" keeps the game paused.
+            UICamera.Notify(homeButton, "OnClick", null);
+            StandIn.Step();
+            Assert.Equal(Enums.SecondaryPopupType.LoseProgressWarning, PopupManager.instance.currentSecondaryPopup);
+            Assert.True(warning.activeInHierarchy);
+            Assert.False(ScreenManager.instance.isChangingScreens);
+            UICamera.Notify(noButton, "OnClick", null);
+            StandIn.Step();
+            Assert.False(warning.activeSelf);
+            Assert.Equal(Enums.PopupType.Pause, PopupManager.instance.currentPopup);
+            Assert.Equal(0f, Time.timeScale);
+        }
+    }
+}
