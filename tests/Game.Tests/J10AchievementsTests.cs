@@ -19,8 +19,8 @@ namespace Game.Tests
         [Fact]
         public void CatchesCompleteAnAchievementThatTheWindowListsAndShares()
         {
-            StandIn.Reset();
             StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "j10-" + Guid.NewGuid());
+            StandIn.Reset();
             StandIn.Build(BuildManagersAndTitle);
             // What CreateUniversalManagersScript does once the managers exist.
             BPRSoundManager.instance.InitializeDictionaries();

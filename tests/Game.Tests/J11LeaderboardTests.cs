@@ -20,8 +20,8 @@ namespace Game.Tests
         [Fact]
         public void NicknameThenRanksFromTheServer()
         {
-            StandIn.Reset();
             StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "j11-" + Guid.NewGuid());
+            StandIn.Reset();
             server::PoroServer poroServer = new server::PoroServer();
             ServerSetting.urlPrefix = "http://127.0.0.1:" + poroServer.Start(0) + "/index.php?act=";
             try
