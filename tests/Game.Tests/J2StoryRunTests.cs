@@ -29,6 +29,8 @@ namespace Game.Tests
                 constants.BASE_MOVEMENT_SPEED = 1f;
                 constants.GAME_SCREEN_INDEX = 0;
                 managers.AddComponent<ScreenManager>();
+                // Its own pool manager, so that no earlier test's champion pool spawns a player here.
+                managers.AddComponent<PrefabManager>();
                 managers.AddComponent<UpgradeManager>();
                 managers.AddComponent<TimeManager>().enabled = false;
                 GameObject arrows = new GameObject("control arrows");
