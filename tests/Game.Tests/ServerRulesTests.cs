@@ -39,6 +39,7 @@ namespace Game.Tests
                 UserData.id = 0;
                 UserData.hasLogined = false;
                 UserData.RankLeaderInfiniteArray.Clear();
+                NickNameUI.openNextType = NickNameUI.NickOpenNextType.None;
                 SDKCall.instance.StartCoroutine(SDKCall.instance.login());
                 Assert.True(StandIn.RunUntil(() => UserData.id != 0, 300));
 

@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The progress rules the champion, achievement and results jobs rest on: story wins unlock
+    /// the champions in turn and their saved count survives a reload under the key the
+    /// achievements read; the last achievement unlocks Rusty Blitz, announced once; a run's gold
+    /// adds to the saved total and restarts on the next screen.
+    /// </summary>
+    public class ProgressRulesTests
+    {
+        static GameObject card;
+
+        static void Cards()
+        {
+            new GameObject("social").AddComponent<SocialGamingManager>();
+            GameObject panel = new GameObject("Notification Card Panel");
+            card = SetupHost.Child(panel.transform, "card");
+            SetupHost.Child<UISprite>(card.transform, "icon");
+            SetupHost.Child<UILabel>(card.transform, "text");
+            panel.AddComponent<NotificationsManager>().timeToShowCard = 0.05f;
+        }
+
+        /// <summary>The icons of the cards shown over the next frames.</summary>
+        static List<string> ShownCards()
+        {
+            List<string> shown = new List<string>();
+            for (int i = 0; i < 60; i++)
+            {
+                bool before = card.activeSelf;
+                StandIn.Step();
+                if (!before && card.activeSelf)
+                {
+                    shown.Add(card.transform.Find("icon").GetComponent<UISprite>().spriteName);
+                }
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void StoryWinsUnlockChampionsInTurnAndTheLastAchievementUnlocksRustyBlitzOnce()
+        {
+            SetupHost.Start(1, Cards);
+            ChampionManager champions = ChampionManager.instance;
+            List<BPRAchievement> storyWins = AchievementsManager.achievements.Where(a => a.type == Enums.AchievementType.CompleteStoryModeAsCharacter).ToList();
+            Assert.True(champions.CanBePurchased(Enums.PlayableChampions.PiltoverBlitz));
+            Assert.False(champions.CanBePurchased(Enums.PlayableChampions.AstroNautilus));
+
+            // A story win as Thresh, saved, then reloaded as the next screen does: Nautilus and
+            // its skin open, Urf waits for a win as Nautilus; Thresh's achievement completes.
+            StatisticsManager.SetStatistic(StatisticsManager.numTimesGameBeatenAsThreshKey, 1, true);
+            StatisticsManager.LoadStatistics();
+            Assert.True(champions.CanBePurchased(Enums.PlayableChampions.Nautilus));
+            Assert.True(champions.CanBePurchased(Enums.PlayableChampions.AstroNautilus));
+            Assert.False(champions.CanBePurchased(Enums.PlayableChampions.Urf));
+            Assert.Equal(1, StatisticsManager.numTimesGameBeaten);
+            EventManager.instance.QueueEvent(new VictoryEvent());
+            Assert.Equal(new[] { storyWins[1].iconName(true) }, ShownCards());
+            Assert.False(storyWins[0].completed);
+            Assert.True(storyWins[1].completed);
+
+            // Every other achievement done: the last one, Blitz's story win, unlocks Rusty Blitz
+            // and its card follows the achievement's; it is announced once, and the flag is saved.
+            foreach (BPRAchievement achievement in AchievementsManager.achievements.Where(a => a != storyWins[0]))
+            {
+                achievement.completed = true;
+            }
+            Assert.False(champions.CanBePurchased(Enums.PlayableChampions.RustyBlitz));
+            StatisticsManager.SetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey, 1);
+            EventManager.instance.QueueEvent(new VictoryEvent());
+            Assert.Equal(new[] { storyWins[0].iconName(true), "tinyportrait-rustyblitz" }, ShownCards());
+            Assert.True(champions.CanBePurchased(Enums.PlayableChampions.RustyBlitz));
+            champions.CheckForNotification(Enums.PlayableChampions.RustyBlitz);
+            Assert.Empty(ShownCards());
+            Assert.True(SaveDataManager.instance.GetBool(Constants.instance.HAS_SHOWN_NOTIFICATION_FOR_CHAMPION_KEY + "RustyBlitz", false));
+        }
+
+        [Fact]
+        public void ARunsGoldAddsToTheSavedTotalAndRestartsOnTheNextScreen()
+        {
+            SetupHost.Start(1, () => { });
+            CurrencyManager gold = CurrencyManager.instance;
+            gold.totalGold = 100;
+
+            // Gold picked up in a run, as the coins and the boss payout add it.
+            gold.currentGold += 30;
+            gold.currentGold += 20;
+            Assert.Equal(150, gold.totalGold);
+            Assert.Equal(50, gold.lifetimeGold);
+            // Spending from the total (a purchase) takes no gold from the lifetime count.
+            gold.totalGold -= 120;
+            Assert.Equal(50, gold.lifetimeGold);
+
+            ScreenManager.instance.ChangeScreen(2, false);
+            StandIn.Step();
+            Assert.Equal(0, gold.currentGold);
+            Assert.Equal(30, gold.totalGold);
+            gold.currentGold += 5;
+            Assert.Equal(35, SaveDataManager.instance.GetInt(Constants.instance.TOTAL_GOLD_KEY, 0));
+            Assert.Equal(55, SaveDataManager.instance.GetInt(Constants.instance.LIFETIME_GOLD_KEY, 0));
+        }
+    }
+}
