@@ -17,8 +17,8 @@ namespace Game.Tests
         [Fact]
         public void RefusedRequestsAreToastedAndNotActedOnAndTiesShareARank()
         {
-            StandIn.Reset();
             StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "server-rules-" + Guid.NewGuid());
+            StandIn.Reset();
             server::PoroServer poroServer = new server::PoroServer();
             ServerSetting.urlPrefix = "http://127.0.0.1:" + poroServer.Start(0) + "/index.php?act=";
             try
