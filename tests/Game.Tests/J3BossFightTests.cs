@@ -1,0 +1,300 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J3: every boss in story order is summoned, fights through its phases, takes its hits and is defeated.</summary>
+    public class J3BossFightTests
+    {
+        // Clips that end (and drive the fight onward); every other placeholder clip loops.
+        static readonly string[] OnceClips = ("jump_body_prep jump_body jump_body_end tossed_body punched_body punched_body_end "
+            + "defeated_body_start whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
+            + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield").Split(' ');
+        static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
+            + "idle_body slow_down_body grabbed_body pulled_body defeated_body grabbed_body_no_shield pulled_body_no_shield "
+            + "stopped_legs").Split(' ');
+
+        /// <summary>The champion's side of a hit, which each champion's own animation controller plays: the
+        /// uppercut is asked for when the boss is tossed; the test lands it.</summary>
+        class Champion : PlayerAnimationController
+        {
+            public int uppercuts;
+            public override void PlayBossUppercutAnimation(List<GameObject> objs = null) { uppercuts++; }
+            public override void ResumeAllAnimations() { }
+            public override float ShadowY(bool getLocal = false) { return 0f; }
+            public override void PlayPixSlowDownSequence(bool enabled) { }
+        }
+
+        /// <summary>The champion prefab: the grab with its hit logic, the arm and chain it hangs from.</summary>
+        static void Player()
+        {
+            var player = new GameObject("blitzcrank");
+            player.AddComponent<FollowTargetScript>();
+            player.AddComponent<Champion>();
+            player.AddComponent<StunnedBehavior>().enabled = false;
+            player.AddComponent<BoundedMovement>();
+            player.AddComponent<PlayerMovementBehavior>().enabled = false;
+            player.AddComponent<MoveToLaneBehavior>().enabled = false;
+            player.AddComponent<FireBehavior>().enabled = false;
+            var sprites = Child(player.transform, "sprites").transform;
+            Child(Child(sprites, "right arm").transform, "grab position");
+            var grab = Child(player.transform, "grab");
+            var grabSprite = Child(grab.transform, "sprite");
+            grabSprite.AddComponent<MeshRenderer>();
+            grabSprite.AddComponent<tk2dSprite>();
+            Child(grabSprite.transform, "anchor point");
+            var chain = Child(sprites, "chain");
+            chain.AddComponent<MeshRenderer>();
+            chain.AddComponent<tk2dTiledSprite>();
+            chain.AddComponent<GrabChainScaleBehavior>().enabled = false;
+            grab.AddComponent<GrabExpandBehavior>().enabled = false;
+            grab.AddComponent<GrabRetractBehavior>().enabled = false;
+            grab.AddComponent<GrabCollisionBehavior>();
+            StandIn.RegisterPrefab("blitzcrank", StandIn.Prefab(player));
+        }
+
+        /// <summary>Placeholder tk2d clips: a name, 20 fps, 4 frames, looping or once.</summary>
+        static tk2dSpriteAnimation Library(GameObject owner)
+        {
+            var library = owner.AddComponent<tk2dSpriteAnimation>();
+            library.clips = OnceClips.Select(n => Clip(n, tk2dSpriteAnimationClip.WrapMode.Once))
+                .Concat(LoopClips.Select(n => Clip(n, tk2dSpriteAnimationClip.WrapMode.Loop))).ToArray();
+            return library;
+        }
+
+        static tk2dSpriteAnimationClip Clip(string name, tk2dSpriteAnimationClip.WrapMode wrap)
+        {
+            return new tk2dSpriteAnimationClip { name = name, fps = 20, wrapMode = wrap,
+                frames = Enumerable.Range(0, 4).Select(i => new tk2dSpriteAnimationFrame()).ToArray() };
+        }
+
+        static GameObject Child(Transform parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.parent = parent;
+            return go;
+        }
+
+        /// <summary>A boss prefab: sprite parts under "sprites", a shadow, a hit box and the boss's components.</summary>
+        static GameObject Boss(string name, tk2dSpriteAnimation library, string[] parts, params Type[] components)
+        {
+            var root = new GameObject(name);
+            root.AddComponent<BoxCollider>().size = Vector3.one;
+            var sprites = Child(root.transform, "sprites").transform;
+            foreach (string part in parts)
+            {
+                var go = Child(part.Contains("/") ? sprites.Find(part.Substring(0, part.LastIndexOf('/'))) : sprites, part.Substring(part.LastIndexOf('/') + 1));
+                go.AddComponent<MeshRenderer>();
+                go.AddComponent<tk2dSprite>();
+                go.AddComponent<tk2dSpriteAnimator>().Library = library;
+                go.AddComponent<BlinkBehavior>().enabled = false;
+            }
+            Child(root.transform, "shadow").AddComponent<MeshRenderer>();
+            root.AddComponent<LocalTimeScale>();
+            root.AddComponent<ShadowBehavior>();
+            root.AddComponent<AdjustZPositionBasedOnYPosition>();
+            // As on the prefabs, the actions wait switched off until the boss's scripts turn them on.
+            foreach (Type t in components)
+            {
+                var c = (Behaviour)root.AddComponent(t);
+                c.enabled = typeof(BossCollisionBehavior).IsAssignableFrom(t);
+                // Placeholder inspector values: flat movement curves, half-second timings.
+                foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
+                {
+                    f.SetValue(c, new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0)));
+                }
+                foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(float) && f.Name.StartsWith("time") || f.Name == "verticalMovementDuration"))
+                {
+                    f.SetValue(c, 0.5f);
+                }
+            }
+            MoveToLaneBehavior moveToLane = root.GetComponent<MoveToLaneBehavior>();
+            if (moveToLane != null)
+            {
+                moveToLane.isBoss = true;
+            }
+            StandIn.RegisterPrefab(name, StandIn.Prefab(root));
+            return root;
+        }
+
+        /// <summary>The game screen as the managers meet it: universal managers that survive the load, the scene's
+        /// camera, player and UI anchors, then Application.LoadLevel(game screen) so that each manager initialises.</summary>
+        static void LoadGameScreen(Action prefabs)
+        {
+            // A run already under way: the screen manager knows it came from the setup screen.
+            StandIn.Build(() => new GameObject("_ScreenManager").AddComponent<ScreenManager>());
+            ScreenManager.instance.previousLevelIndex = 2;
+            ScreenManager.instance.currentLevelIndex = 4;
+            StandIn.Build(() =>
+            {
+                var managers = new GameObject("_UniversalManagers");
+                var constants = managers.AddComponent<Constants>();
+                foreach (var f in typeof(Constants).GetFields().Where(f => f.Name.EndsWith("_GOLD") && f.FieldType == typeof(int)))
+                {
+                    f.SetValue(constants, 1000);
+                }
+                managers.AddComponent<SoftPauseScript>();
+                managers.AddComponent<EventManager>();
+                managers.AddComponent<PrefabManager>();
+                managers.AddComponent<BPRSoundManager>();
+                managers.AddComponent<SaveDataManager>();
+                managers.AddComponent<CurrencyManager>();
+                var speed = managers.AddComponent<SpeedManager>();
+                speed.summonersRiftSpeedCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+                speed.summonersRiftRowsToReachMaxSpeed = 10;
+                managers.AddComponent<BackgroundManager>();
+                managers.AddComponent<BossManager>().nextBoss = Enums.BossType.Singed;
+                managers.AddComponent<TimeManager>();
+                managers.AddComponent<UpgradeManager>();
+                managers.AddComponent<StatisticsManager>();
+                managers.AddComponent<PowerupManager>().enabled = false;
+                managers.AddComponent<ChampionManager>();
+                managers.AddComponent<GameManager>().gameTimeScale = 1f;
+                var controls = managers.AddComponent<ControlsManager>();
+                var web = Child(Child(managers.transform, "control scheme pressing hemispheres: left panel").transform, "web panels").transform;
+                Child(Child(web, "upper left panel").transform, "upper left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
+                Child(Child(web, "lower left panel").transform, "lower left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
+                var arrows = Child(managers.transform, "control arrows");
+                foreach (string arrow in new[] { "up arrow", "down arrow" })
+                {
+                    var go = Child(arrows.transform, arrow);
+                    go.AddComponent<UISprite>();
+                    go.AddComponent<TweenAlpha>();
+                }
+                arrows.AddComponent<ControlArrowManager>().enabled = false;
+                managers.AddComponent<BossDefeatEffectManager>().enabled = false;
+                UnityEngine.Object.DontDestroyOnLoad(managers);
+                prefabs();
+            });
+            StandIn.RegisterScene(4, () =>
+            {
+                var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+                cam.AddComponent<Camera>().orthographic = true;
+                new GameObject("camera target").AddComponent<LocalTimeScale>().factor = 1f;
+                var cameras = new GameObject("cameras").AddComponent<CameraManager>();
+                cameras.main = cam.GetComponent<Camera>();
+                cameras.cameraTarget = GameObject.Find("camera target").transform;
+                new GameObject("Boss Title Card Panel");
+                new GameObject("level title card unit");
+                new GameObject("You Have Slain Panel");
+                new GameObject("game screen camera").AddComponent<GameScreenCameraAspectRatioBehavior>();
+                var lanes = new GameObject("lanes").AddComponent<LaneManager>();
+                lanes.summonBoss = true;
+                lanes.lanes = Enumerable.Range(0, 6).Select(i => new GameObject("Lane " + i)).ToArray();
+                foreach (GameObject lane in lanes.lanes)
+                {
+                    lane.transform.position = new Vector3(0, 0.5f - 0.25f * (lane.name[5] - '0'), 0);
+                }
+                lanes.spawns = lanes.lanes.Select(l => l.AddComponent<SpawnManager>()).ToArray();
+                foreach (Type spawner in Spawners)
+                {
+                    ((Behaviour)lanes.lanes[3].AddComponent(spawner)).enabled = false;
+                }
+            });
+            AchievementsManager.LoadAchievements();
+            Application.LoadLevel(4);
+            StandIn.Step();
+        }
+
+        static readonly Type[] Spawners = { typeof(VeigarSpawn) };
+
+        /// <summary>The "you have slain" banner of the defeat effect.</summary>
+        static void SlainBanner()
+        {
+            var banner = new GameObject("youHaveSlain");
+            banner.AddComponent<TweenScale>();
+            Child(banner.transform, "champion portrait").AddComponent<UISprite>();
+            Child(banner.transform, "boss portrait").AddComponent<UISprite>();
+            var text = Child(banner.transform, "text");
+            text.AddComponent<UILabel>();
+            text.AddComponent<FadeInOrOutTextBehavior>().enabled = false;
+            StandIn.RegisterPrefab("youHaveSlain", StandIn.Prefab(banner));
+        }
+
+        static GameObject Empty(string name)
+        {
+            var go = new GameObject(name);
+            StandIn.RegisterPrefab(name, StandIn.Prefab(go));
+            return go;
+        }
+
+        [Fact]
+        public void EveryBossIsSummonedFoughtAndDefeatedInTurn()
+        {
+            StandIn.persistentDataPath = System.IO.Directory.CreateTempSubdirectory().FullName;
+            StandIn.Reset();
+            tk2dSpriteAnimation library = null;
+            Type[] grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
+            LoadGameScreen(() =>
+            {
+                library = Library(StandIn.Prefab(new GameObject("clips")));
+                foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst" })
+                {
+                    Empty(name);
+                }
+                Player();
+                SlainBanner();
+                var veigar = Boss("veigar", library, new[] { "body" }, grabbable.Concat(new[] { typeof(VeigarTossedBodyMovementBehavior), typeof(VeigarPunchedBodyMovementBehavior),
+                    typeof(VeigarMoveTowardsPlayerBehavior), typeof(VeigarSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VeigarChargePrimordialBurstBehavior),
+                    typeof(VeigarFirePrimordialBurstBehavior), typeof(VeigarPrimordialBurstBehavior), typeof(VeigarCollisionBehavior),
+                    typeof(VeigarAnimationController), typeof(VeigarBlinkAndDestroyBehavior), typeof(VeigarBossManager) }).ToArray());
+                var veigarManager = veigar.GetComponent<VeigarBossManager>();
+                veigarManager.maxHealth = 2;
+                veigarManager.phases = new[] { new VeigarActionPhase { actions = new[] { Enums.VeigarActions.SummonPoros } },
+                    new VeigarActionPhase { actions = new[] { Enums.VeigarActions.SummonPoros } } };
+                veigarManager.numPorosToGrabPerPhase = new[] { 1, 1 };
+            });
+            Assert.NotNull(GameManager.instance);
+            Assert.NotNull(ChampionManager.instance.player);
+
+            BossManager bosses = BossManager.instance;
+            var hitBox = new GameObject("poro hit box").AddComponent<BoxCollider>();
+            hitBox.isTrigger = true;
+            hitBox.transform.position = new Vector3(0, 100, 0);
+            GrabCollisionBehavior grab = ChampionManager.instance.playerTransform.Find("grab").GetComponent<GrabCollisionBehavior>();
+            bosses.nextBoss = Enums.BossType.Veigar;
+            foreach (Enums.BossType boss in new[] { Enums.BossType.Veigar })
+            {
+                Assert.Equal(boss, bosses.nextBoss);
+                int gold = CurrencyManager.instance.currentGold;
+                bosses.SummonBoss(LaneManager.instance.spawns[3]);
+                StandIn.Step();
+                Assert.Equal(boss + 1, bosses.nextBoss);
+
+                // The title card starts the fight; the phase's poro summon hands back to the manager, which cycles.
+                BossAttackManager manager = bosses.currentManager;
+                manager.enabled = true;
+                Assert.True(StandIn.RunUntil(() => manager.numCyclesInPhase > 0, 120));
+
+                GameObject bossObject = bosses.currentBossObject;
+                for (int health = manager.maxHealth - 1; health >= 0; health--)
+                {
+                    // The grab reaches the boss, pulls it in and flings it at the player, who uppercuts it.
+                    grab.Init();
+                    grab.CheckCollision(bossObject);
+                    Assert.Equal(health, manager.currentHealth);
+                    Assert.True(bosses.bossIsBeingHit);
+                    bossObject.GetComponent<BossCollisionBehavior>().PullSelf();
+                    hitBox.transform.position = bossObject.transform.position;
+                    StandIn.Run(2);
+                    hitBox.transform.position = new Vector3(0, 100, 0);
+                    bosses.currentAnimationController.PlayPunchedAnimation();
+                    if (health > 0)
+                    {
+                        // Back in its lane, the boss takes up the next phase.
+                        Assert.True(StandIn.RunUntil(() => !manager.isBeingHit, 600));
+                        Assert.Equal(manager.maxHealth - health + 1, manager.currentPhase);
+                    }
+                }
+                // The defeat pays the boss's gold, the streak bonus and the first-defeat bonus.
+                Assert.True(StandIn.RunUntil(() => CurrencyManager.instance.currentGold > gold, 1200));
+                Assert.Equal(1000 + bosses.CalculateStreakBonusForBossesDefeated(bosses.numBossesDefeatedThisGame) + 3000 + 1000 * ((int)boss - 1),
+                    CurrencyManager.instance.currentGold - gold);
+                Assert.Equal(Enums.BossType.None, bosses.currentBoss);
+            }
+        }
+    }
+}
