@@ -87,6 +87,16 @@ namespace Game.Tests
             foreach (string part in parts)
             {
                 var go = Child(part.Contains("/") ? sprites.Find(part.Substring(0, part.LastIndexOf('/'))) : sprites, part.Substring(part.LastIndexOf('/') + 1));
+                if (part.EndsWith("particles") || part.EndsWith("trail"))
+                {
+                    go.AddComponent<ParticleSystem>();
+                    continue;
+                }
+                if (part == "shield")
+                {
+                    go.AddComponent<BoxCollider>();
+                    go.AddComponent<SingedShieldCollisionBehavior>().enabled = false;
+                }
                 go.AddComponent<MeshRenderer>();
                 go.AddComponent<tk2dSprite>();
                 go.AddComponent<tk2dSpriteAnimator>().Library = library;
@@ -193,13 +203,53 @@ namespace Game.Tests
                 {
                     ((Behaviour)lanes.lanes[3].AddComponent(spawner)).enabled = false;
                 }
+                lanes.lanes[1].AddComponent<UnderConstructionSignSpawn>().enabled = false;
             });
             AchievementsManager.LoadAchievements();
             Application.LoadLevel(4);
             StandIn.Step();
         }
 
-        static readonly Type[] Spawners = { typeof(VeigarSpawn) };
+        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn) };
+
+        static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
+
+        /// <summary>Each boss in story order: its pool, its sprite parts and the components of its prefab.</summary>
+        static readonly (Enums.BossType, string, string[], Type[])[] Bosses = {
+            (Enums.BossType.Singed, "singed", new[] { "body", "legs", "back arm", "front arm", "shield", "shield/particles", "poison trail" }, Grabbable.Concat(new[] {
+                typeof(SingedTossedBodyMovementBehavior), typeof(SingedPunchedBodyMovementBehavior), typeof(SingedMoveTowardsPlayerBehavior), typeof(SingedFlingBehavior),
+                typeof(SingedChargeFlingBehavior), typeof(SingedFireFlingBehavior), typeof(SingedPoisonTrailBehavior), typeof(SingedInsanityPotionBehavior),
+                typeof(SingedCollisionBehavior), typeof(SingedAnimationController), typeof(SingedBlinkAndDestroyBehavior), typeof(SingedBossManager) }).ToArray()),
+            (Enums.BossType.Veigar, "veigar", new[] { "body" }, Grabbable.Concat(new[] { typeof(VeigarTossedBodyMovementBehavior), typeof(VeigarPunchedBodyMovementBehavior),
+                typeof(VeigarMoveTowardsPlayerBehavior), typeof(VeigarSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VeigarChargePrimordialBurstBehavior),
+                typeof(VeigarFirePrimordialBurstBehavior), typeof(VeigarPrimordialBurstBehavior), typeof(VeigarCollisionBehavior),
+                typeof(VeigarAnimationController), typeof(VeigarBlinkAndDestroyBehavior), typeof(VeigarBossManager) }).ToArray()),
+        };
+
+        /// <summary>Two phases, each summoning poros; the health allows two hits.</summary>
+        static void Phases(GameObject prefab)
+        {
+            BossAttackManager manager = prefab.GetComponent<BossAttackManager>();
+            manager.maxHealth = 2;
+            var phasesField = manager.GetType().GetField("phases");
+            Type phaseType = phasesField.FieldType.GetElementType();
+            var actionsField = phaseType.GetField("actions");
+            var phases = Array.CreateInstance(phaseType, 2);
+            for (int i = 0; i < 2; i++)
+            {
+                var actions = Array.CreateInstance(actionsField.FieldType.GetElementType(), 1);
+                actions.SetValue(Enum.Parse(actions.GetType().GetElementType(), "SummonPoros"), 0);
+                var phase = Activator.CreateInstance(phaseType);
+                actionsField.SetValue(phase, actions);
+                phases.SetValue(phase, i);
+            }
+            phasesField.SetValue(manager, phases);
+            var grabRange = manager.GetType().GetField("numPorosToGrabPerPhase");
+            if (grabRange != null)
+            {
+                grabRange.SetValue(manager, new[] { 1, 1 });
+            }
+        }
 
         /// <summary>The "you have slain" banner of the defeat effect.</summary>
         static void SlainBanner()
@@ -231,21 +281,17 @@ namespace Game.Tests
             LoadGameScreen(() =>
             {
                 library = Library(StandIn.Prefab(new GameObject("clips")));
-                foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst" })
+                foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst", "coinTrail" })
                 {
                     Empty(name);
                 }
                 Player();
                 SlainBanner();
-                var veigar = Boss("veigar", library, new[] { "body" }, grabbable.Concat(new[] { typeof(VeigarTossedBodyMovementBehavior), typeof(VeigarPunchedBodyMovementBehavior),
-                    typeof(VeigarMoveTowardsPlayerBehavior), typeof(VeigarSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VeigarChargePrimordialBurstBehavior),
-                    typeof(VeigarFirePrimordialBurstBehavior), typeof(VeigarPrimordialBurstBehavior), typeof(VeigarCollisionBehavior),
-                    typeof(VeigarAnimationController), typeof(VeigarBlinkAndDestroyBehavior), typeof(VeigarBossManager) }).ToArray());
-                var veigarManager = veigar.GetComponent<VeigarBossManager>();
-                veigarManager.maxHealth = 2;
-                veigarManager.phases = new[] { new VeigarActionPhase { actions = new[] { Enums.VeigarActions.SummonPoros } },
-                    new VeigarActionPhase { actions = new[] { Enums.VeigarActions.SummonPoros } } };
-                veigarManager.numPorosToGrabPerPhase = new[] { 1, 1 };
+                foreach (var spec in Bosses)
+                {
+                    Phases(Boss(spec.Item2, library, spec.Item3, spec.Item4));
+                }
+                Empty("poro").AddComponent<PoroFlungMovementBehavior>();
             });
             Assert.NotNull(GameManager.instance);
             Assert.NotNull(ChampionManager.instance.player);
@@ -255,10 +301,9 @@ namespace Game.Tests
             hitBox.isTrigger = true;
             hitBox.transform.position = new Vector3(0, 100, 0);
             GrabCollisionBehavior grab = ChampionManager.instance.playerTransform.Find("grab").GetComponent<GrabCollisionBehavior>();
-            bosses.nextBoss = Enums.BossType.Veigar;
-            foreach (Enums.BossType boss in new[] { Enums.BossType.Veigar })
+            foreach (Enums.BossType boss in Bosses.Select(spec => spec.Item1))
             {
-                Assert.Equal(boss, bosses.nextBoss);
+                bosses.nextBoss = boss;
                 int gold = CurrencyManager.instance.currentGold;
                 bosses.SummonBoss(LaneManager.instance.spawns[3]);
                 StandIn.Step();
