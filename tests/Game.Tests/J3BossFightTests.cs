@@ -210,7 +210,7 @@ namespace Game.Tests
             StandIn.Step();
         }
 
-        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn) };
+        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn) };
 
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
@@ -224,6 +224,19 @@ namespace Game.Tests
                 typeof(VeigarMoveTowardsPlayerBehavior), typeof(VeigarSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VeigarChargePrimordialBurstBehavior),
                 typeof(VeigarFirePrimordialBurstBehavior), typeof(VeigarPrimordialBurstBehavior), typeof(VeigarCollisionBehavior),
                 typeof(VeigarAnimationController), typeof(VeigarBlinkAndDestroyBehavior), typeof(VeigarBossManager) }).ToArray()),
+            (Enums.BossType.Twitch, "twitch", new[] { "body" }, Grabbable.Concat(new[] { typeof(TwitchTossedBodyMovementBehavior), typeof(TwitchPunchedBodyMovementBehavior),
+                typeof(TwitchMoveTowardsPlayerBehavior), typeof(TwitchSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(TwitchAmbushBehavior),
+                typeof(TwitchInvisibilityBehavior), typeof(TwitchSpawnManholeAndAttackBehavior), typeof(TwitchManholeAttackBehavior), typeof(TwitchMoveToUpperPipeBehavior),
+                typeof(TwitchRatTaTatTatBehavior), typeof(TwitchVenomCaskBehavior), typeof(TwitchCollisionBehavior), typeof(TwitchAnimationController),
+                typeof(TwitchBlinkAndDestroyBehavior), typeof(TwitchBossManager) }).ToArray()),
+            (Enums.BossType.VelKoz, "velkoz", new[] { "body" }, Grabbable.Concat(new[] { typeof(VelKozTossedBodyMovementBehavior), typeof(VelKozPunchedBodyMovementBehavior),
+                typeof(VelKozMoveTowardsPlayerBehavior), typeof(VelKozSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VelKozPlasmaFissionBehavior),
+                typeof(VelKozChargePlasmaFissionBehavior), typeof(VelKozFirePlasmaFissionBehavior), typeof(VelKozVoidRiftBehavior), typeof(VelKozLifeformDisintegrationRayBehavior),
+                typeof(VelKozCollisionBehavior), typeof(VelKozAnimationController), typeof(VelKozBlinkAndDestroyBehavior), typeof(VelKozBossManager) }).ToArray()),
+            (Enums.BossType.Katarina, "katarina", new[] { "body" }, Grabbable.Concat(new[] { typeof(KatarinaTossedBodyMovementBehavior), typeof(KatarinaPunchedBodyMovementBehavior),
+                typeof(KatarinaMoveTowardsPlayerBehavior), typeof(KatarinaSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(KatarinaDaggerTossBehavior),
+                typeof(KatarinaDeathLotusBehavior), typeof(KatarinaShunpoBehavior), typeof(KatarinaCollisionBehavior), typeof(KatarinaAnimationController),
+                typeof(KatarinaBlinkAndDestroyBehavior), typeof(KatarinaBossManager) }).ToArray()),
         };
 
         /// <summary>Two phases, each summoning poros; the health allows two hits.</summary>
@@ -281,7 +294,9 @@ namespace Game.Tests
             LoadGameScreen(() =>
             {
                 library = Library(StandIn.Prefab(new GameObject("clips")));
-                foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst", "coinTrail" })
+                foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst", "coinTrail",
+                    "deathLotusDagger", "katarinaDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
+                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley" })
                 {
                     Empty(name);
                 }
