@@ -24,6 +24,7 @@ public class LuluCollisionBehavior : BossCollisionBehavior {
 				LuluAnimationController.instance.PlayPunchedAnimation();
 				if (LuluBossManager.instance.currentHealth <= 0) {
 					BossManager.instance.CheckForConsecutiveKills();
+					BossDefeatEffectManager.instance.enabled = true;
 					EventManager.instance.QueueEvent(new BossFightEndedEvent(BossManager.instance.currentBoss));
 				}
 			}

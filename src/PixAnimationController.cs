@@ -87,6 +87,8 @@ public class PixAnimationController : DynamicAnimationController
 			// Punched, Pix flies back across the screen into Lulu (LuluCollisionBehavior).
 			hasBeenPunchedThisPhase = true;
 			tossedMovement.enabled = false;
+			// The toss switched Pix's box off; flying back it must meet Lulu's.
+			GetComponent<PixCollisionBehavior>().ReenableBox();
 			bodyAnimator.Play("punched_body");
 			punchedMovement.enabled = true;
 		}
