@@ -303,7 +303,8 @@ public class LuluAnimationController : BossAnimationController
 			shadow.baseY = originalShadowY;
 			shadow.enabled = true;
 
-			// Lulu keeps to her track, so she is ready for her next action at once.
+			// Lulu keeps to her track, so she runs on and is ready for her next action at once.
+			PlayRunningAnimation();
 			LuluBossManager.instance.SetNewAction();
 			LuluBossManager.instance.isBeingHit = false;
 		}

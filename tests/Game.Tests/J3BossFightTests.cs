@@ -39,6 +39,7 @@ namespace Game.Tests
             player.AddComponent<PlayerMovementBehavior>().enabled = false;
             player.AddComponent<MoveToLaneBehavior>().enabled = false;
             player.AddComponent<FireBehavior>().enabled = false;
+            player.AddComponent<WhimsyTransformBehavior>().enabled = false;
             var sprites = Child(player.transform, "sprites").transform;
             Child(Child(sprites, "right arm").transform, "grab position");
             var grab = Child(player.transform, "grab");
@@ -82,12 +83,14 @@ namespace Game.Tests
         static GameObject Boss(string name, tk2dSpriteAnimation library, string[] parts, params Type[] components)
         {
             var root = new GameObject(name);
-            root.AddComponent<BoxCollider>().size = Vector3.one;
+            var box = root.AddComponent<BoxCollider>();
+            box.size = Vector3.one;
+            box.isTrigger = true;
             var sprites = Child(root.transform, "sprites").transform;
             foreach (string part in parts)
             {
                 var go = Child(part.Contains("/") ? sprites.Find(part.Substring(0, part.LastIndexOf('/'))) : sprites, part.Substring(part.LastIndexOf('/') + 1));
-                if (part.EndsWith("particles") || part.EndsWith("trail"))
+                if (part.EndsWith("particles") || part.EndsWith("trail") || part == "petals")
                 {
                     go.AddComponent<ParticleSystem>();
                     continue;
@@ -210,7 +213,7 @@ namespace Game.Tests
             StandIn.Step();
         }
 
-        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn) };
+        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn) };
 
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
@@ -237,6 +240,10 @@ namespace Game.Tests
                 typeof(KatarinaMoveTowardsPlayerBehavior), typeof(KatarinaSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(KatarinaDaggerTossBehavior),
                 typeof(KatarinaDeathLotusBehavior), typeof(KatarinaShunpoBehavior), typeof(KatarinaCollisionBehavior), typeof(KatarinaAnimationController),
                 typeof(KatarinaBlinkAndDestroyBehavior), typeof(KatarinaBossManager) }).ToArray()),
+            (Enums.BossType.Lulu, "lulu", new[] { "body", "petals" }, Grabbable.Concat(new[] { typeof(LuluTossedBodyMovementBehavior), typeof(LuluPunchedBodyMovementBehavior),
+                typeof(LuluMoveTowardsPlayerBehavior), typeof(LuluSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(LuluChargeWhimsyShotBehavior),
+                typeof(LuluFireWhimsyShotBehavior), typeof(LuluWhimsyShootingBehavior), typeof(LuluShieldPorosBehavior), typeof(LuluSlowBlitzBehavior),
+                typeof(LuluCollisionBehavior), typeof(LuluAnimationController), typeof(LuluBlinkAndDestroyBehavior), typeof(LuluBossManager) }).ToArray()),
         };
 
         /// <summary>Two phases, each summoning poros; the health allows two hits.</summary>
@@ -296,7 +303,7 @@ namespace Game.Tests
                 library = Library(StandIn.Prefab(new GameObject("clips")));
                 foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst", "coinTrail",
                     "deathLotusDagger", "katarinaDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
-                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley" })
+                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "luluPetalHitBox", "whimsyShot", "missile" })
                 {
                     Empty(name);
                 }
@@ -307,6 +314,10 @@ namespace Game.Tests
                     Phases(Boss(spec.Item2, library, spec.Item3, spec.Item4));
                 }
                 Empty("poro").AddComponent<PoroFlungMovementBehavior>();
+                // Lulu's pet, grabbed and punched back into her.
+                Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
+                    typeof(MoveToObjectAndAttachAsChildBehavior), typeof(RunAlongTrackBehavior), typeof(RotateAroundTargetBehavior), typeof(PixCollisionBehavior),
+                    typeof(PixAnimationController) }).GetComponent<PixPunchedBodyMovementBehavior>().speed = 4f;
             });
             Assert.NotNull(GameManager.instance);
             Assert.NotNull(ChampionManager.instance.player);
@@ -332,16 +343,22 @@ namespace Game.Tests
                 GameObject bossObject = bosses.currentBossObject;
                 for (int health = manager.maxHealth - 1; health >= 0; health--)
                 {
-                    // The grab reaches the boss, pulls it in and flings it at the player, who uppercuts it.
+                    // The grab reaches the boss (for Lulu, her pet Pix), pulls it in and flings it at the player, who
+                    // uppercuts it; a punched Pix flies back into Lulu.
+                    GameObject target = boss == Enums.BossType.Lulu ? GameObject.Find("pix(Clone)") : bossObject;
                     grab.Init();
-                    grab.CheckCollision(bossObject);
-                    Assert.Equal(health, manager.currentHealth);
+                    grab.CheckCollision(target);
                     Assert.True(bosses.bossIsBeingHit);
-                    bossObject.GetComponent<BossCollisionBehavior>().PullSelf();
-                    hitBox.transform.position = bossObject.transform.position;
+                    target.GetComponent<BossCollisionBehavior>().SqueezeSelf();
+                    target.GetComponent<BossCollisionBehavior>().PullSelf();
+                    hitBox.transform.position = target.transform.position;
                     StandIn.Run(2);
                     hitBox.transform.position = new Vector3(0, 100, 0);
-                    bosses.currentAnimationController.PlayPunchedAnimation();
+                    if (boss != Enums.BossType.Lulu)
+                    {
+                        bosses.currentAnimationController.PlayPunchedAnimation();
+                    }
+                    Assert.True(StandIn.RunUntil(() => manager.currentHealth == health, 600));
                     if (health > 0)
                     {
                         // Back in its lane, the boss takes up the next phase.
