@@ -10,7 +10,7 @@ namespace Game.Tests
     public class J3BossFightTests
     {
         // Clips that end (and drive the fight onward); every other placeholder clip loops.
-        static readonly string[] OnceClips = ("jump_body_prep jump_body jump_body_end tossed_body punched_body punched_body_end "
+        static readonly string[] OnceClips = ("entrance_body_swing entrance_body_fall entrance_body_end_fall entrance_rope jump_body_prep jump_body jump_body_end tossed_body punched_body punched_body_end "
             + "defeated_body_start whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
             + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield").Split(' ');
         static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
@@ -113,7 +113,8 @@ namespace Game.Tests
             foreach (Type t in components)
             {
                 var c = (Behaviour)root.AddComponent(t);
-                c.enabled = typeof(BossCollisionBehavior).IsAssignableFrom(t);
+                // Gangplank's spawner leaves his controller on: it plays his rope entrance as he appears.
+                c.enabled = typeof(BossCollisionBehavior).IsAssignableFrom(t) || t == typeof(GangplankAnimationController);
                 // Placeholder inspector values: flat movement curves, half-second timings.
                 foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
                 {
@@ -213,7 +214,7 @@ namespace Game.Tests
             StandIn.Step();
         }
 
-        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn) };
+        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn) };
 
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
@@ -244,6 +245,11 @@ namespace Game.Tests
                 typeof(LuluMoveTowardsPlayerBehavior), typeof(LuluSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(LuluChargeWhimsyShotBehavior),
                 typeof(LuluFireWhimsyShotBehavior), typeof(LuluWhimsyShootingBehavior), typeof(LuluShieldPorosBehavior), typeof(LuluSlowBlitzBehavior),
                 typeof(LuluCollisionBehavior), typeof(LuluAnimationController), typeof(LuluBlinkAndDestroyBehavior), typeof(LuluBossManager) }).ToArray()),
+            (Enums.BossType.Gangplank, "gangplank", new[] { "body", "head", "legs", "front arm", "back arm", "rope", "front arm/parrley burst" }, Grabbable.Concat(new[] {
+                typeof(GangplankTossedBodyMovementBehavior), typeof(GangplankPunchedBodyMovementBehavior), typeof(GangplankMoveTowardsPlayerBehavior),
+                typeof(GangplankSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(GangplankChargeParrleyBehavior), typeof(GangplankFireParrleyBehavior),
+                typeof(GangplankParrleyBehavior), typeof(GangplankCollisionBehavior), typeof(GangplankAnimationController), typeof(GangplankBlinkAndDestroyBehavior),
+                typeof(GangplankBossManager) }).ToArray()),
         };
 
         /// <summary>Two phases, each summoning poros; the health allows two hits.</summary>
@@ -303,7 +309,7 @@ namespace Game.Tests
                 library = Library(StandIn.Prefab(new GameObject("clips")));
                 foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst", "coinTrail",
                     "deathLotusDagger", "katarinaDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
-                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "luluPetalHitBox", "whimsyShot", "missile" })
+                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile" })
                 {
                     Empty(name);
                 }
@@ -314,6 +320,7 @@ namespace Game.Tests
                     Phases(Boss(spec.Item2, library, spec.Item3, spec.Item4));
                 }
                 Empty("poro").AddComponent<PoroFlungMovementBehavior>();
+                Empty("luluPetalHitBox").AddComponent<FollowTargetScript>();
                 // Lulu's pet, grabbed and punched back into her.
                 Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
                     typeof(MoveToObjectAndAttachAsChildBehavior), typeof(RunAlongTrackBehavior), typeof(RotateAroundTargetBehavior), typeof(PixCollisionBehavior),
