@@ -191,7 +191,26 @@ namespace Game.Tests
                 var cameras = new GameObject("cameras").AddComponent<CameraManager>();
                 cameras.main = cam.GetComponent<Camera>();
                 cameras.cameraTarget = GameObject.Find("camera target").transform;
+                cam.AddComponent<ShakeForTimeBehavior>().enabled = false;
+                cam.AddComponent<MoveToPositionRelativeToTargetBehavior>().enabled = false;
+                cameras.uiCamera = new GameObject("UI Camera").AddComponent<Camera>();
+                cameras.anchor = new GameObject("UI anchor");
+                cameras.anchor.AddComponent<ShakeForTimeBehavior>().enabled = false;
+                cameras.goldMagnetAnchor = cameras.anchor.transform;
                 new GameObject("Boss Title Card Panel");
+                var titleCard = new GameObject("bossTitleCard");
+                foreach (string piece in new[] { "piece 1", "piece 2", "flavor", "flourish" })
+                {
+                    var go = Child(titleCard.transform, piece);
+                    go.AddComponent<TweenPosition>().enabled = false;
+                    go.AddComponent<MeshRenderer>();
+                    go.AddComponent<tk2dSprite>();
+                    go.AddComponent<tk2dSpriteAnimator>();
+                    go.AddComponent<UILabel>();
+                    go.AddComponent<FadeInOrOutSpriteBehavior>().enabled = false;
+                }
+                Child(titleCard.transform, "flash").AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
+                titleCard.AddComponent<BossTitleCardBehavior>().enabled = false;
                 new GameObject("level title card unit");
                 new GameObject("You Have Slain Panel");
                 new GameObject("game screen camera").AddComponent<GameScreenCameraAspectRatioBehavior>();
@@ -214,7 +233,7 @@ namespace Game.Tests
             StandIn.Step();
         }
 
-        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn) };
+        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn) };
 
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
@@ -250,6 +269,10 @@ namespace Game.Tests
                 typeof(GangplankSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(GangplankChargeParrleyBehavior), typeof(GangplankFireParrleyBehavior),
                 typeof(GangplankParrleyBehavior), typeof(GangplankCollisionBehavior), typeof(GangplankAnimationController), typeof(GangplankBlinkAndDestroyBehavior),
                 typeof(GangplankBossManager) }).ToArray()),
+            (Enums.BossType.Jinx, "jinx", new[] { "body" }, Grabbable.Concat(new[] { typeof(JinxTossedBodyMovementBehavior), typeof(JinxPunchedBodyMovementBehavior),
+                typeof(JinxMoveTowardsPlayerBehavior), typeof(JinxMoveIntoGrabbableRangeBehavior), typeof(JinxSummonPorosBehavior), typeof(FollowPlayerBehavior),
+                typeof(JinxChargeGunBehavior), typeof(JinxFireMissileBehavior), typeof(JinxShootingBehavior), typeof(JinxTossChomperBehavior), typeof(JinxEntranceBehavior),
+                typeof(JinxCollisionBehavior), typeof(JinxAnimationController), typeof(JinxBlinkAndDestroyBehavior), typeof(JinxBossManager) }).ToArray()),
         };
 
         /// <summary>Two phases, each summoning poros; the health allows two hits.</summary>
@@ -309,7 +332,7 @@ namespace Game.Tests
                 library = Library(StandIn.Prefab(new GameObject("clips")));
                 foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst", "coinTrail",
                     "deathLotusDagger", "katarinaDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
-                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile" })
+                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile", "iceShot", "iceClawNew", "iceClawWarning" })
                 {
                     Empty(name);
                 }
