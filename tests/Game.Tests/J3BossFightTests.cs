@@ -233,7 +233,7 @@ namespace Game.Tests
             StandIn.Step();
         }
 
-        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn) };
+        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn), typeof(LissandraSpawn) };
 
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
@@ -273,9 +273,16 @@ namespace Game.Tests
                 typeof(JinxMoveTowardsPlayerBehavior), typeof(JinxMoveIntoGrabbableRangeBehavior), typeof(JinxSummonPorosBehavior), typeof(FollowPlayerBehavior),
                 typeof(JinxChargeGunBehavior), typeof(JinxFireMissileBehavior), typeof(JinxShootingBehavior), typeof(JinxTossChomperBehavior), typeof(JinxEntranceBehavior),
                 typeof(JinxCollisionBehavior), typeof(JinxAnimationController), typeof(JinxBlinkAndDestroyBehavior), typeof(JinxBossManager) }).ToArray()),
+            (Enums.BossType.Lissandra, "lissandra", new[] { "body" }, Grabbable.Concat(new[] { typeof(LissandraTossedBodyMovementBehavior),
+                typeof(LissandraPunchedBodyMovementBehavior), typeof(LissandraMoveTowardsPlayerBehavior), typeof(LissandraSummonPorosBehavior), typeof(FollowPlayerBehavior),
+                typeof(MoveToPositionRelativeToTargetBehavior), typeof(LissandraChargeIceShotBehavior), typeof(LissandraFireIceShotBehavior), typeof(LissandraShootingBehavior),
+                typeof(LissandraClawBehavior), typeof(LissandraFireClawBehavior), typeof(LissandraFreezeGroundBehavior), typeof(LissandraBumpPlayerToMiddleBehavior),
+                typeof(LissandraMoveAroundPlayerBehavior), typeof(LissandraEntranceBehavior), typeof(LissandraCollisionBehavior), typeof(LissandraAnimationController),
+                typeof(LissandraBlinkAndDestroyBehavior), typeof(LissandraBossManager) }).ToArray()),
         };
 
-        /// <summary>Two phases, each summoning poros; the health allows two hits.</summary>
+        /// <summary>Two phases, each summoning poros (Lissandra's phases also need an attack to cycle through: she
+        /// circles the player); the health allows two hits.</summary>
         static void Phases(GameObject prefab)
         {
             BossAttackManager manager = prefab.GetComponent<BossAttackManager>();
@@ -286,8 +293,12 @@ namespace Game.Tests
             var phases = Array.CreateInstance(phaseType, 2);
             for (int i = 0; i < 2; i++)
             {
-                var actions = Array.CreateInstance(actionsField.FieldType.GetElementType(), 1);
-                actions.SetValue(Enum.Parse(actions.GetType().GetElementType(), "SummonPoros"), 0);
+                string[] names = manager is LissandraBossManager ? new[] { "SummonPoros", "MoveAroundBlitz" } : new[] { "SummonPoros" };
+                var actions = Array.CreateInstance(actionsField.FieldType.GetElementType(), names.Length);
+                for (int a = 0; a < names.Length; a++)
+                {
+                    actions.SetValue(Enum.Parse(actions.GetType().GetElementType(), names[a]), a);
+                }
                 var phase = Activator.CreateInstance(phaseType);
                 actionsField.SetValue(phase, actions);
                 phases.SetValue(phase, i);
