@@ -11,11 +11,12 @@ namespace Game.Tests
     {
         // Clips that end (and drive the fight onward); every other placeholder clip loops.
         static readonly string[] OnceClips = ("entrance_body_swing entrance_body_fall entrance_body_end_fall entrance_rope jump_body_prep jump_body jump_body_end tossed_body punched_body punched_body_end "
-            + "defeated_body_start whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
-            + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield").Split(' ');
+            + "defeated_body_start defeated_body whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
+            + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield tossed_body_small punched_body_small punched_body_end_small "
+            + "jump_body_prep_small jump_body_small jump_body_end_small").Split(' ');
         static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
-            + "idle_body slow_down_body grabbed_body pulled_body defeated_body grabbed_body_no_shield pulled_body_no_shield "
-            + "stopped_legs").Split(' ');
+            + "idle_body slow_down_body grabbed_body pulled_body grabbed_body_no_shield pulled_body_no_shield "
+            + "stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small").Split(' ');
 
         /// <summary>The champion's side of a hit, which each champion's own animation controller plays: the
         /// uppercut is asked for when the boss is tossed; the test lands it.</summary>
@@ -105,7 +106,9 @@ namespace Game.Tests
                 go.AddComponent<tk2dSpriteAnimator>().Library = library;
                 go.AddComponent<BlinkBehavior>().enabled = false;
             }
-            Child(root.transform, "shadow").AddComponent<MeshRenderer>();
+            var shadow = Child(root.transform, "shadow");
+            shadow.AddComponent<MeshRenderer>();
+            shadow.AddComponent<tk2dSprite>();
             root.AddComponent<LocalTimeScale>();
             root.AddComponent<ShadowBehavior>();
             root.AddComponent<AdjustZPositionBasedOnYPosition>();
@@ -233,7 +236,7 @@ namespace Game.Tests
             StandIn.Step();
         }
 
-        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn), typeof(LissandraSpawn) };
+        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn), typeof(LissandraSpawn), typeof(AnnieSpawn) };
 
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
@@ -279,6 +282,12 @@ namespace Game.Tests
                 typeof(LissandraClawBehavior), typeof(LissandraFireClawBehavior), typeof(LissandraFreezeGroundBehavior), typeof(LissandraBumpPlayerToMiddleBehavior),
                 typeof(LissandraMoveAroundPlayerBehavior), typeof(LissandraEntranceBehavior), typeof(LissandraCollisionBehavior), typeof(LissandraAnimationController),
                 typeof(LissandraBlinkAndDestroyBehavior), typeof(LissandraBossManager) }).ToArray()),
+            (Enums.BossType.Annie, "annie", new[] { "body", "head", "back arm", "front arm", "front arm/disintegrate charge", "molten shield" }, Grabbable.Concat(new[] {
+                typeof(AnnieTossedBodyMovementBehavior), typeof(AnniePunchedBodyMovementBehavior), typeof(AnnieMoveTowardsPlayerBehavior), typeof(AnnieSummonPorosBehavior),
+                typeof(FollowPlayerBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(AnnieChargeBehavior), typeof(AnnieChargingBehavior),
+                typeof(AnnieChargeDisintegrateBehavior), typeof(AnnieFireDisintegrateBehavior), typeof(AnnieDisintegrateBehavior), typeof(AnnieTibbersBehavior),
+                typeof(AnnieMoltenShieldBehavior), typeof(AnnieMoltenShieldChargeBehavior), typeof(AnnieScreenHopBehavior), typeof(AnnieIncinerateBehavior),
+                typeof(AnnieCollisionBehavior), typeof(AnnieAnimationController), typeof(AnnieBlinkAndDestroyBehavior), typeof(AnnieBossManager) }).ToArray()),
         };
 
         /// <summary>Two phases, each summoning poros (Lissandra's phases also need an attack to cycle through: she
@@ -343,7 +352,7 @@ namespace Game.Tests
                 library = Library(StandIn.Prefab(new GameObject("clips")));
                 foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst", "coinTrail",
                     "deathLotusDagger", "katarinaDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
-                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile", "iceShot", "iceClawNew", "iceClawWarning" })
+                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile", "iceShot", "iceClawNew", "iceClawWarning", "disintegrateShot", "warning" })
                 {
                     Empty(name);
                 }
@@ -359,6 +368,10 @@ namespace Game.Tests
                 Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
                     typeof(MoveToObjectAndAttachAsChildBehavior), typeof(RunAlongTrackBehavior), typeof(RotateAroundTargetBehavior), typeof(PixCollisionBehavior),
                     typeof(PixAnimationController) }).GetComponent<PixPunchedBodyMovementBehavior>().speed = 4f;
+                // Annie's bear.
+                Boss("tibbers", library, new[] { "body" }, new[] { typeof(MoveToPositionRelativeToTargetBehavior), typeof(TibbersGrowingMovementBehavior),
+                    typeof(TibbersTossedBodyMovementBehavior), typeof(TibbersPunchedBodyMovementBehavior), typeof(TibbersChargeAttackBehavior), typeof(TibbersBehavior),
+                    typeof(TibbersCollisionBehavior), typeof(TibbersAnimationController) });
             });
             Assert.NotNull(GameManager.instance);
             Assert.NotNull(ChampionManager.instance.player);
@@ -373,7 +386,7 @@ namespace Game.Tests
                 bosses.nextBoss = boss;
                 int gold = CurrencyManager.instance.currentGold;
                 bosses.SummonBoss(LaneManager.instance.spawns[3]);
-                StandIn.Step();
+                Assert.True(StandIn.RunUntil(() => bosses.currentBossObject != null, 60));
                 Assert.Equal(boss + 1, bosses.nextBoss);
 
                 // The title card starts the fight; the phase's poro summon hands back to the manager, which cycles.
