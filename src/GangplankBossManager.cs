@@ -19,6 +19,7 @@ public class GangplankBossManager : BossAttackManager {
 	private GangplankSummonPorosBehavior summon;
 	private GangplankParrleyBehavior parrley;
 	private GangplankMoveTowardsPlayerBehavior poroMovement;
+	private GangplankCollisionBehavior collision;
 
 	private int currentActionIndex;
 	private Enums.GangplankActions nextAction;
@@ -29,6 +30,7 @@ public class GangplankBossManager : BossAttackManager {
 		summon = GetComponent<GangplankSummonPorosBehavior>();
 		parrley = GetComponent<GangplankParrleyBehavior>();
 		poroMovement = GetComponent<GangplankMoveTowardsPlayerBehavior>();
+		collision = GetComponent<GangplankCollisionBehavior>();
 	}
 
 	void OnEnable () {
@@ -100,6 +102,9 @@ public class GangplankBossManager : BossAttackManager {
 			else {
 				currentTime = timeBeforeNewPhase;
 			}
+
+			// The box a toss switched off is back for the next grab.
+			collision.ReenableBox();
 
 			currentActionIndex++;
 		}

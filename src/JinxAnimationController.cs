@@ -233,6 +233,8 @@ public class JinxAnimationController : BossAnimationController
 			// never cut short by a new action.
 			JinxBossManager.instance.SetNewAction();
 			JinxBossManager.instance.isBeingHit = false;
+			// Her manager turns no box back on, so she can be grabbed again once she has landed.
+			GetComponent<JinxCollisionBehavior>().ReenableBox();
 		}
 	}
 

@@ -22,6 +22,7 @@ public class SingedBossManager : BossAttackManager {
 	private SingedPoisonTrailBehavior poisonTrail;
 	private SingedInsanityPotionBehavior insanityPotion;
 	private SingedMoveTowardsPlayerBehavior poroMovement;
+	private SingedCollisionBehavior collision;
 
 	private int currentActionIndex;
 	private Enums.SingedActions nextAction;
@@ -34,6 +35,7 @@ public class SingedBossManager : BossAttackManager {
 		poisonTrail = GetComponent<SingedPoisonTrailBehavior>();
 		insanityPotion = GetComponent<SingedInsanityPotionBehavior>();
 		poroMovement = GetComponent<SingedMoveTowardsPlayerBehavior>();
+		collision = GetComponent<SingedCollisionBehavior>();
 	}
 
 	void OnEnable () {
@@ -108,6 +110,9 @@ public class SingedBossManager : BossAttackManager {
 			else {
 				currentTime = timeBeforeNewPhase;
 			}
+
+			// The box a toss switched off is back for the next grab.
+			collision.ReenableBox();
 
 			currentActionIndex++;
 		}

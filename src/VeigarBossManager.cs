@@ -18,6 +18,7 @@ public class VeigarBossManager : BossAttackManager {
 	private VeigarSummonPorosBehavior summon;
 	private VeigarPrimordialBurstBehavior primordialBurst;
 	private VeigarMoveTowardsPlayerBehavior poroMovement;
+	private VeigarCollisionBehavior collision;
 
 	private int currentActionIndex;
 	private Enums.VeigarActions nextAction;
@@ -28,6 +29,7 @@ public class VeigarBossManager : BossAttackManager {
 		summon = GetComponent<VeigarSummonPorosBehavior>();
 		primordialBurst = GetComponent<VeigarPrimordialBurstBehavior>();
 		poroMovement = GetComponent<VeigarMoveTowardsPlayerBehavior>();
+		collision = GetComponent<VeigarCollisionBehavior>();
 	}
 
 	void OnEnable () {
@@ -96,6 +98,9 @@ public class VeigarBossManager : BossAttackManager {
 			else {
 				currentTime = timeBeforeNewPhase;
 			}
+
+			// The box a toss switched off is back for the next grab.
+			collision.ReenableBox();
 
 			currentActionIndex++;
 		}

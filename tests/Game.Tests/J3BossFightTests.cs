@@ -6,7 +6,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J3: every boss in story order is summoned, fights through its phases, takes its hits and is defeated.</summary>
+    /// <summary>J3: in one run, each boss in story order is summoned, fights through its phases, takes the hits its health
+    /// allows and is defeated, paying out its gold. Baron Nashor, beaten by punched minions and from inside his belly, is
+    /// not fought here.</summary>
     public class J3BossFightTests
     {
         // Clips that end (and drive the fight onward); every other placeholder clip loops.
@@ -170,7 +172,7 @@ namespace Game.Tests
                 managers.AddComponent<PowerupManager>().enabled = false;
                 managers.AddComponent<ChampionManager>();
                 managers.AddComponent<GameManager>().gameTimeScale = 1f;
-                var controls = managers.AddComponent<ControlsManager>();
+                managers.AddComponent<ControlsManager>();
                 var web = Child(Child(managers.transform, "control scheme pressing hemispheres: left panel").transform, "web panels").transform;
                 Child(Child(web, "upper left panel").transform, "upper left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
                 Child(Child(web, "lower left panel").transform, "lower left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
@@ -240,16 +242,35 @@ namespace Game.Tests
 
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
-        /// <summary>Each boss in story order: its pool, its sprite parts and the components of its prefab.</summary>
+        /// <summary>The bosses in story order up to Baron Nashor: pool, sprite parts and the components of the prefab.</summary>
         static readonly (Enums.BossType, string, string[], Type[])[] Bosses = {
             (Enums.BossType.Singed, "singed", new[] { "body", "legs", "back arm", "front arm", "shield", "shield/particles", "poison trail" }, Grabbable.Concat(new[] {
                 typeof(SingedTossedBodyMovementBehavior), typeof(SingedPunchedBodyMovementBehavior), typeof(SingedMoveTowardsPlayerBehavior), typeof(SingedFlingBehavior),
                 typeof(SingedChargeFlingBehavior), typeof(SingedFireFlingBehavior), typeof(SingedPoisonTrailBehavior), typeof(SingedInsanityPotionBehavior),
                 typeof(SingedCollisionBehavior), typeof(SingedAnimationController), typeof(SingedBlinkAndDestroyBehavior), typeof(SingedBossManager) }).ToArray()),
+            (Enums.BossType.Jinx, "jinx", new[] { "body" }, Grabbable.Concat(new[] { typeof(JinxTossedBodyMovementBehavior), typeof(JinxPunchedBodyMovementBehavior),
+                typeof(JinxMoveTowardsPlayerBehavior), typeof(JinxMoveIntoGrabbableRangeBehavior), typeof(JinxSummonPorosBehavior), typeof(FollowPlayerBehavior),
+                typeof(JinxChargeGunBehavior), typeof(JinxFireMissileBehavior), typeof(JinxShootingBehavior), typeof(JinxTossChomperBehavior), typeof(JinxEntranceBehavior),
+                typeof(JinxCollisionBehavior), typeof(JinxAnimationController), typeof(JinxBlinkAndDestroyBehavior), typeof(JinxBossManager) }).ToArray()),
+            (Enums.BossType.Lulu, "lulu", new[] { "body", "petals" }, Grabbable.Concat(new[] { typeof(LuluTossedBodyMovementBehavior), typeof(LuluPunchedBodyMovementBehavior),
+                typeof(LuluMoveTowardsPlayerBehavior), typeof(LuluSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(LuluChargeWhimsyShotBehavior),
+                typeof(LuluFireWhimsyShotBehavior), typeof(LuluWhimsyShootingBehavior), typeof(LuluShieldPorosBehavior), typeof(LuluSlowBlitzBehavior),
+                typeof(LuluCollisionBehavior), typeof(LuluAnimationController), typeof(LuluBlinkAndDestroyBehavior), typeof(LuluBossManager) }).ToArray()),
+            (Enums.BossType.Lissandra, "lissandra", new[] { "body" }, Grabbable.Concat(new[] { typeof(LissandraTossedBodyMovementBehavior),
+                typeof(LissandraPunchedBodyMovementBehavior), typeof(LissandraMoveTowardsPlayerBehavior), typeof(LissandraSummonPorosBehavior), typeof(FollowPlayerBehavior),
+                typeof(MoveToPositionRelativeToTargetBehavior), typeof(LissandraChargeIceShotBehavior), typeof(LissandraFireIceShotBehavior), typeof(LissandraShootingBehavior),
+                typeof(LissandraClawBehavior), typeof(LissandraFireClawBehavior), typeof(LissandraFreezeGroundBehavior), typeof(LissandraBumpPlayerToMiddleBehavior),
+                typeof(LissandraMoveAroundPlayerBehavior), typeof(LissandraEntranceBehavior), typeof(LissandraCollisionBehavior), typeof(LissandraAnimationController),
+                typeof(LissandraBlinkAndDestroyBehavior), typeof(LissandraBossManager) }).ToArray()),
             (Enums.BossType.Veigar, "veigar", new[] { "body" }, Grabbable.Concat(new[] { typeof(VeigarTossedBodyMovementBehavior), typeof(VeigarPunchedBodyMovementBehavior),
                 typeof(VeigarMoveTowardsPlayerBehavior), typeof(VeigarSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VeigarChargePrimordialBurstBehavior),
                 typeof(VeigarFirePrimordialBurstBehavior), typeof(VeigarPrimordialBurstBehavior), typeof(VeigarCollisionBehavior),
                 typeof(VeigarAnimationController), typeof(VeigarBlinkAndDestroyBehavior), typeof(VeigarBossManager) }).ToArray()),
+            (Enums.BossType.Gangplank, "gangplank", new[] { "body", "head", "legs", "front arm", "back arm", "rope", "front arm/parrley burst" }, Grabbable.Concat(new[] {
+                typeof(GangplankTossedBodyMovementBehavior), typeof(GangplankPunchedBodyMovementBehavior), typeof(GangplankMoveTowardsPlayerBehavior),
+                typeof(GangplankSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(GangplankChargeParrleyBehavior), typeof(GangplankFireParrleyBehavior),
+                typeof(GangplankParrleyBehavior), typeof(GangplankCollisionBehavior), typeof(GangplankAnimationController), typeof(GangplankBlinkAndDestroyBehavior),
+                typeof(GangplankBossManager) }).ToArray()),
             (Enums.BossType.Twitch, "twitch", new[] { "body" }, Grabbable.Concat(new[] { typeof(TwitchTossedBodyMovementBehavior), typeof(TwitchPunchedBodyMovementBehavior),
                 typeof(TwitchMoveTowardsPlayerBehavior), typeof(TwitchSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(TwitchAmbushBehavior),
                 typeof(TwitchInvisibilityBehavior), typeof(TwitchSpawnManholeAndAttackBehavior), typeof(TwitchManholeAttackBehavior), typeof(TwitchMoveToUpperPipeBehavior),
@@ -259,35 +280,16 @@ namespace Game.Tests
                 typeof(VelKozMoveTowardsPlayerBehavior), typeof(VelKozSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VelKozPlasmaFissionBehavior),
                 typeof(VelKozChargePlasmaFissionBehavior), typeof(VelKozFirePlasmaFissionBehavior), typeof(VelKozVoidRiftBehavior), typeof(VelKozLifeformDisintegrationRayBehavior),
                 typeof(VelKozCollisionBehavior), typeof(VelKozAnimationController), typeof(VelKozBlinkAndDestroyBehavior), typeof(VelKozBossManager) }).ToArray()),
-            (Enums.BossType.Katarina, "katarina", new[] { "body" }, Grabbable.Concat(new[] { typeof(KatarinaTossedBodyMovementBehavior), typeof(KatarinaPunchedBodyMovementBehavior),
-                typeof(KatarinaMoveTowardsPlayerBehavior), typeof(KatarinaSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(KatarinaDaggerTossBehavior),
-                typeof(KatarinaDeathLotusBehavior), typeof(KatarinaShunpoBehavior), typeof(KatarinaCollisionBehavior), typeof(KatarinaAnimationController),
-                typeof(KatarinaBlinkAndDestroyBehavior), typeof(KatarinaBossManager) }).ToArray()),
-            (Enums.BossType.Lulu, "lulu", new[] { "body", "petals" }, Grabbable.Concat(new[] { typeof(LuluTossedBodyMovementBehavior), typeof(LuluPunchedBodyMovementBehavior),
-                typeof(LuluMoveTowardsPlayerBehavior), typeof(LuluSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(LuluChargeWhimsyShotBehavior),
-                typeof(LuluFireWhimsyShotBehavior), typeof(LuluWhimsyShootingBehavior), typeof(LuluShieldPorosBehavior), typeof(LuluSlowBlitzBehavior),
-                typeof(LuluCollisionBehavior), typeof(LuluAnimationController), typeof(LuluBlinkAndDestroyBehavior), typeof(LuluBossManager) }).ToArray()),
-            (Enums.BossType.Gangplank, "gangplank", new[] { "body", "head", "legs", "front arm", "back arm", "rope", "front arm/parrley burst" }, Grabbable.Concat(new[] {
-                typeof(GangplankTossedBodyMovementBehavior), typeof(GangplankPunchedBodyMovementBehavior), typeof(GangplankMoveTowardsPlayerBehavior),
-                typeof(GangplankSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(GangplankChargeParrleyBehavior), typeof(GangplankFireParrleyBehavior),
-                typeof(GangplankParrleyBehavior), typeof(GangplankCollisionBehavior), typeof(GangplankAnimationController), typeof(GangplankBlinkAndDestroyBehavior),
-                typeof(GangplankBossManager) }).ToArray()),
-            (Enums.BossType.Jinx, "jinx", new[] { "body" }, Grabbable.Concat(new[] { typeof(JinxTossedBodyMovementBehavior), typeof(JinxPunchedBodyMovementBehavior),
-                typeof(JinxMoveTowardsPlayerBehavior), typeof(JinxMoveIntoGrabbableRangeBehavior), typeof(JinxSummonPorosBehavior), typeof(FollowPlayerBehavior),
-                typeof(JinxChargeGunBehavior), typeof(JinxFireMissileBehavior), typeof(JinxShootingBehavior), typeof(JinxTossChomperBehavior), typeof(JinxEntranceBehavior),
-                typeof(JinxCollisionBehavior), typeof(JinxAnimationController), typeof(JinxBlinkAndDestroyBehavior), typeof(JinxBossManager) }).ToArray()),
-            (Enums.BossType.Lissandra, "lissandra", new[] { "body" }, Grabbable.Concat(new[] { typeof(LissandraTossedBodyMovementBehavior),
-                typeof(LissandraPunchedBodyMovementBehavior), typeof(LissandraMoveTowardsPlayerBehavior), typeof(LissandraSummonPorosBehavior), typeof(FollowPlayerBehavior),
-                typeof(MoveToPositionRelativeToTargetBehavior), typeof(LissandraChargeIceShotBehavior), typeof(LissandraFireIceShotBehavior), typeof(LissandraShootingBehavior),
-                typeof(LissandraClawBehavior), typeof(LissandraFireClawBehavior), typeof(LissandraFreezeGroundBehavior), typeof(LissandraBumpPlayerToMiddleBehavior),
-                typeof(LissandraMoveAroundPlayerBehavior), typeof(LissandraEntranceBehavior), typeof(LissandraCollisionBehavior), typeof(LissandraAnimationController),
-                typeof(LissandraBlinkAndDestroyBehavior), typeof(LissandraBossManager) }).ToArray()),
             (Enums.BossType.Annie, "annie", new[] { "body", "head", "back arm", "front arm", "front arm/disintegrate charge", "molten shield" }, Grabbable.Concat(new[] {
                 typeof(AnnieTossedBodyMovementBehavior), typeof(AnniePunchedBodyMovementBehavior), typeof(AnnieMoveTowardsPlayerBehavior), typeof(AnnieSummonPorosBehavior),
                 typeof(FollowPlayerBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(AnnieChargeBehavior), typeof(AnnieChargingBehavior),
                 typeof(AnnieChargeDisintegrateBehavior), typeof(AnnieFireDisintegrateBehavior), typeof(AnnieDisintegrateBehavior), typeof(AnnieTibbersBehavior),
                 typeof(AnnieMoltenShieldBehavior), typeof(AnnieMoltenShieldChargeBehavior), typeof(AnnieScreenHopBehavior), typeof(AnnieIncinerateBehavior),
                 typeof(AnnieCollisionBehavior), typeof(AnnieAnimationController), typeof(AnnieBlinkAndDestroyBehavior), typeof(AnnieBossManager) }).ToArray()),
+            (Enums.BossType.Katarina, "katarina", new[] { "body" }, Grabbable.Concat(new[] { typeof(KatarinaTossedBodyMovementBehavior), typeof(KatarinaPunchedBodyMovementBehavior),
+                typeof(KatarinaMoveTowardsPlayerBehavior), typeof(KatarinaSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(KatarinaDaggerTossBehavior),
+                typeof(KatarinaDeathLotusBehavior), typeof(KatarinaShunpoBehavior), typeof(KatarinaCollisionBehavior), typeof(KatarinaAnimationController),
+                typeof(KatarinaBlinkAndDestroyBehavior), typeof(KatarinaBossManager) }).ToArray()),
         };
 
         /// <summary>Two phases, each summoning poros (Lissandra's phases also need an attack to cycle through: she
@@ -346,7 +348,6 @@ namespace Game.Tests
             StandIn.persistentDataPath = System.IO.Directory.CreateTempSubdirectory().FullName;
             StandIn.Reset();
             tk2dSpriteAnimation library = null;
-            Type[] grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
             LoadGameScreen(() =>
             {
                 library = Library(StandIn.Prefab(new GameObject("clips")));
@@ -381,9 +382,11 @@ namespace Game.Tests
             hitBox.isTrigger = true;
             hitBox.transform.position = new Vector3(0, 100, 0);
             GrabCollisionBehavior grab = ChampionManager.instance.playerTransform.Find("grab").GetComponent<GrabCollisionBehavior>();
+            var champion = (Champion)PlayerAnimationController.instance;
+            int kills = 0;
             foreach (Enums.BossType boss in Bosses.Select(spec => spec.Item1))
             {
-                bosses.nextBoss = boss;
+                Assert.Equal(boss, bosses.nextBoss);
                 int gold = CurrencyManager.instance.currentGold;
                 bosses.SummonBoss(LaneManager.instance.spawns[3]);
                 Assert.True(StandIn.RunUntil(() => bosses.currentBossObject != null, 60));
@@ -405,9 +408,11 @@ namespace Game.Tests
                     Assert.True(bosses.bossIsBeingHit);
                     target.GetComponent<BossCollisionBehavior>().SqueezeSelf();
                     target.GetComponent<BossCollisionBehavior>().PullSelf();
+                    int uppercuts = champion.uppercuts;
                     hitBox.transform.position = target.transform.position;
                     StandIn.Run(2);
                     hitBox.transform.position = new Vector3(0, 100, 0);
+                    Assert.True(champion.uppercuts > uppercuts);
                     if (boss != Enums.BossType.Lulu)
                     {
                         bosses.currentAnimationController.PlayPunchedAnimation();
@@ -420,12 +425,14 @@ namespace Game.Tests
                         Assert.Equal(manager.maxHealth - health + 1, manager.currentPhase);
                     }
                 }
-                // The defeat pays the boss's gold, the streak bonus and the first-defeat bonus.
+                // The defeat counts the kill and pays the boss's gold, the streak bonus and the first-defeat bonus.
+                Assert.Equal(++kills, bosses.numBossesDefeatedThisGame);
                 Assert.True(StandIn.RunUntil(() => CurrencyManager.instance.currentGold > gold, 1200));
-                Assert.Equal(1000 + bosses.CalculateStreakBonusForBossesDefeated(bosses.numBossesDefeatedThisGame) + 3000 + 1000 * ((int)boss - 1),
+                Assert.Equal(1000 + bosses.CalculateStreakBonusForBossesDefeated(kills) + 3000 + 1000 * ((int)boss - 1),
                     CurrencyManager.instance.currentGold - gold);
                 Assert.Equal(Enums.BossType.None, bosses.currentBoss);
             }
+            Assert.Equal(Enums.BossType.BaronNashor, bosses.nextBoss);
         }
     }
 }
