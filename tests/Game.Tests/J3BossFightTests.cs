@@ -1,0 +1,438 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J3: in one run, each boss in story order is summoned, fights through its phases, takes the hits its health
+    /// allows and is defeated, paying out its gold. Baron Nashor, beaten by punched minions and from inside his belly, is
+    /// not fought here.</summary>
+    public class J3BossFightTests
+    {
+        // Clips that end (and drive the fight onward); every other placeholder clip loops.
+        static readonly string[] OnceClips = ("entrance_body_swing entrance_body_fall entrance_body_end_fall entrance_rope jump_body_prep jump_body jump_body_end tossed_body punched_body punched_body_end "
+            + "defeated_body_start defeated_body whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
+            + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield tossed_body_small punched_body_small punched_body_end_small "
+            + "jump_body_prep_small jump_body_small jump_body_end_small").Split(' ');
+        static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
+            + "idle_body slow_down_body grabbed_body pulled_body grabbed_body_no_shield pulled_body_no_shield "
+            + "stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small").Split(' ');
+
+        /// <summary>The champion's side of a hit, which each champion's own animation controller plays: the
+        /// uppercut is asked for when the boss is tossed; the test lands it.</summary>
+        class Champion : PlayerAnimationController
+        {
+            public int uppercuts;
+            public override void PlayBossUppercutAnimation(List<GameObject> objs = null) { uppercuts++; }
+            public override void ResumeAllAnimations() { }
+            public override float ShadowY(bool getLocal = false) { return 0f; }
+            public override void PlayPixSlowDownSequence(bool enabled) { }
+        }
+
+        /// <summary>The champion prefab: the grab with its hit logic, the arm and chain it hangs from.</summary>
+        static void Player()
+        {
+            var player = new GameObject("blitzcrank");
+            player.AddComponent<FollowTargetScript>();
+            player.AddComponent<Champion>();
+            player.AddComponent<StunnedBehavior>().enabled = false;
+            player.AddComponent<BoundedMovement>();
+            player.AddComponent<PlayerMovementBehavior>().enabled = false;
+            player.AddComponent<MoveToLaneBehavior>().enabled = false;
+            player.AddComponent<FireBehavior>().enabled = false;
+            player.AddComponent<WhimsyTransformBehavior>().enabled = false;
+            var sprites = Child(player.transform, "sprites").transform;
+            Child(Child(sprites, "right arm").transform, "grab position");
+            var grab = Child(player.transform, "grab");
+            var grabSprite = Child(grab.transform, "sprite");
+            grabSprite.AddComponent<MeshRenderer>();
+            grabSprite.AddComponent<tk2dSprite>();
+            Child(grabSprite.transform, "anchor point");
+            var chain = Child(sprites, "chain");
+            chain.AddComponent<MeshRenderer>();
+            chain.AddComponent<tk2dTiledSprite>();
+            chain.AddComponent<GrabChainScaleBehavior>().enabled = false;
+            grab.AddComponent<GrabExpandBehavior>().enabled = false;
+            grab.AddComponent<GrabRetractBehavior>().enabled = false;
+            grab.AddComponent<GrabCollisionBehavior>();
+            StandIn.RegisterPrefab("blitzcrank", StandIn.Prefab(player));
+        }
+
+        /// <summary>Placeholder tk2d clips: a name, 20 fps, 4 frames, looping or once.</summary>
+        static tk2dSpriteAnimation Library(GameObject owner)
+        {
+            var library = owner.AddComponent<tk2dSpriteAnimation>();
+            library.clips = OnceClips.Select(n => Clip(n, tk2dSpriteAnimationClip.WrapMode.Once))
+                .Concat(LoopClips.Select(n => Clip(n, tk2dSpriteAnimationClip.WrapMode.Loop))).ToArray();
+            return library;
+        }
+
+        static tk2dSpriteAnimationClip Clip(string name, tk2dSpriteAnimationClip.WrapMode wrap)
+        {
+            return new tk2dSpriteAnimationClip { name = name, fps = 20, wrapMode = wrap,
+                frames = Enumerable.Range(0, 4).Select(i => new tk2dSpriteAnimationFrame()).ToArray() };
+        }
+
+        static GameObject Child(Transform parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.parent = parent;
+            return go;
+        }
+
+        /// <summary>A boss prefab: sprite parts under "sprites", a shadow, a hit box and the boss's components.</summary>
+        static GameObject Boss(string name, tk2dSpriteAnimation library, string[] parts, params Type[] components)
+        {
+            var root = new GameObject(name);
+            var box = root.AddComponent<BoxCollider>();
+            box.size = Vector3.one;
+            box.isTrigger = true;
+            var sprites = Child(root.transform, "sprites").transform;
+            foreach (string part in parts)
+            {
+                var go = Child(part.Contains("/") ? sprites.Find(part.Substring(0, part.LastIndexOf('/'))) : sprites, part.Substring(part.LastIndexOf('/') + 1));
+                if (part.EndsWith("particles") || part.EndsWith("trail") || part == "petals")
+                {
+                    go.AddComponent<ParticleSystem>();
+                    continue;
+                }
+                if (part == "shield")
+                {
+                    go.AddComponent<BoxCollider>();
+                    go.AddComponent<SingedShieldCollisionBehavior>().enabled = false;
+                }
+                go.AddComponent<MeshRenderer>();
+                go.AddComponent<tk2dSprite>();
+                go.AddComponent<tk2dSpriteAnimator>().Library = library;
+                go.AddComponent<BlinkBehavior>().enabled = false;
+            }
+            var shadow = Child(root.transform, "shadow");
+            shadow.AddComponent<MeshRenderer>();
+            shadow.AddComponent<tk2dSprite>();
+            root.AddComponent<LocalTimeScale>();
+            root.AddComponent<ShadowBehavior>();
+            root.AddComponent<AdjustZPositionBasedOnYPosition>();
+            // As on the prefabs, the actions wait switched off until the boss's scripts turn them on.
+            foreach (Type t in components)
+            {
+                var c = (Behaviour)root.AddComponent(t);
+                // Gangplank's spawner leaves his controller on: it plays his rope entrance as he appears.
+                c.enabled = typeof(BossCollisionBehavior).IsAssignableFrom(t) || t == typeof(GangplankAnimationController);
+                // Placeholder inspector values: flat movement curves, half-second timings.
+                foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
+                {
+                    f.SetValue(c, new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0)));
+                }
+                foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(float) && f.Name.StartsWith("time") || f.Name == "verticalMovementDuration"))
+                {
+                    f.SetValue(c, 0.5f);
+                }
+            }
+            MoveToLaneBehavior moveToLane = root.GetComponent<MoveToLaneBehavior>();
+            if (moveToLane != null)
+            {
+                moveToLane.isBoss = true;
+            }
+            StandIn.RegisterPrefab(name, StandIn.Prefab(root));
+            return root;
+        }
+
+        /// <summary>The game screen as the managers meet it: universal managers that survive the load, the scene's
+        /// camera, player and UI anchors, then Application.LoadLevel(game screen) so that each manager initialises.</summary>
+        static void LoadGameScreen(Action prefabs)
+        {
+            // A run already under way: the screen manager knows it came from the setup screen.
+            StandIn.Build(() => new GameObject("_ScreenManager").AddComponent<ScreenManager>());
+            ScreenManager.instance.previousLevelIndex = 2;
+            ScreenManager.instance.currentLevelIndex = 4;
+            StandIn.Build(() =>
+            {
+                var managers = new GameObject("_UniversalManagers");
+                var constants = managers.AddComponent<Constants>();
+                foreach (var f in typeof(Constants).GetFields().Where(f => f.Name.EndsWith("_GOLD") && f.FieldType == typeof(int)))
+                {
+                    f.SetValue(constants, 1000);
+                }
+                managers.AddComponent<SoftPauseScript>();
+                managers.AddComponent<EventManager>();
+                managers.AddComponent<PrefabManager>();
+                managers.AddComponent<BPRSoundManager>();
+                managers.AddComponent<SaveDataManager>();
+                managers.AddComponent<CurrencyManager>();
+                var speed = managers.AddComponent<SpeedManager>();
+                speed.summonersRiftSpeedCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+                speed.summonersRiftRowsToReachMaxSpeed = 10;
+                managers.AddComponent<BackgroundManager>();
+                managers.AddComponent<BossManager>().nextBoss = Enums.BossType.Singed;
+                managers.AddComponent<TimeManager>();
+                managers.AddComponent<UpgradeManager>();
+                managers.AddComponent<StatisticsManager>();
+                managers.AddComponent<PowerupManager>().enabled = false;
+                managers.AddComponent<ChampionManager>();
+                managers.AddComponent<GameManager>().gameTimeScale = 1f;
+                managers.AddComponent<ControlsManager>();
+                var web = Child(Child(managers.transform, "control scheme pressing hemispheres: left panel").transform, "web panels").transform;
+                Child(Child(web, "upper left panel").transform, "upper left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
+                Child(Child(web, "lower left panel").transform, "lower left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
+                var arrows = Child(managers.transform, "control arrows");
+                foreach (string arrow in new[] { "up arrow", "down arrow" })
+                {
+                    var go = Child(arrows.transform, arrow);
+                    go.AddComponent<UISprite>();
+                    go.AddComponent<TweenAlpha>();
+                }
+                arrows.AddComponent<ControlArrowManager>().enabled = false;
+                managers.AddComponent<BossDefeatEffectManager>().enabled = false;
+                UnityEngine.Object.DontDestroyOnLoad(managers);
+                prefabs();
+            });
+            StandIn.RegisterScene(4, () =>
+            {
+                var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+                cam.AddComponent<Camera>().orthographic = true;
+                new GameObject("camera target").AddComponent<LocalTimeScale>().factor = 1f;
+                var cameras = new GameObject("cameras").AddComponent<CameraManager>();
+                cameras.main = cam.GetComponent<Camera>();
+                cameras.cameraTarget = GameObject.Find("camera target").transform;
+                cam.AddComponent<ShakeForTimeBehavior>().enabled = false;
+                cam.AddComponent<MoveToPositionRelativeToTargetBehavior>().enabled = false;
+                cameras.uiCamera = new GameObject("UI Camera").AddComponent<Camera>();
+                cameras.anchor = new GameObject("UI anchor");
+                cameras.anchor.AddComponent<ShakeForTimeBehavior>().enabled = false;
+                cameras.goldMagnetAnchor = cameras.anchor.transform;
+                new GameObject("Boss Title Card Panel");
+                var titleCard = new GameObject("bossTitleCard");
+                foreach (string piece in new[] { "piece 1", "piece 2", "flavor", "flourish" })
+                {
+                    var go = Child(titleCard.transform, piece);
+                    go.AddComponent<TweenPosition>().enabled = false;
+                    go.AddComponent<MeshRenderer>();
+                    go.AddComponent<tk2dSprite>();
+                    go.AddComponent<tk2dSpriteAnimator>();
+                    go.AddComponent<UILabel>();
+                    go.AddComponent<FadeInOrOutSpriteBehavior>().enabled = false;
+                }
+                Child(titleCard.transform, "flash").AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
+                titleCard.AddComponent<BossTitleCardBehavior>().enabled = false;
+                new GameObject("level title card unit");
+                new GameObject("You Have Slain Panel");
+                new GameObject("game screen camera").AddComponent<GameScreenCameraAspectRatioBehavior>();
+                var lanes = new GameObject("lanes").AddComponent<LaneManager>();
+                lanes.summonBoss = true;
+                lanes.lanes = Enumerable.Range(0, 6).Select(i => new GameObject("Lane " + i)).ToArray();
+                foreach (GameObject lane in lanes.lanes)
+                {
+                    lane.transform.position = new Vector3(0, 0.5f - 0.25f * (lane.name[5] - '0'), 0);
+                }
+                lanes.spawns = lanes.lanes.Select(l => l.AddComponent<SpawnManager>()).ToArray();
+                foreach (Type spawner in Spawners)
+                {
+                    ((Behaviour)lanes.lanes[3].AddComponent(spawner)).enabled = false;
+                }
+                lanes.lanes[1].AddComponent<UnderConstructionSignSpawn>().enabled = false;
+            });
+            AchievementsManager.LoadAchievements();
+            Application.LoadLevel(4);
+            StandIn.Step();
+        }
+
+        static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn), typeof(LissandraSpawn), typeof(AnnieSpawn) };
+
+        static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
+
+        /// <summary>The bosses in story order up to Baron Nashor: pool, sprite parts and the components of the prefab.</summary>
+        static readonly (Enums.BossType, string, string[], Type[])[] Bosses = {
+            (Enums.BossType.Singed, "singed", new[] { "body", "legs", "back arm", "front arm", "shield", "shield/particles", "poison trail" }, Grabbable.Concat(new[] {
+                typeof(SingedTossedBodyMovementBehavior), typeof(SingedPunchedBodyMovementBehavior), typeof(SingedMoveTowardsPlayerBehavior), typeof(SingedFlingBehavior),
+                typeof(SingedChargeFlingBehavior), typeof(SingedFireFlingBehavior), typeof(SingedPoisonTrailBehavior), typeof(SingedInsanityPotionBehavior),
+                typeof(SingedCollisionBehavior), typeof(SingedAnimationController), typeof(SingedBlinkAndDestroyBehavior), typeof(SingedBossManager) }).ToArray()),
+            (Enums.BossType.Jinx, "jinx", new[] { "body" }, Grabbable.Concat(new[] { typeof(JinxTossedBodyMovementBehavior), typeof(JinxPunchedBodyMovementBehavior),
+                typeof(JinxMoveTowardsPlayerBehavior), typeof(JinxMoveIntoGrabbableRangeBehavior), typeof(JinxSummonPorosBehavior), typeof(FollowPlayerBehavior),
+                typeof(JinxChargeGunBehavior), typeof(JinxFireMissileBehavior), typeof(JinxShootingBehavior), typeof(JinxTossChomperBehavior), typeof(JinxEntranceBehavior),
+                typeof(JinxCollisionBehavior), typeof(JinxAnimationController), typeof(JinxBlinkAndDestroyBehavior), typeof(JinxBossManager) }).ToArray()),
+            (Enums.BossType.Lulu, "lulu", new[] { "body", "petals" }, Grabbable.Concat(new[] { typeof(LuluTossedBodyMovementBehavior), typeof(LuluPunchedBodyMovementBehavior),
+                typeof(LuluMoveTowardsPlayerBehavior), typeof(LuluSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(LuluChargeWhimsyShotBehavior),
+                typeof(LuluFireWhimsyShotBehavior), typeof(LuluWhimsyShootingBehavior), typeof(LuluShieldPorosBehavior), typeof(LuluSlowBlitzBehavior),
+                typeof(LuluCollisionBehavior), typeof(LuluAnimationController), typeof(LuluBlinkAndDestroyBehavior), typeof(LuluBossManager) }).ToArray()),
+            (Enums.BossType.Lissandra, "lissandra", new[] { "body" }, Grabbable.Concat(new[] { typeof(LissandraTossedBodyMovementBehavior),
+                typeof(LissandraPunchedBodyMovementBehavior), typeof(LissandraMoveTowardsPlayerBehavior), typeof(LissandraSummonPorosBehavior), typeof(FollowPlayerBehavior),
+                typeof(MoveToPositionRelativeToTargetBehavior), typeof(LissandraChargeIceShotBehavior), typeof(LissandraFireIceShotBehavior), typeof(LissandraShootingBehavior),
+                typeof(LissandraClawBehavior), typeof(LissandraFireClawBehavior), typeof(LissandraFreezeGroundBehavior), typeof(LissandraBumpPlayerToMiddleBehavior),
+                typeof(LissandraMoveAroundPlayerBehavior), typeof(LissandraEntranceBehavior), typeof(LissandraCollisionBehavior), typeof(LissandraAnimationController),
+                typeof(LissandraBlinkAndDestroyBehavior), typeof(LissandraBossManager) }).ToArray()),
+            (Enums.BossType.Veigar, "veigar", new[] { "body" }, Grabbable.Concat(new[] { typeof(VeigarTossedBodyMovementBehavior), typeof(VeigarPunchedBodyMovementBehavior),
+                typeof(VeigarMoveTowardsPlayerBehavior), typeof(VeigarSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VeigarChargePrimordialBurstBehavior),
+                typeof(VeigarFirePrimordialBurstBehavior), typeof(VeigarPrimordialBurstBehavior), typeof(VeigarCollisionBehavior),
+                typeof(VeigarAnimationController), typeof(VeigarBlinkAndDestroyBehavior), typeof(VeigarBossManager) }).ToArray()),
+            (Enums.BossType.Gangplank, "gangplank", new[] { "body", "head", "legs", "front arm", "back arm", "rope", "front arm/parrley burst" }, Grabbable.Concat(new[] {
+                typeof(GangplankTossedBodyMovementBehavior), typeof(GangplankPunchedBodyMovementBehavior), typeof(GangplankMoveTowardsPlayerBehavior),
+                typeof(GangplankSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(GangplankChargeParrleyBehavior), typeof(GangplankFireParrleyBehavior),
+                typeof(GangplankParrleyBehavior), typeof(GangplankCollisionBehavior), typeof(GangplankAnimationController), typeof(GangplankBlinkAndDestroyBehavior),
+                typeof(GangplankBossManager) }).ToArray()),
+            (Enums.BossType.Twitch, "twitch", new[] { "body" }, Grabbable.Concat(new[] { typeof(TwitchTossedBodyMovementBehavior), typeof(TwitchPunchedBodyMovementBehavior),
+                typeof(TwitchMoveTowardsPlayerBehavior), typeof(TwitchSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(TwitchAmbushBehavior),
+                typeof(TwitchInvisibilityBehavior), typeof(TwitchSpawnManholeAndAttackBehavior), typeof(TwitchManholeAttackBehavior), typeof(TwitchMoveToUpperPipeBehavior),
+                typeof(TwitchRatTaTatTatBehavior), typeof(TwitchVenomCaskBehavior), typeof(TwitchCollisionBehavior), typeof(TwitchAnimationController),
+                typeof(TwitchBlinkAndDestroyBehavior), typeof(TwitchBossManager) }).ToArray()),
+            (Enums.BossType.VelKoz, "velkoz", new[] { "body" }, Grabbable.Concat(new[] { typeof(VelKozTossedBodyMovementBehavior), typeof(VelKozPunchedBodyMovementBehavior),
+                typeof(VelKozMoveTowardsPlayerBehavior), typeof(VelKozSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VelKozPlasmaFissionBehavior),
+                typeof(VelKozChargePlasmaFissionBehavior), typeof(VelKozFirePlasmaFissionBehavior), typeof(VelKozVoidRiftBehavior), typeof(VelKozLifeformDisintegrationRayBehavior),
+                typeof(VelKozCollisionBehavior), typeof(VelKozAnimationController), typeof(VelKozBlinkAndDestroyBehavior), typeof(VelKozBossManager) }).ToArray()),
+            (Enums.BossType.Annie, "annie", new[] { "body", "head", "back arm", "front arm", "front arm/disintegrate charge", "molten shield" }, Grabbable.Concat(new[] {
+                typeof(AnnieTossedBodyMovementBehavior), typeof(AnniePunchedBodyMovementBehavior), typeof(AnnieMoveTowardsPlayerBehavior), typeof(AnnieSummonPorosBehavior),
+                typeof(FollowPlayerBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(AnnieChargeBehavior), typeof(AnnieChargingBehavior),
+                typeof(AnnieChargeDisintegrateBehavior), typeof(AnnieFireDisintegrateBehavior), typeof(AnnieDisintegrateBehavior), typeof(AnnieTibbersBehavior),
+                typeof(AnnieMoltenShieldBehavior), typeof(AnnieMoltenShieldChargeBehavior), typeof(AnnieScreenHopBehavior), typeof(AnnieIncinerateBehavior),
+                typeof(AnnieCollisionBehavior), typeof(AnnieAnimationController), typeof(AnnieBlinkAndDestroyBehavior), typeof(AnnieBossManager) }).ToArray()),
+            (Enums.BossType.Katarina, "katarina", new[] { "body" }, Grabbable.Concat(new[] { typeof(KatarinaTossedBodyMovementBehavior), typeof(KatarinaPunchedBodyMovementBehavior),
+                typeof(KatarinaMoveTowardsPlayerBehavior), typeof(KatarinaSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(KatarinaDaggerTossBehavior),
+                typeof(KatarinaDeathLotusBehavior), typeof(KatarinaShunpoBehavior), typeof(KatarinaCollisionBehavior), typeof(KatarinaAnimationController),
+                typeof(KatarinaBlinkAndDestroyBehavior), typeof(KatarinaBossManager) }).ToArray()),
+        };
+
+        /// <summary>Two phases, each summoning poros (Lissandra's phases also need an attack to cycle through: she
+        /// circles the player); the health allows two hits.</summary>
+        static void Phases(GameObject prefab)
+        {
+            BossAttackManager manager = prefab.GetComponent<BossAttackManager>();
+            manager.maxHealth = 2;
+            var phasesField = manager.GetType().GetField("phases");
+            Type phaseType = phasesField.FieldType.GetElementType();
+            var actionsField = phaseType.GetField("actions");
+            var phases = Array.CreateInstance(phaseType, 2);
+            for (int i = 0; i < 2; i++)
+            {
+                string[] names = manager is LissandraBossManager ? new[] { "SummonPoros", "MoveAroundBlitz" } : new[] { "SummonPoros" };
+                var actions = Array.CreateInstance(actionsField.FieldType.GetElementType(), names.Length);
+                for (int a = 0; a < names.Length; a++)
+                {
+                    actions.SetValue(Enum.Parse(actions.GetType().GetElementType(), names[a]), a);
+                }
+                var phase = Activator.CreateInstance(phaseType);
+                actionsField.SetValue(phase, actions);
+                phases.SetValue(phase, i);
+            }
+            phasesField.SetValue(manager, phases);
+            var grabRange = manager.GetType().GetField("numPorosToGrabPerPhase");
+            if (grabRange != null)
+            {
+                grabRange.SetValue(manager, new[] { 1, 1 });
+            }
+        }
+
+        /// <summary>The "you have slain" banner of the defeat effect.</summary>
+        static void SlainBanner()
+        {
+            var banner = new GameObject("youHaveSlain");
+            banner.AddComponent<TweenScale>();
+            Child(banner.transform, "champion portrait").AddComponent<UISprite>();
+            Child(banner.transform, "boss portrait").AddComponent<UISprite>();
+            var text = Child(banner.transform, "text");
+            text.AddComponent<UILabel>();
+            text.AddComponent<FadeInOrOutTextBehavior>().enabled = false;
+            StandIn.RegisterPrefab("youHaveSlain", StandIn.Prefab(banner));
+        }
+
+        static GameObject Empty(string name)
+        {
+            var go = new GameObject(name);
+            StandIn.RegisterPrefab(name, StandIn.Prefab(go));
+            return go;
+        }
+
+        [Fact]
+        public void EveryBossIsSummonedFoughtAndDefeatedInTurn()
+        {
+            StandIn.persistentDataPath = System.IO.Directory.CreateTempSubdirectory().FullName;
+            StandIn.Reset();
+            tk2dSpriteAnimation library = null;
+            LoadGameScreen(() =>
+            {
+                library = Library(StandIn.Prefab(new GameObject("clips")));
+                foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst", "coinTrail",
+                    "deathLotusDagger", "katarinaDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
+                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile", "iceShot", "iceClawNew", "iceClawWarning", "disintegrateShot", "warning" })
+                {
+                    Empty(name);
+                }
+                Player();
+                SlainBanner();
+                foreach (var spec in Bosses)
+                {
+                    Phases(Boss(spec.Item2, library, spec.Item3, spec.Item4));
+                }
+                Empty("poro").AddComponent<PoroFlungMovementBehavior>();
+                Empty("luluPetalHitBox").AddComponent<FollowTargetScript>();
+                // Lulu's pet, grabbed and punched back into her.
+                Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
+                    typeof(MoveToObjectAndAttachAsChildBehavior), typeof(RunAlongTrackBehavior), typeof(RotateAroundTargetBehavior), typeof(PixCollisionBehavior),
+                    typeof(PixAnimationController) }).GetComponent<PixPunchedBodyMovementBehavior>().speed = 4f;
+                // Annie's bear.
+                Boss("tibbers", library, new[] { "body" }, new[] { typeof(MoveToPositionRelativeToTargetBehavior), typeof(TibbersGrowingMovementBehavior),
+                    typeof(TibbersTossedBodyMovementBehavior), typeof(TibbersPunchedBodyMovementBehavior), typeof(TibbersChargeAttackBehavior), typeof(TibbersBehavior),
+                    typeof(TibbersCollisionBehavior), typeof(TibbersAnimationController) });
+            });
+            Assert.NotNull(GameManager.instance);
+            Assert.NotNull(ChampionManager.instance.player);
+
+            BossManager bosses = BossManager.instance;
+            var hitBox = new GameObject("poro hit box").AddComponent<BoxCollider>();
+            hitBox.isTrigger = true;
+            hitBox.transform.position = new Vector3(0, 100, 0);
+            GrabCollisionBehavior grab = ChampionManager.instance.playerTransform.Find("grab").GetComponent<GrabCollisionBehavior>();
+            var champion = (Champion)PlayerAnimationController.instance;
+            int kills = 0;
+            foreach (Enums.BossType boss in Bosses.Select(spec => spec.Item1))
+            {
+                Assert.Equal(boss, bosses.nextBoss);
+                int gold = CurrencyManager.instance.currentGold;
+                bosses.SummonBoss(LaneManager.instance.spawns[3]);
+                Assert.True(StandIn.RunUntil(() => bosses.currentBossObject != null, 60));
+                Assert.Equal(boss + 1, bosses.nextBoss);
+
+                // The title card starts the fight; the phase's poro summon hands back to the manager, which cycles.
+                BossAttackManager manager = bosses.currentManager;
+                manager.enabled = true;
+                Assert.True(StandIn.RunUntil(() => manager.numCyclesInPhase > 0, 120));
+
+                GameObject bossObject = bosses.currentBossObject;
+                for (int health = manager.maxHealth - 1; health >= 0; health--)
+                {
+                    // The grab reaches the boss (for Lulu, her pet Pix), pulls it in and flings it at the player, who
+                    // uppercuts it; a punched Pix flies back into Lulu.
+                    GameObject target = boss == Enums.BossType.Lulu ? GameObject.Find("pix(Clone)") : bossObject;
+                    grab.Init();
+                    grab.CheckCollision(target);
+                    Assert.True(bosses.bossIsBeingHit);
+                    target.GetComponent<BossCollisionBehavior>().SqueezeSelf();
+                    target.GetComponent<BossCollisionBehavior>().PullSelf();
+                    int uppercuts = champion.uppercuts;
+                    hitBox.transform.position = target.transform.position;
+                    StandIn.Run(2);
+                    hitBox.transform.position = new Vector3(0, 100, 0);
+                    Assert.True(champion.uppercuts > uppercuts);
+                    if (boss != Enums.BossType.Lulu)
+                    {
+                        bosses.currentAnimationController.PlayPunchedAnimation();
+                    }
+                    Assert.True(StandIn.RunUntil(() => manager.currentHealth == health, 600));
+                    if (health > 0)
+                    {
+                        // Back in its lane, the boss takes up the next phase.
+                        Assert.True(StandIn.RunUntil(() => !manager.isBeingHit, 600));
+                        Assert.Equal(manager.maxHealth - health + 1, manager.currentPhase);
+                    }
+                }
+                // The defeat counts the kill and pays the boss's gold, the streak bonus and the first-defeat bonus.
+                Assert.Equal(++kills, bosses.numBossesDefeatedThisGame);
+                Assert.True(StandIn.RunUntil(() => CurrencyManager.instance.currentGold > gold, 1200));
+                Assert.Equal(1000 + bosses.CalculateStreakBonusForBossesDefeated(kills) + 3000 + 1000 * ((int)boss - 1),
+                    CurrencyManager.instance.currentGold - gold);
+                Assert.Equal(Enums.BossType.None, bosses.currentBoss);
+            }
+            Assert.Equal(Enums.BossType.BaronNashor, bosses.nextBoss);
+        }
+    }
+}
