@@ -287,6 +287,7 @@ public class BossManager : MonoBehaviour
     public void CheckForConsecutiveKills ()
     {
         numBossesDefeatedThisGame++;
+        StatisticsManager.IncrementStatistic(string.Format("num{0}VictoriesAs{1}", currentBoss, ChampionManager.instance.currentBaseChampion));
     }
     
     /// <summary>
