@@ -122,6 +122,7 @@ public class PoroSpawn : SpawnBehavior {
         l_poro.GetComponent<BoxCollider>().size = poroPrefab.GetComponent<BoxCollider>().size;
 
         l_poro.GetComponent<MoveToLaneBehavior>().currentLane = l_currentLane;
+        l_poro.GetComponent<RunAwayFromPlayerBehavior>().matchPlayer = false;
         
         // Angel poros run with the behaviour of the type given by their speed; speeds not listed
         // fall back to White.

@@ -3,24 +3,85 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J2, a story run.</summary>
-    public class J2StoryRunTests
+    /// <summary>J2, a story run on the real Blitzcrank and poro prefabs (StoryHost's game screen).</summary>
+    public class J2StoryRunTests : System.IDisposable
     {
-        [Fact]
-        public void StoryRunProbe()
+        /// <summary>A catch counts toward the stage best (UserData, static): leave it as the next test expects it.</summary>
+        public void Dispose()
+        {
+            UserData.curStageBestNum = 0;
+        }
+
+        /// <summary>The game screen entered directly, its intro run until the player has control.</summary>
+        private static GameObject StartRun()
         {
             SetupHost.Start(4, StoryHost.GameScreen);
-            GameObject player = ChampionManager.instance.player;
-            System.Console.WriteLine("---- started " + player.name + " lives " + HealthManager.instance.lives);
             TutorialSequenceBehavior.instance.hasSeenTutorial = true;
-            for (int i = 0; i < 12; i++)
+            Assert.True(StandIn.RunUntil(() => IntroSequenceBehavior.instance.canGrab, 60));
+            return ChampionManager.instance.player;
+        }
+
+        [Fact]
+        public void PressAreasMoveThePlayerWhileHeldAndGrabOnATap()
+        {
+            GameObject player = StartRun();
+            Transform grab = player.transform.Find("grab");
+            float startY = player.transform.position.y;
+            StoryHost.Press(StoryHost.upper, 30);
+            float upY = player.transform.position.y;
+            Assert.True(upY > startY);
+            Assert.False(grab.GetComponent<GrabExpandBehavior>().enabled);
+            StoryHost.Press(StoryHost.lower, 30);
+            Assert.True(player.transform.position.y < upY);
+
+            // A tap throws the hand out and does not move.
+            float beforeTap = player.transform.position.y;
+            StoryHost.Press(StoryHost.lower, 2);
+            StandIn.Step();
+            Assert.True(grab.GetComponent<GrabExpandBehavior>().enabled);
+            Assert.Equal(beforeTap, player.transform.position.y);
+            Assert.True(StandIn.RunUntil(() => !grab.GetComponent<GrabRetractBehavior>().enabled && !grab.GetComponent<GrabExpandBehavior>().enabled, 120));
+
+            // Once the game is over the press areas neither move nor grab.
+            EndGameBehavior.instance.gameIsOver = true;
+            StoryHost.Press(StoryHost.upper, 30);
+            StandIn.Step();
+            Assert.Equal(beforeTap, player.transform.position.y);
+            Assert.False(grab.GetComponent<GrabExpandBehavior>().enabled);
+        }
+
+        [Fact]
+        public void StoryRunCatchesAPoroBumpsARowAndEndsWhenTheLastLifeIsLost()
+        {
+            GameObject player = StartRun();
+            SpawnManager lane3 = LaneManager.instance.spawns[3];
+            Assert.Equal(3, HealthManager.instance.lives);
+
+            // The intro row waits in every lane; a tap grabs the poro in the player's lane, pulls it in and eats it.
+            GameObject poro = lane3.laneContents[0];
+            StoryHost.Press(StoryHost.lower, 2);
+            Assert.True(StandIn.RunUntil(() => !lane3.laneContents.Contains(poro), 120));
+            Assert.Equal(1, PoroManager.instance.numPorosCaught);
+            Assert.Equal(Constants.instance.FAST_GOLD, CurrencyManager.instance.currentGold);
+            Assert.Equal(1, LaneManager.instance.numRowsCleared);
+
+            // The lane's next row runs at the player and is bumped back up the lane.
+            Assert.True(StandIn.RunUntil(() => lane3.laneContents.Count == 1, 300));
+            RunBackToRightSideBehavior bump = lane3.laneContents[0].GetComponent<RunBackToRightSideBehavior>();
+            Assert.True(StandIn.RunUntil(() => bump.enabled, 600));
+            Assert.Equal(1, PoroManager.instance.numRowsBumped);
+            Assert.Equal(1, PoroManager.instance.numPorosCaught);
+
+            // Hits cost lives; the last one ends the run and the world slows to a stop.
+            for (int lives = 2; lives >= 0; lives--)
             {
-                StandIn.Run(30);
-                string s = "t=" + Time.time + " cam " + CameraManager.instance.cameraTarget.position.x + " spd " + SpeedManager.instance.currentSpeed + " player " + player.transform.position + " lives " + HealthManager.instance.lives;
-                for (int l = 1; l <= 5; l++)
-                    foreach (GameObject p in LaneManager.instance.spawns[l].laneContents) s += " | L" + l + " " + p.transform.position.x;
-                System.Console.WriteLine(s);
+                HealthManager.instance.LoseLife();
+                Assert.Equal(lives, HealthManager.instance.lives);
             }
+            Assert.True(EndGameBehavior.instance.enabled);
+            Assert.True(EndGameBehavior.instance.gameIsOver);
+            Assert.True(StandIn.RunUntil(() => SpeedManager.instance.currentSpeed == 0f, 600));
+            Assert.False(ControlsManager.PlayerCanGrab());
         }
     }
 }

@@ -83,7 +83,7 @@ namespace Game.Tests
             {
                 Part(sprites, part, clips);
             }
-            SetupHost.Child(sprites.Find("right arm"), "grab position").transform.localPosition = new Vector3(0.1f, 0.1f, 0f);
+            SetupHost.Child(sprites.Find("right arm"), "grab position").transform.localPosition = new Vector3(0.1f, 0f, 0f);
             Transform door = Part(sprites, "door", clips).transform;
             SetupHost.Child<ParticleSystem>(door, "smoke 1");
             SetupHost.Child<ParticleSystem>(door, "smoke 2");
@@ -94,7 +94,7 @@ namespace Game.Tests
             chain.AddComponent<GrabChainScaleBehavior>().enabled = false;
 
             GameObject grab = SetupHost.Child(player.transform, "grab");
-            grab.transform.localPosition = new Vector3(0.1f, 0.1f, 0f);
+            grab.transform.localPosition = new Vector3(0.1f, 0f, 0f);
             BoxCollider hand = grab.AddComponent<BoxCollider>();
             hand.isTrigger = true;
             hand.size = new Vector3(0.1f, 0.1f, 1f);
@@ -106,8 +106,8 @@ namespace Game.Tests
             handSprite.AddComponent<tk2dSprite>();
 
             // The body the poros meet: a bump box just ahead, the catch box at the chest.
-            Box(player.transform, "bump hit box", new Vector3(0.1f, 0f, 0f), new Vector3(0.1f, 0.1f, 1f));
-            Box(player.transform, "poro hit box", new Vector3(0f, 0.1f, 0f), new Vector3(0.1f, 0.1f, 1f));
+            Box(player.transform, "bump hit box", new Vector3(0.2f, 0f, 0f), new Vector3(0.1f, 0.1f, 1f));
+            Box(player.transform, "poro hit box", new Vector3(0.05f, 0f, 0f), new Vector3(0.2f, 0.1f, 1f));
             foreach (string box in new[] { "obstacle hit box", "ground obstacle hit box", "projectile hit box" })
             {
                 Box(player.transform, box, Vector3.zero, new Vector3(0.1f, 0.1f, 1f));
@@ -237,7 +237,17 @@ namespace Game.Tests
             StandIn.RegisterPrefab("poro", Poro());
             StandIn.RegisterPrefab("levelTitleCard", LevelTitleCard());
             Effects("gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "baronNasher",
-                "poroGrabPoof", "poroGrabCoin", "hitFlash", "lifeLostIndicator", "extraLife", "plusGoldNGUI", "magePoroBeam");
+                "poroGrabPoof", "poroGrabCoin", "hitFlash", "lifeLostIndicator", "extraLife", "extraLifePickup", "plusGoldNGUI", "magePoroBeam");
+            GameObject coins = Resources.Load<GameObject>("poroGrabCoin");
+            coins.AddComponent<ParticleSystem>();
+            SetupHost.Child<ParticleSystem>(coins.transform, "sparkles");
+            PoroGrabCoinMagnetManagerBehavior magnet = coins.AddComponent<PoroGrabCoinMagnetManagerBehavior>();
+            magnet.initialPoints = new Vector3[0];
+            magnet.enabled = false;
+            GameObject plusGold = Resources.Load<GameObject>("plusGoldNGUI");
+            SetupHost.Child<UILabel>(plusGold.transform, "text");
+            plusGold.AddComponent<TweenScale>().enabled = false;
+            plusGold.AddComponent<BonusTextEffectBehavior>().enabled = false;
             Resources.Load<GameObject>("baronNasher").AddComponent<BaronNashorGameOverEatPlayerBehavior>().enabled = false;
             foreach (string life in new[] { "lifeLostIndicator", "extraLife" })
             {
@@ -276,6 +286,7 @@ namespace Game.Tests
                 laneObjects[i].transform.position = new Vector3(1.6f, 0.6f - 0.2f * i, 0f);
                 laneObjects[i].AddComponent<PoroSpawn>().enabled = false;
                 spawns[i] = laneObjects[i].AddComponent<SpawnManager>();
+                spawns[i].patterns = new List<Enums.PoroPattern>();
             }
 
             GameObject managers = new GameObject("_GameManagers");
