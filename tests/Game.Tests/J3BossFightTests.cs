@@ -7,18 +7,18 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>J3: in one run, each boss in story order is summoned, fights through its phases, takes the hits its health
-    /// allows and is defeated, paying out its gold. Baron Nashor, beaten by punched minions and from inside his belly, is
-    /// not fought here.</summary>
+    /// allows and is defeated, paying out its gold; last Baron Nashor, beaten by punched minions and from inside his belly.</summary>
     public class J3BossFightTests
     {
         // Clips that end (and drive the fight onward); every other placeholder clip loops.
         static readonly string[] OnceClips = ("entrance_body_swing entrance_body_fall entrance_body_end_fall entrance_rope jump_body_prep jump_body jump_body_end tossed_body punched_body punched_body_end "
             + "defeated_body_start defeated_body whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
             + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield tossed_body_small punched_body_small punched_body_end_small "
-            + "jump_body_prep_small jump_body_small jump_body_end_small").Split(' ');
+            + "jump_body_prep_small jump_body_small jump_body_end_small hit_head hit_small_head hit_legs eat_body eat_head_start internal_punch_body internal_punch_head "
+            + "explode_body explode_head ice_appear ice_disappear explosion").Split(' ');
         static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
             + "idle_body slow_down_body grabbed_body pulled_body grabbed_body_no_shield pulled_body_no_shield "
-            + "stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small").Split(' ');
+            + "stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small explode_body_end explode_legs_end explode_butt_end eat_head_blitzcrank mobile_escape").Split(' ');
 
         /// <summary>The champion's side of a hit, which each champion's own animation controller plays: the
         /// uppercut is asked for when the boss is tossed; the test lands it.</summary>
@@ -29,6 +29,10 @@ namespace Game.Tests
             public override void ResumeAllAnimations() { }
             public override float ShadowY(bool getLocal = false) { return 0f; }
             public override void PlayPixSlowDownSequence(bool enabled) { }
+            public override void SetVisible(bool visible, bool hideMisc = false, bool disableBehaviors = false) { }
+            public override void PlayEndGrabAnimation() { }
+            public override void PlayVictoryPunchAnimation() { }
+            public override void PlayVictoryRunAnimation() { }
         }
 
         /// <summary>The champion prefab: the grab with its hit logic, the arm and chain it hangs from.</summary>
@@ -57,6 +61,16 @@ namespace Game.Tests
             grab.AddComponent<GrabExpandBehavior>().enabled = false;
             grab.AddComponent<GrabRetractBehavior>().enabled = false;
             grab.AddComponent<GrabCollisionBehavior>();
+            // Inside Baron Nashor: the taps that break out, and the victory run after.
+            player.AddComponent<BreakOutOfNasherBehavior>().enabled = false;
+            player.GetComponent<BreakOutOfNasherBehavior>().numTapsToFree = 2;
+            Child(player.transform, "shadow");
+            player.AddComponent<ShadowBehavior>();
+            player.AddComponent<AdjustZPositionBasedOnYPosition>();
+            var victory = player.AddComponent<PlayerVictoryMovementBehavior>();
+            victory.enabled = false;
+            victory.movementTime = 1f;
+            victory.horizontalMovementCurve = victory.verticalMovementCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
             StandIn.RegisterPrefab("blitzcrank", StandIn.Prefab(player));
         }
 
@@ -342,6 +356,34 @@ namespace Game.Tests
             return go;
         }
 
+        /// <summary>Baron Nashor, made at the start of the run and waiting behind the player; one poro summon per phase, the
+        /// health allows two big hits of two small hits each. His small head bursts when he is beaten; a minion is the puncher's
+        /// missile.</summary>
+        static void Baron(tk2dSpriteAnimation library)
+        {
+            var baron = Boss("baronNasher", library, new[] { "body", "head", "small head", "legs", "butt", "head/acid charge" }, Grabbable.Concat(new[] {
+                typeof(MoveToPositionRelativeToTargetBehavior), typeof(BaronNasherEntranceBehavior), typeof(FollowPlayerBehavior), typeof(BaronNasherPrepAcidBehavior),
+                typeof(BaronNasherFireAcidBehavior), typeof(BaronNasherAcidBehavior), typeof(BaronNasherSummonPorosBehavior), typeof(BaronNasherSummonBossBehavior),
+                typeof(BaronNasherEatPlayerBehavior), typeof(BaronNasherExplosionSequenceBehavior), typeof(BaronNasherAnimationController), typeof(BaronNasherBossManager) }).ToArray());
+            Phases(baron);
+            baron.GetComponent<MoveToLaneBehavior>().isBoss = false;
+            baron.GetComponent<BaronNasherAnimationController>().enabled = true;
+            baron.GetComponent<BaronNasherBossManager>().numSmallHitsForBigHit = 2;
+            baron.GetComponent<BaronNasherExplosionSequenceBehavior>().numExplosionBits = 3;
+            var explosion = Empty("baronNasherSmallHeadExplosion");
+            explosion.AddComponent<FollowTargetScript>();
+            explosion.AddComponent<tk2dSpriteAnimator>().Library = library;
+            var unspawn = explosion.AddComponent<UnspawnAfterAnimationCompleteBehavior>();
+            unspawn.clip = "explosion";
+            unspawn.enabled = false;
+            var minion = Empty("minion");
+            minion.tag = "nashorMinion";
+            minion.AddComponent<PunchedMinionMovementBehavior>().enabled = false;
+            minion.GetComponent<PunchedMinionMovementBehavior>().speed = 4f;
+            minion.GetComponent<PunchedMinionMovementBehavior>().bounceDuration = 0.5f;
+            minion.GetComponent<PunchedMinionMovementBehavior>().bounceCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
+        }
+
         [Fact]
         public void EveryBossIsSummonedFoughtAndDefeatedInTurn()
         {
@@ -351,14 +393,20 @@ namespace Game.Tests
             LoadGameScreen(() =>
             {
                 library = Library(StandIn.Prefab(new GameObject("clips")));
-                foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher", "primordialBurst", "coinTrail",
+                foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "acid", "baronNasherExplosionBit", "primordialBurst", "coinTrail",
                     "deathLotusDagger", "katarinaDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
                     "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile", "iceShot", "iceClawNew", "iceClawWarning", "disintegrateShot", "warning" })
                 {
                     Empty(name);
                 }
+                var tap = new GameObject("tap to escape");
+                UnityEngine.Object.DontDestroyOnLoad(tap);
+                var tapSprite = Child(tap.transform, "sprite");
+                tapSprite.AddComponent<MeshRenderer>();
+                tapSprite.AddComponent<tk2dSpriteAnimator>().Library = library;
                 Player();
                 SlainBanner();
+                Baron(library);
                 foreach (var spec in Bosses)
                 {
                     Phases(Boss(spec.Item2, library, spec.Item3, spec.Item4));
@@ -435,6 +483,58 @@ namespace Game.Tests
                 Assert.Equal(Enums.BossType.None, bosses.currentBoss);
             }
             Assert.Equal(Enums.BossType.BaronNashor, bosses.nextBoss);
+
+            // Baron Nashor, waiting since the start of the run, comes up from behind and runs his phase.
+            ((Behaviour)LaneManager.instance.lanes[3].AddComponent<BaronNasherSpawn>()).enabled = false;
+            LaneManager.instance.spawns[3].SendMessage("Awake");
+            int baronGold = CurrencyManager.instance.currentGold;
+            // The player's lane speed, with which he is steered into the middle lane to be eaten.
+            Constants.instance.BASE_MOVEMENT_SPEED = 3f;
+            bosses.SummonBoss(LaneManager.instance.spawns[3]);
+            BaronNasherBossManager baron = BaronNasherBossManager.instance;
+            Assert.True(StandIn.RunUntil(() => !GameManager.instance.baronNashor.GetComponent<BaronNasherEntranceBehavior>().enabled, 300));
+            Assert.Same(baron, bosses.currentManager);
+            baron.enabled = true;
+            Assert.True(StandIn.RunUntil(() => baron.numCyclesInPhase > 0, 120));
+            // The ground he froze thaws under each hit.
+            var chunk = new GameObject("chunk");
+            Child(Child(chunk.transform, "background").transform, "ice").AddComponent<MeshRenderer>().gameObject.AddComponent<tk2dSpriteAnimator>().Library = library;
+            BackgroundManager.instance.backgroundChunks = new[] { chunk.AddComponent<SetBackgroundChunkBehavior>() };
+            // Uppercut minions fly into him: two small hits make a big one.
+            for (int health = baron.maxHealth - 1; health >= 0; health--)
+            {
+                for (int small = 0; small < 2; small++)
+                {
+                    GameObject minion = PrefabManager.instance.ObjectPool("minion").Spawn(ChampionManager.instance.playerTransform.position);
+                    minion.GetComponent<PunchedMinionMovementBehavior>().enabled = true;
+                    Assert.True(StandIn.RunUntil(() => minion.GetComponent<PunchedMinionMovementBehavior>().hasStartedBounce, 300));
+                }
+                Assert.Equal(health, baron.currentHealth);
+                Assert.False(ChampionManager.instance.player.GetComponent<PlayerMovementBehavior>().groundIsFrozen);
+                if (health > 0)
+                {
+                    Assert.True(StandIn.RunUntil(() => !baron.isBeingHit, 600));
+                    Assert.Equal(baron.maxHealth - health + 1, baron.currentPhase);
+                }
+            }
+            // Beaten, his small head bursts and he eats the player, who punches his way out of the belly.
+            BreakOutOfNasherBehavior breakOut = ChampionManager.instance.player.GetComponent<BreakOutOfNasherBehavior>();
+            Assert.True(StandIn.RunUntil(() => breakOut.enabled, 1200));
+            var explosionSequence = GameManager.instance.baronNashor.GetComponent<BaronNasherExplosionSequenceBehavior>();
+            for (int taps = 0; taps < breakOut.numTapsToFree; taps++)
+            {
+                StandIn.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began });
+                StandIn.Step();
+                StandIn.SetTouches();
+                StandIn.Step();
+            }
+            Assert.True(explosionSequence.enabled);
+            // He bursts, pays his gold and the player runs on to victory.
+            var victoryRun = ChampionManager.instance.player.GetComponent<PlayerVictoryMovementBehavior>();
+            Assert.True(StandIn.RunUntil(() => victoryRun.enabled, 600));
+            Assert.Equal(++kills, bosses.numBossesDefeatedThisGame);
+            Assert.Equal(1000 + bosses.CalculateStreakBonusForBossesDefeated(kills) + 15000, CurrencyManager.instance.currentGold - baronGold);
+            Assert.Equal(Enums.BossType.None, bosses.currentBoss);
         }
     }
 }
