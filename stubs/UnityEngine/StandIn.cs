@@ -34,6 +34,7 @@ namespace UnityEngine
             Input.Reset();
             log.Clear();
             PlayerPrefs.Reload();
+            Random.InitState(0);
         }
 
         /// <summary>Application.LoadLevel(Async)(buildIndex) runs this builder (inside Build).</summary>
