@@ -35,8 +35,6 @@ namespace UnityEngine
         }
         public int length { get { return keyframes.Length; } }
         public Keyframe this[int index] { get { return keyframes[index]; } }
-        public WrapMode preWrapMode { get; set; }
-        public WrapMode postWrapMode { get; set; }
 
         public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
         public int AddKey(Keyframe key)

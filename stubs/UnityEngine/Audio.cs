@@ -4,9 +4,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; internal set; }
-        public int samples { get { return (int)(length * frequency); } }
-        public int frequency { get { return 44100; } }
-        public int channels { get { return 1; } }
     }
 
     public class AudioSource : Behaviour
@@ -19,7 +16,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get { return playing ? Time.time - startedAt : position; } set { position = value; startedAt = Time.time - value; } }
         // A clip plays for its length (a looping one until stopped).
@@ -36,7 +32,5 @@ namespace UnityEngine
         public void Stop() { playing = false; position = 0f; }
         public void Pause() { if (isPlaying) { position = Time.time - startedAt; playing = false; } }
         public void UnPause() { if (!playing && clip != null) { playing = true; startedAt = Time.time - position; } }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
                 Engine.RefreshComponent(this);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledFlag && owner.activeInHierarchy; } }
         internal override bool IsEnabledFlag { get { return enabledFlag; } }
         internal void SetEnabledSilently(bool value) { enabledFlag = value; }
     }

@@ -7,11 +7,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -25,18 +23,11 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; internal set; }
         public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
         public static int touchCount { get { return touchList.Length; } }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool anyKey { get { return heldThisFrame.Count > 0; } }
-        public static bool anyKeyDown { get { foreach (KeyCode k in heldThisFrame) if (!heldLastFrame.Contains(k)) return true; return false; } }
 
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static bool GetKey(KeyCode key) { return heldThisFrame.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return heldThisFrame.Contains(key) && !heldLastFrame.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !heldThisFrame.Contains(key) && heldLastFrame.Contains(key); }
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static float GetAxis(string axisName) { return 0f; }
 
         internal static void Set(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
         internal static void SetTouches(Touch[] touches) { touchList = touches ?? new Touch[0]; touchesFresh = true; }

@@ -12,13 +12,8 @@ namespace UnityEngine
             object routine = Engine.Call(this, methodName, value, true);
             return StartCoroutine((IEnumerator)routine);
         }
-        public void StopCoroutine(IEnumerator routine) { Scheduler.Stop(this, routine, null); }
-        public void StopCoroutine(Coroutine routine) { Scheduler.Stop(this, null, routine); }
-        public void StopCoroutine(string methodName) { Scheduler.StopByName(this, methodName); }
-        public void StopAllCoroutines() { Scheduler.StopAll(this); }
 
         public void Invoke(string methodName, float time) { Scheduler.Invoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Scheduler.Invoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Scheduler.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Scheduler.CancelInvoke(this, methodName); }
         public bool IsInvoking() { return Scheduler.IsInvoking(this, null); }

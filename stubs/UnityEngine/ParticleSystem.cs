@@ -44,7 +44,6 @@ namespace UnityEngine
         public void Stop() { playing = false; paused = false; }
         public void Pause() { paused = true; }
         public void Clear() { particles.Clear(); }
-        public bool IsAlive() { return playing || particles.Count > 0; }
 
         public void Emit(int count)
         {

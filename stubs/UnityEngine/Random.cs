@@ -12,14 +12,6 @@ namespace UnityEngine
         public static float value { get { return (float)(rng.Next(0, 0x1000001) / (double)0x1000000); } }
         public static float Range(float min, float max) { return min + (max - min) * value; }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = value * 2f * Mathf.PI, r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r);
-            }
-        }
         public static Vector3 onUnitSphere
         {
             get
@@ -28,7 +20,6 @@ namespace UnityEngine
                 return new Vector3(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r, z);
             }
         }
-        public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
         public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 }

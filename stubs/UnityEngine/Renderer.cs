@@ -4,21 +4,11 @@ namespace UnityEngine
     public class Renderer : Component
     {
         bool enabledFlag = true;
-        Material ownMaterial;
 
         public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
         // Whether the main camera saw it at the last frame (see PhysicsWorld.Visibility).
         public bool isVisible { get { return seen; } }
         internal bool seen;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public Material material
-        {
-            get { if (ownMaterial == null) ownMaterial = new Material(sharedMaterial ?? new Material((Shader)null)); return ownMaterial; }
-            set { ownMaterial = value; }
-        }
-        public Material sharedMaterial { get; set; }
-        public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
         internal override bool IsEnabledFlag { get { return enabledFlag; } }
     }
 
@@ -39,10 +29,8 @@ namespace UnityEngine
         public float endWidth { get; set; } = 1f;
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public int positionCount { get { return positions.Length; } }
         public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
         Vector3[] positions = new Vector3[0];
     }
 
@@ -65,7 +53,5 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
-        public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
     }
 }

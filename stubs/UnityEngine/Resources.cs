@@ -42,6 +42,5 @@ namespace UnityEngine
             return null;
         }
 
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(-1) { isDone = true, progress = 1f }; }
     }
 }

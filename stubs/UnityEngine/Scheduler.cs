@@ -131,12 +131,6 @@ namespace UnityEngine
                 if (co.owner == (object)owner && (co == handle || (routine != null && co.routine == routine))) Finish(co);
         }
 
-        internal static void StopByName(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in coroutines.ToArray())
-                if (co.owner == (object)owner && co.routine.GetType().Name.Contains("<" + methodName + ">")) Finish(co);
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines.ToArray())

@@ -98,8 +98,6 @@ namespace UnityEngine
             else { Engine.SendToAll("OnApplicationPause", false); Engine.SendToAll("OnApplicationFocus", true); }
         }
 
-        public static void SetKey(KeyCode key, bool held) { Input.Set(key, held); }
-
         /// <summary>Input.mousePosition and mouse button 0.</summary>
         public static void SetMouse(Vector3 screenPosition, bool held)
         {

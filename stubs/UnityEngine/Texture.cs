@@ -27,7 +27,6 @@ namespace UnityEngine
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
         public void Apply() { }
-        public bool LoadImage(byte[] data) { return data != null; }
         public byte[] EncodeToPNG() { return BlankPng(width, height); }
 
         // An all-black PNG of the given size (the stand-in draws nothing).

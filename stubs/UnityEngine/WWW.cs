@@ -71,7 +71,6 @@ namespace UnityEngine
         public byte[] bytes { get { return request.Result.bytes; } }
         public string text { get { return new UTF8Encoding(false).GetString(bytes); } }
         public Dictionary<string, string> responseHeaders { get { return request.Result.headers; } }
-        public Texture2D texture { get { return new Texture2D(2, 2); } }
 
         internal void Wait(float seconds) { request.Wait(TimeSpan.FromSeconds(seconds)); }
         public void Dispose() { }

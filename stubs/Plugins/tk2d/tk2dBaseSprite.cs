@@ -10,11 +10,6 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 	[SerializeField] protected Color _color = Color.white;
 	[SerializeField] protected Vector3 _scale = Vector3.one;
 
-	public tk2dSpriteCollectionData Collection
-	{
-		get { return collection; }
-	}
-
 	public int spriteId
 	{
 		get { return _spriteId; }

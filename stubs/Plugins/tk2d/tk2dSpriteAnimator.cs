@@ -29,12 +29,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		set { library = value; }
 	}
 
-	public int DefaultClipId
-	{
-		get { return defaultClipId; }
-		set { defaultClipId = value; }
-	}
-
 	public tk2dSpriteAnimationClip DefaultClip
 	{
 		get { return library != null && defaultClipId >= 0 && defaultClipId < library.clips.Length ? library.clips[defaultClipId] : null; }
@@ -43,14 +37,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public tk2dSpriteAnimationClip CurrentClip
 	{
 		get { return currentClip; }
-	}
-
-	/// <summary>
-	/// True while a clip plays (also while it is paused).
-	/// </summary>
-	public bool Playing
-	{
-		get { return playing; }
 	}
 
 	/// <summary>
