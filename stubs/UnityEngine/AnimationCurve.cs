@@ -36,16 +36,6 @@ namespace UnityEngine
         public int length { get { return keyframes.Length; } }
         public Keyframe this[int index] { get { return keyframes[index]; } }
 
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-        public int AddKey(Keyframe key)
-        {
-            Keyframe[] k = new Keyframe[keyframes.Length + 1];
-            keyframes.CopyTo(k, 0);
-            k[keyframes.Length] = key;
-            keys = k;
-            return Array.IndexOf(keyframes, key);
-        }
-
         public float Evaluate(float time)
         {
             if (keyframes.Length == 0) return 0f;

@@ -7,7 +7,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(StandIn.persistentDataPath); return StandIn.persistentDataPath; } }
-        public static string dataPath { get { return System.AppContext.BaseDirectory; } }
         public static NetworkReachability internetReachability { get { return StandIn.internetReachability; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isPlaying { get { return true; } }

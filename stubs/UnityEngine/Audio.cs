@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get { return playing ? Time.time - startedAt : position; } set { position = value; startedAt = Time.time - value; } }

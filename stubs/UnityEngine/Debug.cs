@@ -8,8 +8,6 @@ namespace UnityEngine
 
         public static void Log(object message) { StandIn.Write("", message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { StandIn.Write("Warning: ", message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { StandIn.Write("Error: ", message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { StandIn.Write("Exception: ", exception); }

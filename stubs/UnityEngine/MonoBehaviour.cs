@@ -16,8 +16,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Scheduler.Invoke(this, methodName, time, -1f); }
         public void CancelInvoke() { Scheduler.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Scheduler.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return Scheduler.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Scheduler.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

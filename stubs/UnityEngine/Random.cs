@@ -1,13 +1,9 @@
-// A plain stand-in for the Unity engine: Random (seedable; int Range excludes max, float Range includes it).
+// A plain stand-in for the Unity engine: Random (int Range excludes max, float Range includes it).
 namespace UnityEngine
 {
     public static class Random
     {
         static System.Random rng = new System.Random();
-        static int currentSeed;
-
-        public static int seed { get { return currentSeed; } set { InitState(value); } }
-        public static void InitState(int seed) { currentSeed = seed; rng = new System.Random(seed); }
 
         public static float value { get { return (float)(rng.Next(0, 0x1000001) / (double)0x1000000); } }
         public static float Range(float min, float max) { return min + (max - min) * value; }

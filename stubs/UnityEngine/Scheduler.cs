@@ -147,11 +147,6 @@ namespace UnityEngine
             invocations.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invocations.Exists(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
         // Drops what a destroyed component had pending.
         internal static void Forget(Component c)
         {
