@@ -35,18 +35,6 @@ namespace UnityEngine
         }
         public int length { get { return keyframes.Length; } }
         public Keyframe this[int index] { get { return keyframes[index]; } }
-        public WrapMode preWrapMode { get; set; }
-        public WrapMode postWrapMode { get; set; }
-
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-        public int AddKey(Keyframe key)
-        {
-            Keyframe[] k = new Keyframe[keyframes.Length + 1];
-            keyframes.CopyTo(k, 0);
-            k[keyframes.Length] = key;
-            keys = k;
-            return Array.IndexOf(keyframes, key);
-        }
 
         public float Evaluate(float time)
         {

@@ -99,18 +99,12 @@ namespace UnityEngine
             else { Engine.SendToAll("OnApplicationPause", false); Engine.SendToAll("OnApplicationFocus", true); }
         }
 
-        public static void SetKey(KeyCode key, bool held) { Input.Set(key, held); }
-
         /// <summary>Input.mousePosition and mouse button 0.</summary>
         public static void SetMouse(Vector3 screenPosition, bool held)
         {
             Input.mousePosition = screenPosition;
             Input.Set(KeyCode.Mouse0, held);
         }
-
-        /// <summary>The touches of the next frame; on the frames after, Began and Moved touches are Stationary
-        /// and Ended or Canceled ones are gone.</summary>
-        public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
 
         internal static void Write(string prefix, object message)
         {
