@@ -106,5 +106,42 @@ namespace Game.Tests
             SetupHost.Click(debug.UnlockChampsToggle.gameObject);
             Assert.False(DebugData.AreChampsUnlocked);
         }
+
+        [Fact]
+        public void DebugSlowDownSliderSetsTheGameTimeScaleAndTheFpsCounterAndLogPanelRefreshOnTheirTimes()
+        {
+            SetupHost.Start(4, () => SetupHost.GameScreen(false));
+            Transform debug = new GameObject("debug panel").transform;
+            UISlider slider = SetupHost.Child<UISlider>(debug, "slow down slider");
+            slider.onChange.Add(new EventDelegate(slider.gameObject.AddComponent<SlowDownSliderBehavior>(), "UpdateValue"));
+            slider.value = 0.5f;
+            Assert.Equal(0.5f, GameManager.instance.gameTimeScale);
+            slider.value = 0f;
+            Assert.Equal(0.01f, GameManager.instance.gameTimeScale);
+
+            // The counter shows the last frame's rate, refreshed every half second.
+            FPSCounter fps = SetupHost.Child<UILabel>(debug, "fps").gameObject.AddComponent<FPSCounter>();
+            fps.TIME_BETWEEN_UPDATES = 0.5f;
+            StandIn.Step(0.02f);
+            Assert.Equal("50", fps.GetComponent<UILabel>().text);
+            StandIn.Run(12, 0.04f);
+            Assert.Equal("50", fps.GetComponent<UILabel>().text);
+            StandIn.Step(0.04f);
+            Assert.Equal("25", fps.GetComponent<UILabel>().text);
+
+            // The log panel prints only when asked to, and a timeout clears it.
+            DebugLogPanel log = SetupHost.Child<UILabel>(debug, "log").gameObject.AddComponent<DebugLogPanel>();
+            log.enabled = false;
+            log.Print("hidden", 1f);
+            Assert.Equal("", log.GetComponent<UILabel>().text);
+            log.shouldPrint = true;
+            log.Print("a");
+            log.Print("b", 1f);
+            StandIn.Run(30);
+            Assert.Equal("ab", log.GetComponent<UILabel>().text);
+            StandIn.Run(31);
+            Assert.Equal("", log.GetComponent<UILabel>().text);
+            Assert.False(log.enabled);
+        }
     }
 }
