@@ -59,5 +59,57 @@ namespace Game.Tests
             Assert.NotNull(GameObject.Find("wrapper"));
             Assert.Equal(-400f, GameObject.Find("wrapper").transform.localPosition.x, 3);
         }
+            [Fact]
+        public void EachChampionChosenOnTheSetupScreenRunsInTheGameAndATapStartsItsOwnGrab()
+        {
+            SetupHost.Start(3, SetupHost.SetupScreen);
+            SetupHost.Register(3, SetupHost.SetupScreen);
+            SetupHost.Register(4, PlayHost.GameScreen);
+            TutorialSequenceBehavior.instance.hasSeenTutorial = true;
+            foreach (string key in new[] { StatisticsManager.numTimesGameBeatenAsBlitzKey, StatisticsManager.numTimesGameBeatenAsThreshKey, StatisticsManager.numTimesGameBeatenAsNautilusKey })
+            {
+                StatisticsManager.SetStatistic(key, 1);
+            }
+            CurrencyManager.instance.totalGold = 10000;
+
+            var controllers = new System.Collections.Generic.Dictionary<Enums.PlayableChampions, System.Type>
+            {
+                { Enums.PlayableChampions.Blitzcrank, typeof(BlitzcrankAnimationController) },
+                { Enums.PlayableChampions.Thresh, typeof(ThreshAnimationController) },
+                { Enums.PlayableChampions.Nautilus, typeof(NautilusAnimationController) },
+                { Enums.PlayableChampions.Urf, typeof(UrfAnimationController) },
+            };
+            foreach (var champion in controllers)
+            {
+                SetupHost.Click(Button(champion.Key));
+                SetupHost.Click(SetupHost.Find("character windows/map button"));
+                StandIn.Step();
+                SetupHost.Click(SetupHost.Find("map window/start button"));
+                Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 4 && !ScreenManager.instance.isChangingScreens, 600));
+                Transform player = ChampionManager.instance.playerTransform;
+                Assert.Equal(champion.Key.ToString().ToLower(), player.name);
+                Assert.IsType(champion.Value, PlayerAnimationController.instance);
+
+                // Once the intro hands over the controls, a tap on a press area throws the grab (Urf flips his spatula).
+                Assert.True(StandIn.RunUntil(() => IntroSequenceBehavior.instance.canGrab, 120));
+                UICamera.Notify(PlayHost.lower, "OnPress", true);
+                StandIn.Step();
+                UICamera.Notify(PlayHost.lower, "OnPress", false);
+                tk2dSpriteAnimator rightArm = player.Find("sprites/right arm").GetComponent<tk2dSpriteAnimator>();
+                if (champion.Key == Enums.PlayableChampions.Urf)
+                {
+                    Assert.Equal("flip_right_arm", rightArm.CurrentClip.name);
+                    Assert.True(player.Find("flip hit box").GetComponent<BoxCollider>().enabled);
+                }
+                else
+                {
+                    Assert.Equal("grab_right_arm", rightArm.CurrentClip.name);
+                    Assert.True(player.Find("grab").GetComponent<GrabExpandBehavior>().enabled);
+                }
+
+                ScreenManager.instance.ChangeScreen(Constants.instance.SETUP_SCREEN_INDEX, true, true);
+                Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 3 && !ScreenManager.instance.isChangingScreens, 600));
+            }
+        }
     }
 }
