@@ -18,21 +18,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The game screen's parts the tutorial uses: lanes, the champion prefab, the marker prefab and the
-        /// thumbs. The champion moves only through its BoundedMovement here.
+        /// The played game screen with the tutorial's thumbs and its marker prefab.
         /// </summary>
         private static void Game()
         {
-            new GameObject("camera target");
-            LaneManager lanes = new GameObject("lanes").AddComponent<LaneManager>();
-            lanes.lanes = new GameObject[6];
-            for (int i = 0; i < 6; i++)
-            {
-                lanes.lanes[i] = SetupHost.Child(lanes.transform, "lane " + i);
-                lanes.lanes[i].transform.position = new Vector3(0f, 0.6f - 0.2f * i, 0f);
-            }
-            lanes.enabled = false;
-
+            PlayHost.GameScreen();
             Transform thumbs = new GameObject("Tutorial Panel").transform;
             GameObject left = SetupHost.Child(thumbs, "left thumb");
             left.AddComponent<TweenRotation>().enabled = false;
@@ -47,17 +37,6 @@ namespace Game.Tests
             rightThumb.AddComponent<TweenScale>().enabled = false;
             rightThumb.AddComponent<TutorialRightThumbBehavior>();
             rightThumb.SetActive(false);
-        }
-
-        private static void Prefabs()
-        {
-            GameObject player = new GameObject("blitzcrank");
-            player.AddComponent<FollowTargetScript>();
-            BoundedMovement bounds = player.AddComponent<BoundedMovement>();
-            bounds.DEFAULT_TOP_BOUND = 0.4f;
-            bounds.DEFAULT_BOTTOM_BOUND = -0.4f;
-            player.AddComponent<PlayerMovementBehavior>().enabled = false;
-            StandIn.RegisterPrefab("blitzcrank", StandIn.Prefab(player));
 
             GameObject marker = new GameObject("tutorialMarker");
             GameObject sprite = SetupHost.Child(marker.transform, "marker");
@@ -69,21 +48,10 @@ namespace Game.Tests
             StandIn.RegisterPrefab("tutorialMarker", StandIn.Prefab(marker));
         }
 
-        private static void Move(float amount, int frames)
-        {
-            BoundedMovement bounds = ChampionManager.instance.player.GetComponent<BoundedMovement>();
-            for (int i = 0; i < frames; i++)
-            {
-                bounds.amountToMove = amount;
-                StandIn.Step();
-            }
-        }
-
         [Fact]
         public void TheTutorialStepsThroughMovingGrabbingAndBumpingAndIsReplayedFromTheTitle()
         {
             SetupHost.Start(1, Title);
-            StandIn.Build(Prefabs);
             SetupHost.Register(4, Game);
             TutorialSequenceBehavior tutorial = TutorialSequenceBehavior.instance;
             tutorial.numGrabsToFinish = tutorial.numBumpsToFinish = 1;
@@ -92,16 +60,20 @@ namespace Game.Tests
             Assert.False(GameObject.Find("tutorial button").GetComponent<UIButton>().isEnabled);
             Assert.True(tutorial.IsDue());
 
-            // The first run (after the intro comic); its intro hands the tutorial the run when it is due.
+            // The first run (after the intro comic): the game's intro hands the tutorial the run once the controls start.
             ScreenManager.instance.ChangeScreen(Constants.instance.GAME_SCREEN_INDEX, true, true);
-            Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 4 && !ScreenManager.instance.isChangingScreens, 600));
-            tutorial.enabled = true;
+            Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 4, 600));
+            Assert.True(IntroSequenceBehavior.instance.enabled);
+            Assert.False(tutorial.enabled);
+            Assert.True(StandIn.RunUntil(() => tutorial.enabled && !ScreenManager.instance.isChangingScreens, 600));
+            Assert.True(IntroSequenceBehavior.instance.canGrab);
             Assert.True(GameObject.Find("left thumb").activeSelf);
             Assert.NotNull(GameObject.Find("tutorialMarker(Clone)"));
 
-            Move(-0.1f, 10);
+            // Down to the bottom bound, then back up through lane 2, on the press areas.
+            PlayHost.Press(PlayHost.lower, 70);
             Assert.True(tutorial.hasShownLeft);
-            Move(0.1f, 6);
+            PlayHost.Press(PlayHost.upper, 60);
             StandIn.Step();
             Assert.True(tutorial.hasShownLeft2);
             Assert.Null(GameObject.Find("left thumb"));
@@ -127,7 +99,7 @@ namespace Game.Tests
             Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 4 && !ScreenManager.instance.isChangingScreens, 600));
             Assert.Equal(Enums.PlayableChampions.Blitzcrank, ChampionManager.instance.currentChampion);
             Assert.True(tutorial.IsDue());
-            tutorial.enabled = true;
+            Assert.True(StandIn.RunUntil(() => tutorial.enabled, 60));
             Assert.False(tutorial.hasShownLeft);
             Assert.True(GameObject.Find("left thumb").activeSelf);
         }

@@ -161,6 +161,14 @@ namespace Game.Tests
             controls.AddComponent<ControlsManager>();
         }
 
+        /// <summary>Holds a press area for the given frames (one frame is a tap).</summary>
+        public static void Press(GameObject area, int frames)
+        {
+            UICamera.Notify(area, "OnPress", true);
+            StandIn.Run(frames);
+            UICamera.Notify(area, "OnPress", false);
+        }
+
         private static GameObject Hemisphere(Transform web, string side)
         {
             GameObject hemisphere = SetupHost.ChildPath(web, side + " left panel/" + side + " left hemisphere");

@@ -49,6 +49,7 @@ namespace Game.Tests
             StartingGameInfoManager.startingBackground = Enums.BackgroundAreas.SummonersRift;
             StartingGameInfoManager.startingNextBoss = Enums.BossType.Singed;
             StartingGameInfoManager.shouldDisplayTutorialAgain = StartingGameInfoManager.forceTutorialAgain = false;
+            StartingGameInfoManager.startingSummonBoss = StartingGameInfoManager.isInfiniteMode = false;
             for (int i = 1; i <= 4; i++)
             {
                 int level = i;
