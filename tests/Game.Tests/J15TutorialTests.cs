@@ -18,11 +18,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The played game screen with the tutorial's thumbs and its marker prefab.
+        /// The story game screen with the tutorial's thumbs and its marker prefab.
         /// </summary>
         private static void Game()
         {
-            PlayHost.GameScreen();
+            StoryHost.GameScreen();
             Transform thumbs = new GameObject("Tutorial Panel").transform;
             GameObject left = SetupHost.Child(thumbs, "left thumb");
             left.AddComponent<TweenRotation>().enabled = false;
@@ -71,9 +71,9 @@ namespace Game.Tests
             Assert.NotNull(GameObject.Find("tutorialMarker(Clone)"));
 
             // Down to the bottom bound, then back up through lane 2, on the press areas.
-            PlayHost.Press(PlayHost.lower, 70);
+            StoryHost.Press(StoryHost.lower, 70);
             Assert.True(tutorial.hasShownLeft);
-            PlayHost.Press(PlayHost.upper, 60);
+            StoryHost.Press(StoryHost.upper, 60);
             StandIn.Step();
             Assert.True(tutorial.hasShownLeft2);
             Assert.Null(GameObject.Find("left thumb"));

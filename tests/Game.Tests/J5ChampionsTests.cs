@@ -92,7 +92,7 @@ namespace Game.Tests
 
                 // Once the intro hands over the controls, a tap on a press area throws the grab (Urf flips his spatula).
                 Assert.True(StandIn.RunUntil(() => IntroSequenceBehavior.instance.canGrab, 120));
-                PlayHost.Press(PlayHost.lower, 1);
+                StoryHost.Press(StoryHost.lower, 1);
                 tk2dSpriteAnimator rightArm = player.Find("sprites/right arm").GetComponent<tk2dSpriteAnimator>();
                 if (champion.Key == Enums.PlayableChampions.Urf)
                 {
