@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine: Input (keys and mouse as the host sets them; no touches).
+// A plain stand-in for the Unity engine: Input (keys, mouse and touches as the host sets them).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> heldLastFrame = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> heldThisFrame = new HashSet<KeyCode>();
-        static readonly Touch[] touchList = new Touch[0];
+        static Touch[] touchList = new Touch[0];
 
         public static Vector3 mousePosition { get; internal set; }
         public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
@@ -30,9 +30,27 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 
         internal static void Set(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
-        // At the start of each frame: what the host holds now becomes this frame's state.
+        internal static void SetTouches(Touch[] touches) { touchList = touches ?? new Touch[0]; touchesFresh = true; }
+        static bool touchesFresh;
+
+        // At the start of each frame: what the host holds now becomes this frame's state. Touches the host
+        // set last frame go on as in Unity: a Began or Moved touch is Stationary, an Ended or Canceled one is gone.
         internal static void NextFrame()
         {
+            if (!touchesFresh)
+            {
+                List<Touch> next = new List<Touch>();
+                foreach (Touch t in touchList)
+                {
+                    if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) continue;
+                    Touch n = t;
+                    n.phase = TouchPhase.Stationary;
+                    n.deltaPosition = Vector2.zero;
+                    next.Add(n);
+                }
+                touchList = next.ToArray();
+            }
+            touchesFresh = false;
             heldLastFrame.Clear();
             heldLastFrame.UnionWith(heldThisFrame);
             heldThisFrame.Clear();
@@ -44,6 +62,8 @@ namespace UnityEngine
             held.Clear();
             heldLastFrame.Clear();
             heldThisFrame.Clear();
+            touchList = new Touch[0];
+            touchesFresh = false;
             mousePosition = Vector3.zero;
         }
     }

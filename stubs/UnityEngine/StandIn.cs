@@ -106,6 +106,10 @@ namespace UnityEngine
             Input.Set(KeyCode.Mouse0, held);
         }
 
+        /// <summary>The touches of the next frame; on the frames after, Began and Moved touches are Stationary
+        /// and Ended or Canceled ones are gone.</summary>
+        public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
+
         internal static void Write(string prefix, object message)
         {
             string line = prefix + (message == null ? "Null" : message.ToString());

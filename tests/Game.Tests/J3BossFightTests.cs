@@ -523,7 +523,7 @@ namespace Game.Tests
             var explosionSequence = GameManager.instance.baronNashor.GetComponent<BaronNasherExplosionSequenceBehavior>();
             for (int taps = 0; taps < breakOut.numTapsToFree; taps++)
             {
-                StandIn.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began });
+                StandIn.SetTouches(new Touch { phase = TouchPhase.Began });
                 StandIn.Step();
                 StandIn.SetTouches();
                 StandIn.Step();
