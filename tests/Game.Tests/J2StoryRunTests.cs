@@ -83,5 +83,32 @@ namespace Game.Tests
             Assert.True(StandIn.RunUntil(() => SpeedManager.instance.currentSpeed == 0f, 600));
             Assert.False(ControlsManager.PlayerCanGrab());
         }
+
+        [Fact]
+        public void APoroThatGetsPastThePlayerCostsALifeAndAGrabbedExtraLifeGivesItBack()
+        {
+            GameObject player = StartRun();
+            SpawnManager lane3 = LaneManager.instance.spawns[3];
+
+            // The catch that clears the lane reaches POROS_FOR_EXTRA_LIFE: an extra life drops into the lane.
+            StoryHost.Press(StoryHost.lower, 2);
+            Assert.True(StandIn.RunUntil(() => GameObject.Find("extraLifePickup(Clone)") != null, 120));
+            GameObject pickup = GameObject.Find("extraLifePickup(Clone)");
+
+            // The player steps out of the lane and lets its next poro run past: it costs a life.
+            Assert.True(StandIn.RunUntil(() => lane3.laneContents.Count == 1, 300));
+            StoryHost.Press(StoryHost.upper, 20);
+            Assert.True(StandIn.RunUntil(() => HealthManager.instance.lives == 2, 1200));
+            Assert.Equal(1, PoroManager.instance.numPorosCaught);
+            GameObject thirdLife = LivesUIManager.instance.markers[2].transform.Find("fill").gameObject;
+            Assert.True(StandIn.RunUntil(() => !thirdLife.activeSelf, 120));
+
+            // Back in the lane, a tap grabs the extra life and pulls it in: the life comes back to the lives bar.
+            StoryHost.Press(StoryHost.lower, 20);
+            StoryHost.Press(StoryHost.lower, 2);
+            Assert.True(StandIn.RunUntil(() => !pickup.activeSelf, 120));
+            Assert.Equal(3, HealthManager.instance.lives);
+            Assert.True(StandIn.RunUntil(() => thirdLife.activeSelf, 120));
+        }
     }
 }

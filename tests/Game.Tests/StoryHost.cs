@@ -99,6 +99,7 @@ namespace Game.Tests
             hand.isTrigger = true;
             hand.size = new Vector3(0.1f, 0.1f, 1f);
             grab.AddComponent<GrabExpandBehavior>().enabled = false;
+            grab.GetComponent<GrabExpandBehavior>().originalTimeToWaitAfterMiss = 0.4f;
             grab.AddComponent<GrabRetractBehavior>().enabled = false;
             grab.AddComponent<GrabCollisionBehavior>();
             GameObject handSprite = SetupHost.Child(grab.transform, "sprite");
@@ -175,6 +176,37 @@ namespace Game.Tests
             return StandIn.Prefab(poro);
         }
 
+        /// <summary>
+        /// The "extraLifePickup" prefab PowerupManager.CreatePowerup drops into a lane: grabbable on
+        /// the poro layer, with the behaviours the drop, the run, the bump and the grab reach.
+        /// </summary>
+        public static GameObject ExtraLifePickup()
+        {
+            GameObject pickup = new GameObject("extraLifePickup");
+            pickup.layer = PoroLayer;
+            BoxCollider box = pickup.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(0.1f, 0.1f, 1f);
+            pickup.AddComponent<LocalTimeScale>();
+            pickup.AddComponent<MoveToLaneBehavior>();
+            pickup.AddComponent<AdjustZPositionBasedOnYPosition>();
+            pickup.AddComponent<RemovePastBoundaryBehavior>();
+            FallToLaneBehavior fall = pickup.AddComponent<FallToLaneBehavior>();
+            fall.timeToReachEdge = 0.5f;
+            fall.xPositionCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            fall.yPositionCurve = AnimationCurve.Linear(0f, 0.2f, 1f, 0f);
+            fall.enabled = false;
+            foreach (System.Type type in new[] { typeof(RunAwayFromPlayerBehavior), typeof(FollowTargetScript), typeof(ShadowBehavior),
+                typeof(PowerupBumpBehavior), typeof(RunAlongTrackBehavior) })
+            {
+                ((Behaviour)pickup.AddComponent(type)).enabled = false;
+            }
+            pickup.AddComponent<ExtraLifePickupCollisionBehavior>();
+            Part(pickup.transform, "sprite", Clips(pickup, new[] { "extra_life" }));
+            Part(pickup.transform, "shadow", null);
+            return StandIn.Prefab(pickup);
+        }
+
         /// <summary>The level title card the intro shows: a card and its text, each fading.</summary>
         private static GameObject LevelTitleCard()
         {
@@ -238,6 +270,7 @@ namespace Game.Tests
             StandIn.RegisterPrefab("levelTitleCard", LevelTitleCard());
             Effects("gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "baronNasher",
                 "poroGrabPoof", "poroGrabCoin", "hitFlash", "lifeLostIndicator", "extraLife", "extraLifePickup", "plusGoldNGUI", "magePoroBeam");
+            StandIn.RegisterPrefab("extraLifePickup", ExtraLifePickup());
             GameObject coins = Resources.Load<GameObject>("poroGrabCoin");
             coins.AddComponent<ParticleSystem>();
             SetupHost.Child<ParticleSystem>(coins.transform, "sparkles");
@@ -306,6 +339,7 @@ namespace Game.Tests
             managers.AddComponent<BossManager>().enabled = false;
             managers.AddComponent<BossDefeatEffectManager>().enabled = false;
             managers.AddComponent<PowerupManager>().enabled = false;
+            managers.GetComponent<PowerupManager>().numLivesToSpawnBeforeBraum = 1;
             LaneManager lanes = managers.AddComponent<LaneManager>();
             lanes.enabled = false;
             lanes.patterns = new List<Enums.PoroPattern> { Enums.PoroPattern.One };
