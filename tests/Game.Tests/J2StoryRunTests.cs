@@ -87,7 +87,7 @@ namespace Game.Tests
         [Fact]
         public void APoroThatGetsPastThePlayerCostsALifeAndAGrabbedExtraLifeGivesItBack()
         {
-            GameObject player = StartRun();
+            StartRun();
             SpawnManager lane3 = LaneManager.instance.spawns[3];
 
             // The catch that clears the lane reaches POROS_FOR_EXTRA_LIFE: an extra life drops into the lane.
