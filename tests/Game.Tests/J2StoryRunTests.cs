@@ -4,14 +4,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>J2, a story run on the real Blitzcrank and poro prefabs (StoryHost's game screen).</summary>
-    public class J2StoryRunTests : System.IDisposable
+    public class J2StoryRunTests
     {
-        /// <summary>A catch counts toward the stage best (UserData, static): leave it as the next test expects it.</summary>
-        public void Dispose()
-        {
-            UserData.curStageBestNum = 0;
-        }
-
         /// <summary>The game screen entered directly, its intro run until the player has control.</summary>
         private static GameObject StartRun()
         {

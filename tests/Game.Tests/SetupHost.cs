@@ -44,12 +44,6 @@ namespace Game.Tests
             Directory.CreateDirectory(save);
             StandIn.persistentDataPath = save;
             StandIn.Reset();
-            SoftPauseScript.softPaused = false;
-            DebugData.SkipToBoss = DebugData.AreLevelsUnlocked = DebugData.AreChampsUnlocked = DebugData.AreItemsUnlocked = false;
-            StartingGameInfoManager.startingBackground = Enums.BackgroundAreas.SummonersRift;
-            StartingGameInfoManager.startingNextBoss = Enums.BossType.Singed;
-            StartingGameInfoManager.shouldDisplayTutorialAgain = StartingGameInfoManager.forceTutorialAgain = false;
-            StartingGameInfoManager.startingSummonBoss = StartingGameInfoManager.isInfiniteMode = false;
             for (int i = 1; i <= 4; i++)
             {
                 int level = i;
