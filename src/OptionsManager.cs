@@ -1,7 +1,8 @@
 /// <summary>
 /// The player's settings. Each setter applies the setting at once and saves it; SaveDataManager's
 /// LoadSaveData sets them back from the saved values at start. Turning music off stops it and
-/// turning it on plays the current track again; turning sounds off stops the effects playing.
+/// mutes what plays later, turning it on plays the current track again; turning sounds off stops
+/// the effects playing and mutes the later ones.
 /// </summary>
 public static class OptionsManager
 {
@@ -31,6 +32,7 @@ public static class OptionsManager
                 }
             }
             mMusicEnabled = value;
+            SoundManager.MuteMusic(!value);
             SaveDataManager.instance.SetBool(Constants.instance.MUSIC_ENABLED_KEY, value, true);
         }
     }
@@ -45,6 +47,7 @@ public static class OptionsManager
                 BPRSoundManager.instance.StopAllSFX();
             }
             mSoundsEnabled = value;
+            SoundManager.MuteSFX(!value);
             SaveDataManager.instance.SetBool(Constants.instance.SOUNDS_ENABLED_KEY, value, true);
         }
     }

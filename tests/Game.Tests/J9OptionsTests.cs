@@ -71,6 +71,8 @@ namespace Game.Tests
             Assert.Null(SoundManager.GetCurrentSong());
             Assert.Equal(0, PlayerPrefs.GetInt(constants.MUSIC_ENABLED_KEY, 1));
             Assert.Equal("symbol-music-off", music.transform.Find("symbol").GetComponent<UISprite>().spriteName);
+            BPRSoundManager.instance.PlayMusic(constants.MENU_THEME_MUSIC);
+            Assert.EndsWith("(muted)", StandIn.log[StandIn.log.Count - 1]);
             UICamera.Notify(music, "OnClick", null);
             Assert.True(OptionsManager.musicEnabled);
             Assert.Equal(constants.MENU_THEME_MUSIC, SoundManager.GetCurrentSong().name);
@@ -80,6 +82,8 @@ namespace Game.Tests
             Assert.False(OptionsManager.soundsEnabled);
             Assert.Equal(0, PlayerPrefs.GetInt(constants.SOUNDS_ENABLED_KEY, 1));
             Assert.Equal("symbol-sound-off", sound.transform.Find("symbol").GetComponent<UISprite>().spriteName);
+            BPRSoundManager.instance.PlaySound(constants.MENU_BUTTON_CLICK_SOUND);
+            Assert.False(BPRSoundManager.instance.SoundIsPlaying(constants.MENU_BUTTON_CLICK_SOUND));
 
             // The language: NGUI's too, saved, and the voice lines load from its folder; the text
             // always comes from the Zh_CN file.

@@ -42,6 +42,8 @@ public class SoundManager : MonoBehaviour
     /// 0..1 level of the song: rises over crossDuration when a song starts, falls in a CrossOut.
     /// </summary>
     private float songLevel;
+    private bool musicMuted;
+    private bool sfxMuted;
 
     private class Sfx { public AudioSource source; public float delay; public float pausedAt; }
     private readonly List<Sfx> sfx = new List<Sfx>();
@@ -80,7 +82,20 @@ public class SoundManager : MonoBehaviour
         sm.songEnd = onEnd;
         sm.songTime = 0f;
         sm.songLevel = sm.crossDuration > 0f ? 0f : 1f;
-        Debug.Log("SoundManager: play " + clip.name + (loop ? " (loop)" : ""));
+        Debug.Log("SoundManager: play " + clip.name + (loop ? " (loop)" : "") + (sm.musicMuted ? " (muted)" : ""));
+    }
+
+    /// <summary>
+    /// Muted music goes on as the song, silently; muted effects are not played at all.
+    /// </summary>
+    public static void MuteMusic(bool mute)
+    {
+        Instance.musicMuted = mute;
+    }
+
+    public static void MuteSFX(bool mute)
+    {
+        Instance.sfxMuted = mute;
     }
 
     public static void SetVolumeMusic(float volume)
@@ -119,6 +134,10 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public static void PlaySFX(AudioClip clip, bool looping, float delay, float volume)
     {
+        if (Instance.sfxMuted)
+        {
+            return;
+        }
         GameObject go = new GameObject(clip.name);
         go.transform.parent = Instance.transform;
         AudioSource source = go.AddComponent<AudioSource>();
