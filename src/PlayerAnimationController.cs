@@ -355,7 +355,7 @@ public class PlayerAnimationController : MonoBehaviour {
 			   (
 				(bodyAnimator.CurrentClip != null && bodyAnimator.CurrentClip.name != (!whimsy.enabled || overrideWhimsy ? "" : "cupcake_") + "stumble_body")))
 			{
-				if(shoot != null && (shoot.enabled || retract.enabled))
+				if(shoot.enabled || retract.enabled)
 				{
 					shoot.enabled = false;
 					retract.enabled = true;
@@ -830,7 +830,7 @@ public class PlayerAnimationController : MonoBehaviour {
 		if(bodyAnimator.CurrentClip == null ||
 		   (bodyAnimator.CurrentClip != null && !bodyAnimator.CurrentClip.name.Contains("freez")))
 		{
-			if(shoot != null && (shoot.enabled || retract.enabled))
+			if(shoot.enabled || retract.enabled)
 			{
 				shoot.enabled = false;
 				retract.enabled = true;
@@ -1012,7 +1012,7 @@ public class PlayerAnimationController : MonoBehaviour {
 		if(bodyAnimator.CurrentClip == null ||
 		   (bodyAnimator.CurrentClip != null && !bodyAnimator.CurrentClip.name.Contains("stop")))
 		{
-			if(shoot != null && (shoot.enabled || retract.enabled))
+			if(shoot.enabled || retract.enabled)
 			{
 				shoot.enabled = false;
 				retract.enabled = true;
