@@ -4,30 +4,18 @@ using UnityEngine;
 /// Plays the boss's clips on its body sprite: running, its attacks, lane jumps, the grab, pull,
 /// toss and punch sequence and the defeat. Clip ends drive the boss's behaviours onward.
 /// </summary>
-public class LissandraAnimationController : BossAnimationController
+public class LissandraAnimationController : SingleSpriteBossAnimationController
 {
 	private static LissandraAnimationController mInstance;
 	public static LissandraAnimationController instance { get { return mInstance; } }
 
-	public bool isPaused;
-	public bool isBlinking;
+	protected override BossAttackManager bossManager { get { return LissandraBossManager.instance; } }
 
 	private Transform myTransform;
-	private MeshRenderer bodyMesh;
-	private tk2dSprite bodySprite;
-	private tk2dSpriteAnimator bodyAnimator;
-	private BlinkBehavior bodyBlink;
-	private MeshRenderer shadowMesh;
-
-	private float currentBlinkTime;
 
 	private LissandraTossedBodyMovementBehavior tossedMovement;
-	private LissandraPunchedBodyMovementBehavior punchedMovement;
 	private LissandraMoveTowardsPlayerBehavior movement;
 	private MoveToLaneBehavior moveToLane;
-
-	private ShadowBehavior shadow;
-	private float originalShadowY;
 
 	void Awake()
 	{
@@ -69,55 +57,6 @@ public class LissandraAnimationController : BossAnimationController
 	void OnDisable()
 	{
 		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.LateSoftUpdate, SoftUpdate);
-	}
-
-	private void SoftUpdate(GameObject dispatcher)
-	{
-		// Blinking runs for the time given to SetBlinkEnabled.
-		if(isBlinking)
-		{
-			currentBlinkTime -= Time.deltaTime;
-			if(currentBlinkTime <= 0f)
-			{
-				SetBlinkEnabled(false);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Plays a body clip from its first frame unless it is already playing, and shows the body.
-	/// Returns whether the clip was started.
-	/// </summary>
-	private bool PlayBodyClip(string clipName)
-	{
-		if(bodyAnimator.CurrentClip != null && bodyAnimator.CurrentClip.name == clipName)
-		{
-			return false;
-		}
-		bodyMesh.enabled = true;
-		bodyAnimator.PlayFromFrame(clipName, 0);
-		isJumping = false;
-		return true;
-	}
-
-	public void PlayRunningAnimation()
-	{
-		// The run clip is restarted only when it is not already playing, so calling this every
-		// frame never resets the cycle.
-		if(bodyAnimator.CurrentClip == null || bodyAnimator.CurrentClip.name != "run_body")
-		{
-			bodyMesh.enabled = true;
-			bodyAnimator.Play("run_body");
-			isJumping = false;
-			if(punchedMovement != null)
-			{
-				punchedMovement.enabled = false;
-			}
-
-			shadow.followParent = true;
-			shadow.followBlitz = false;
-			shadow.baseY = originalShadowY;
-		}
 	}
 
 	public void PlayChargingAnimation()
@@ -178,61 +117,6 @@ public class LissandraAnimationController : BossAnimationController
 		{
 			PlayRunningAnimation();
 		}
-	}
-
-	public override void PlayJumpingAnimation()
-	{
-		if(bodyAnimator.CurrentClip == null || !bodyAnimator.CurrentClip.name.Contains("jump"))
-		{
-			PlayBodyClip("jump_body_prep");
-			bodyAnimator.AnimationCompleted += OnJumpPrepAnimationCompleted;
-		}
-	}
-
-	void OnJumpPrepAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
-	{
-		bodyAnimator.AnimationCompleted -= OnJumpPrepAnimationCompleted;
-		if(clip.name == "jump_body_prep")
-		{
-			bodyAnimator.Play("jump_body");
-			bodyAnimator.AnimationCompleted += OnJumpMainAnimationCompleted;
-			// isJumping is true only for the main jump clip, not during prep or landing.
-			isJumping = true;
-		}
-	}
-
-	void OnJumpMainAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
-	{
-		bodyAnimator.AnimationCompleted -= OnJumpMainAnimationCompleted;
-		if(clip.name == "jump_body")
-		{
-			bodyAnimator.Play("jump_body_end");
-			bodyAnimator.AnimationCompleted += OnJumpEndAnimationCompleted;
-			isJumping = false;
-		}
-	}
-
-	void OnJumpEndAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
-	{
-		bodyAnimator.AnimationCompleted -= OnJumpEndAnimationCompleted;
-		if(clip.name == "jump_body_end")
-		{
-			PlayRunningAnimation();
-			// The next action is picked and isBeingHit cleared only after the landing, so a jump is
-			// never cut short by a new action.
-			LissandraBossManager.instance.SetNewAction();
-			LissandraBossManager.instance.isBeingHit = false;
-		}
-	}
-
-	public override void PlayGrabbedAnimation()
-	{
-		PlayBodyClip("grabbed_body");
-	}
-
-	public override void PlayPulledAnimation()
-	{
-		PlayBodyClip("pulled_body");
 	}
 
 	public override void PlayTossedAnimation()
@@ -328,39 +212,5 @@ public class LissandraAnimationController : BossAnimationController
 			bodyAnimator.Play("defeated_body");
 			GetComponent<LissandraBlinkAndDestroyBehavior>().enabled = true;
 		}
-	}
-
-	protected override void SetColor(Color color)
-	{
-		bodySprite.color = color;
-	}
-
-	public override void SetBlinkEnabled(bool enabled, float time = 0f)
-	{
-		bodyBlink.enabled = enabled;
-		isBlinking = enabled;
-		if(isBlinking)
-		{
-			currentBlinkTime = time;
-		}
-	}
-
-	public override void SetVisible(bool visible)
-	{
-		bodyMesh.enabled = visible;
-		// The shadow is toggled with the sprite so a hidden boss leaves no shadow behind.
-		shadowMesh.enabled = visible;
-	}
-
-	public override void PauseAllAnimations()
-	{
-		bodyAnimator.Pause();
-		isPaused = true;
-	}
-
-	public override void ResumeAllAnimations()
-	{
-		bodyAnimator.Resume();
-		isPaused = false;
 	}
 }

@@ -4,13 +4,13 @@ using UnityEngine;
 /// Plays the boss's clips on its body sprite: running, its attacks, lane jumps, the grab, pull,
 /// toss and punch sequence and the defeat. Clip ends drive the boss's behaviours onward.
 /// </summary>
-public class LuluAnimationController : BossAnimationController
+public class LuluAnimationController : SingleSpriteBossAnimationController
 {
 	private static LuluAnimationController mInstance;
 	public static LuluAnimationController instance { get { return mInstance; } }
 
-	public bool isPaused;
-	public bool isBlinking;
+	protected override BossAttackManager bossManager { get { return LuluBossManager.instance; } }
+
 	public float timeForPixToReturn;
 
 	private Transform pixTransform;
@@ -18,21 +18,10 @@ public class LuluAnimationController : BossAnimationController
 	private Vector3 pixPositionOnLulu;
 
 	private Transform myTransform;
-	private MeshRenderer bodyMesh;
-	private tk2dSprite bodySprite;
-	private tk2dSpriteAnimator bodyAnimator;
-	private BlinkBehavior bodyBlink;
-	private MeshRenderer shadowMesh;
-
-	private float currentBlinkTime;
 
 	private LuluTossedBodyMovementBehavior tossedMovement;
-	private LuluPunchedBodyMovementBehavior punchedMovement;
 	private LuluMoveTowardsPlayerBehavior movement;
 	private MoveToLaneBehavior moveToLane;
-
-	private ShadowBehavior shadow;
-	private float originalShadowY;
 
 	void Awake()
 	{
@@ -74,55 +63,6 @@ public class LuluAnimationController : BossAnimationController
 	void OnDisable()
 	{
 		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.LateSoftUpdate, SoftUpdate);
-	}
-
-	private void SoftUpdate(GameObject dispatcher)
-	{
-		// Blinking runs for the time given to SetBlinkEnabled.
-		if(isBlinking)
-		{
-			currentBlinkTime -= Time.deltaTime;
-			if(currentBlinkTime <= 0f)
-			{
-				SetBlinkEnabled(false);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Plays a body clip from its first frame unless it is already playing, and shows the body.
-	/// Returns whether the clip was started.
-	/// </summary>
-	private bool PlayBodyClip(string clipName)
-	{
-		if(bodyAnimator.CurrentClip != null && bodyAnimator.CurrentClip.name == clipName)
-		{
-			return false;
-		}
-		bodyMesh.enabled = true;
-		bodyAnimator.PlayFromFrame(clipName, 0);
-		isJumping = false;
-		return true;
-	}
-
-	public void PlayRunningAnimation()
-	{
-		// The run clip is restarted only when it is not already playing, so calling this every
-		// frame never resets the cycle.
-		if(bodyAnimator.CurrentClip == null || bodyAnimator.CurrentClip.name != "run_body")
-		{
-			bodyMesh.enabled = true;
-			bodyAnimator.Play("run_body");
-			isJumping = false;
-			if(punchedMovement != null)
-			{
-				punchedMovement.enabled = false;
-			}
-
-			shadow.followParent = true;
-			shadow.followBlitz = false;
-			shadow.baseY = originalShadowY;
-		}
 	}
 
 	public void PlayChargeWhimsyAnimation(bool shouldFireWhimsy)
@@ -177,61 +117,6 @@ public class LuluAnimationController : BossAnimationController
 			pixMovement.timeToArrive = timeForPixToReturn;
 			pixMovement.enabled = true;
 		}
-	}
-
-	public override void PlayJumpingAnimation()
-	{
-		if(bodyAnimator.CurrentClip == null || !bodyAnimator.CurrentClip.name.Contains("jump"))
-		{
-			PlayBodyClip("jump_body_prep");
-			bodyAnimator.AnimationCompleted += OnJumpPrepAnimationCompleted;
-		}
-	}
-
-	void OnJumpPrepAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
-	{
-		bodyAnimator.AnimationCompleted -= OnJumpPrepAnimationCompleted;
-		if(clip.name == "jump_body_prep")
-		{
-			bodyAnimator.Play("jump_body");
-			bodyAnimator.AnimationCompleted += OnJumpMainAnimationCompleted;
-			// isJumping is true only for the main jump clip, not during prep or landing.
-			isJumping = true;
-		}
-	}
-
-	void OnJumpMainAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
-	{
-		bodyAnimator.AnimationCompleted -= OnJumpMainAnimationCompleted;
-		if(clip.name == "jump_body")
-		{
-			bodyAnimator.Play("jump_body_end");
-			bodyAnimator.AnimationCompleted += OnJumpEndAnimationCompleted;
-			isJumping = false;
-		}
-	}
-
-	void OnJumpEndAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
-	{
-		bodyAnimator.AnimationCompleted -= OnJumpEndAnimationCompleted;
-		if(clip.name == "jump_body_end")
-		{
-			PlayRunningAnimation();
-			// The next action is picked and isBeingHit cleared only after the landing, so a jump is
-			// never cut short by a new action.
-			LuluBossManager.instance.SetNewAction();
-			LuluBossManager.instance.isBeingHit = false;
-		}
-	}
-
-	public override void PlayGrabbedAnimation()
-	{
-		PlayBodyClip("grabbed_body");
-	}
-
-	public override void PlayPulledAnimation()
-	{
-		PlayBodyClip("pulled_body");
 	}
 
 	public override void PlayTossedAnimation()
@@ -318,39 +203,5 @@ public class LuluAnimationController : BossAnimationController
 			bodyAnimator.Play("defeated_body");
 			GetComponent<LuluBlinkAndDestroyBehavior>().enabled = true;
 		}
-	}
-
-	protected override void SetColor(Color color)
-	{
-		bodySprite.color = color;
-	}
-
-	public override void SetBlinkEnabled(bool enabled, float time = 0f)
-	{
-		bodyBlink.enabled = enabled;
-		isBlinking = enabled;
-		if(isBlinking)
-		{
-			currentBlinkTime = time;
-		}
-	}
-
-	public override void SetVisible(bool visible)
-	{
-		bodyMesh.enabled = visible;
-		// The shadow is toggled with the sprite so a hidden boss leaves no shadow behind.
-		shadowMesh.enabled = visible;
-	}
-
-	public override void PauseAllAnimations()
-	{
-		bodyAnimator.Pause();
-		isPaused = true;
-	}
-
-	public override void ResumeAllAnimations()
-	{
-		bodyAnimator.Resume();
-		isPaused = false;
 	}
 }

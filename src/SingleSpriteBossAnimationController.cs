@@ -1,0 +1,177 @@
+using UnityEngine;
+
+/// <summary>
+/// A boss drawn on one body sprite (Twitch, Vel'Koz, Lissandra, Katarina, Veigar, Lulu, Jinx):
+/// running, lane jumps, the grab and pull clips, blinking, visibility and pausing are the same for
+/// all of them and live here. Each subclass finds its sprite and behaviours in Awake and keeps its
+/// own attacks.
+/// </summary>
+public abstract class SingleSpriteBossAnimationController : BossAnimationController
+{
+	public bool isPaused;
+	public bool isBlinking;
+
+	protected MeshRenderer bodyMesh;
+	protected tk2dSprite bodySprite;
+	protected tk2dSpriteAnimator bodyAnimator;
+	protected BlinkBehavior bodyBlink;
+	protected MeshRenderer shadowMesh;
+
+	private float currentBlinkTime;
+
+	protected MonoBehaviour punchedMovement;
+
+	protected ShadowBehavior shadow;
+	protected float originalShadowY;
+
+	/// <summary>
+	/// The boss's own manager, read when it is needed.
+	/// </summary>
+	protected abstract BossAttackManager bossManager { get; }
+
+	protected void SoftUpdate(GameObject dispatcher)
+	{
+		// Blinking runs for the time given to SetBlinkEnabled.
+		if(isBlinking)
+		{
+			currentBlinkTime -= Time.deltaTime;
+			if(currentBlinkTime <= 0f)
+			{
+				SetBlinkEnabled(false);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Plays a body clip from its first frame unless it is already playing, and shows the body.
+	/// Returns whether the clip was started.
+	/// </summary>
+	protected bool PlayBodyClip(string clipName)
+	{
+		if(bodyAnimator.CurrentClip != null && bodyAnimator.CurrentClip.name == clipName)
+		{
+			return false;
+		}
+		bodyMesh.enabled = true;
+		bodyAnimator.PlayFromFrame(clipName, 0);
+		isJumping = false;
+		return true;
+	}
+
+	public void PlayRunningAnimation(bool overrideCheck = false)
+	{
+		// The run clip is restarted only when it is not already playing, so calling this every
+		// frame never resets the cycle.
+		if(overrideCheck || bodyAnimator.CurrentClip == null || bodyAnimator.CurrentClip.name != "run_body")
+		{
+			bodyMesh.enabled = true;
+			bodyAnimator.Play("run_body");
+			isJumping = false;
+			if(punchedMovement != null)
+			{
+				punchedMovement.enabled = false;
+			}
+
+			shadow.followParent = true;
+			shadow.followBlitz = false;
+			shadow.baseY = originalShadowY;
+		}
+	}
+
+	public override void PlayJumpingAnimation()
+	{
+		if(bodyAnimator.CurrentClip == null || !bodyAnimator.CurrentClip.name.Contains("jump"))
+		{
+			PlayBodyClip("jump_body_prep");
+			bodyAnimator.AnimationCompleted += OnJumpPrepAnimationCompleted;
+		}
+	}
+
+	void OnJumpPrepAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	{
+		bodyAnimator.AnimationCompleted -= OnJumpPrepAnimationCompleted;
+		if(clip.name == "jump_body_prep")
+		{
+			bodyAnimator.Play("jump_body");
+			bodyAnimator.AnimationCompleted += OnJumpMainAnimationCompleted;
+			// isJumping is true only for the main jump clip, not during prep or landing.
+			isJumping = true;
+		}
+	}
+
+	void OnJumpMainAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	{
+		bodyAnimator.AnimationCompleted -= OnJumpMainAnimationCompleted;
+		if(clip.name == "jump_body")
+		{
+			bodyAnimator.Play("jump_body_end");
+			bodyAnimator.AnimationCompleted += OnJumpEndAnimationCompleted;
+			isJumping = false;
+		}
+	}
+
+	void OnJumpEndAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	{
+		bodyAnimator.AnimationCompleted -= OnJumpEndAnimationCompleted;
+		if(clip.name == "jump_body_end")
+		{
+			PlayRunningAnimation();
+			// The next action is picked and isBeingHit cleared only after the landing, so a jump is
+			// never cut short by a new action.
+			bossManager.SetNewAction();
+			bossManager.isBeingHit = false;
+			OnJumpLanded();
+		}
+	}
+
+	/// <summary>
+	/// Called after the landing has picked the next action.
+	/// </summary>
+	protected virtual void OnJumpLanded()
+	{
+	}
+
+	public override void PlayGrabbedAnimation()
+	{
+		PlayBodyClip("grabbed_body");
+	}
+
+	public override void PlayPulledAnimation()
+	{
+		PlayBodyClip("pulled_body");
+	}
+
+	protected override void SetColor(Color color)
+	{
+		bodySprite.color = color;
+	}
+
+	public override void SetBlinkEnabled(bool enabled, float time = 0f)
+	{
+		bodyBlink.enabled = enabled;
+		isBlinking = enabled;
+		if(isBlinking)
+		{
+			currentBlinkTime = time;
+		}
+	}
+
+	public override void SetVisible(bool visible)
+	{
+		bodyMesh.enabled = visible;
+		// The shadow is toggled with the sprite so a hidden boss leaves no shadow behind.
+		shadowMesh.enabled = visible;
+	}
+
+	public override void PauseAllAnimations()
+	{
+		bodyAnimator.Pause();
+		isPaused = true;
+	}
+
+	public override void ResumeAllAnimations()
+	{
+		bodyAnimator.Resume();
+		isPaused = false;
+	}
+}
