@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A boss drawn on one body sprite (Twitch, Vel'Koz, Lissandra, Katarina, Veigar, Lulu, Jinx):
-/// running, lane jumps, the grab and pull clips, blinking, visibility and pausing are the same for
-/// all of them and live here. Each subclass finds its sprite and behaviours in Awake and keeps its
+/// running, lane jumps, the grab, pull, toss and punch sequence and the defeat, blinking,
+/// visibility and pausing are the same for all of them and live here. Each subclass finds its sprite and behaviours in Awake and keeps its
 /// own attacks.
 /// </summary>
 public abstract class SingleSpriteBossAnimationController : BossAnimationController
@@ -19,7 +19,9 @@ public abstract class SingleSpriteBossAnimationController : BossAnimationControl
 
 	private float currentBlinkTime;
 
+	protected MonoBehaviour tossedMovement;
 	protected MonoBehaviour punchedMovement;
+	protected MoveToLaneBehavior moveToLane;
 
 	protected ShadowBehavior shadow;
 	protected float originalShadowY;
@@ -140,6 +142,130 @@ public abstract class SingleSpriteBossAnimationController : BossAnimationControl
 	{
 		PlayBodyClip("pulled_body");
 	}
+
+	public override void PlayTossedAnimation()
+	{
+		if(PlayBodyClip("tossed_body") && tossedMovement != null)
+		{
+			// The toss movement lasts exactly the clip length, e.g. 10 frames at 20 fps gives 0.5 s.
+			SetTossDuration(bodyAnimator.CurrentClip.frames.Length * (1 / (float)bodyAnimator.CurrentClip.fps));
+			tossedMovement.enabled = true;
+		}
+	}
+
+	/// <summary>
+	/// Sets how long the boss's toss movement lasts.
+	/// </summary>
+	protected abstract void SetTossDuration(float duration);
+
+	public override void PlayPunchedAnimation()
+	{
+		if(bodyAnimator.CurrentClip == null || !bodyAnimator.CurrentClip.name.Contains("punched"))
+		{
+			PlayBodyClip("punched_body");
+			bodyAnimator.AnimationCompleted += OnPunchedAnimationComplete;
+			if(tossedMovement != null)
+			{
+				tossedMovement.enabled = false;
+			}
+
+			// A lethal punch slows the game to a fifth of its time scale until the punched end
+			// clip finishes.
+			if(bossManager.currentHealth <= 0)
+			{
+				OnLethalPunch();
+				Time.timeScale = GameManager.instance.gameTimeScale * 0.2f;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Called when a punch leaves the boss without health.
+	/// </summary>
+	protected virtual void OnLethalPunch()
+	{
+	}
+
+	void OnPunchedAnimationComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	{
+		bodyAnimator.AnimationCompleted -= OnPunchedAnimationComplete;
+		if(clip.name == "punched_body")
+		{
+			bodyAnimator.Play("punched_body_end");
+			bodyAnimator.AnimationCompleted += OnPunchedBodyEndAnimationComplete;
+			if(punchedMovement != null)
+			{
+				punchedMovement.enabled = true;
+			}
+		}
+	}
+
+	void OnPunchedBodyEndAnimationComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	{
+		bodyAnimator.AnimationCompleted -= OnPunchedBodyEndAnimationComplete;
+		if(bossManager.currentHealth <= 0)
+		{
+			bodyAnimator.Play("defeated_body_start");
+			bodyAnimator.AnimationCompleted += OnDefeatedStartAnimationCompleted;
+			PowerupManager.instance.enabled = true;
+			Time.timeScale = GameManager.instance.gameTimeScale;
+		}
+		else
+		{
+			if(punchedMovement != null)
+			{
+				punchedMovement.enabled = false;
+			}
+
+			ResumeMovement();
+
+			shadow.followParent = true;
+			shadow.followBlitz = false;
+			shadow.baseY = originalShadowY;
+			shadow.enabled = true;
+
+			ReturnAfterPunch();
+		}
+	}
+
+	/// <summary>
+	/// Sets the boss running toward the player again after a survived punch.
+	/// </summary>
+	protected abstract void ResumeMovement();
+
+	/// <summary>
+	/// After a survived punch the boss is put back in lane 3 and jumps there; the landing picks the
+	/// next action.
+	/// </summary>
+	protected virtual void ReturnAfterPunch()
+	{
+		moveToLane.forceMovement = true;
+		moveToLane.ClearEventListener();
+		moveToLane.overrideJump = false;
+		moveToLane.overrideInitialPlacement = true;
+		moveToLane.currentLane = 3;
+		moveToLane.overrideAdjustZ = false;
+
+		if(!moveToLane.enabled)
+		{
+			moveToLane.enabled = true;
+		}
+	}
+
+	void OnDefeatedStartAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	{
+		bodyAnimator.AnimationCompleted -= OnDefeatedStartAnimationCompleted;
+		if(clip.name == "defeated_body_start")
+		{
+			bodyAnimator.Play("defeated_body");
+			StartDefeatBlink();
+		}
+	}
+
+	/// <summary>
+	/// Starts the boss's blink-and-destroy behaviour once the defeat clip plays.
+	/// </summary>
+	protected abstract void StartDefeatBlink();
 
 	protected override void SetColor(Color color)
 	{

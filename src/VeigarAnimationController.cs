@@ -13,9 +13,7 @@ public class VeigarAnimationController : SingleSpriteBossAnimationController
 
 	private Transform myTransform;
 
-	private VeigarTossedBodyMovementBehavior tossedMovement;
 	private VeigarMoveTowardsPlayerBehavior movement;
-	private MoveToLaneBehavior moveToLane;
 
 	void Awake()
 	{
@@ -81,98 +79,19 @@ public class VeigarAnimationController : SingleSpriteBossAnimationController
 		}
 	}
 
-	public override void PlayTossedAnimation()
+	protected override void SetTossDuration(float duration)
 	{
-		if(PlayBodyClip("tossed_body") && tossedMovement != null)
-		{
-			// The toss movement lasts exactly the clip length, e.g. 10 frames at 20 fps gives 0.5 s.
-			tossedMovement.verticalMovementDuration = bodyAnimator.CurrentClip.frames.Length * (1 / (float)bodyAnimator.CurrentClip.fps);
-			tossedMovement.enabled = true;
-		}
+		((VeigarTossedBodyMovementBehavior)tossedMovement).verticalMovementDuration = duration;
 	}
 
-	public override void PlayPunchedAnimation()
+	protected override void ResumeMovement()
 	{
-		if(bodyAnimator.CurrentClip == null || !bodyAnimator.CurrentClip.name.Contains("punched"))
-		{
-			PlayBodyClip("punched_body");
-			bodyAnimator.AnimationCompleted += OnPunchedAnimationComplete;
-			if(tossedMovement != null)
-			{
-				tossedMovement.enabled = false;
-			}
-
-			// A lethal punch slows the game to a fifth of its time scale until the punched end
-			// clip finishes.
-			if(VeigarBossManager.instance.currentHealth <= 0)
-			{
-				Time.timeScale = GameManager.instance.gameTimeScale * 0.2f;
-			}
-		}
+		movement.ResetNumPorosGrabbed();
+		movement.enabled = true;
 	}
 
-	void OnPunchedAnimationComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	protected override void StartDefeatBlink()
 	{
-		bodyAnimator.AnimationCompleted -= OnPunchedAnimationComplete;
-		if(clip.name == "punched_body")
-		{
-			bodyAnimator.Play("punched_body_end");
-			bodyAnimator.AnimationCompleted += OnPunchedBodyEndAnimationComplete;
-			if(punchedMovement != null)
-			{
-				punchedMovement.enabled = true;
-			}
-		}
-	}
-
-	void OnPunchedBodyEndAnimationComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
-	{
-		bodyAnimator.AnimationCompleted -= OnPunchedBodyEndAnimationComplete;
-		if(VeigarBossManager.instance.currentHealth <= 0)
-		{
-			bodyAnimator.Play("defeated_body_start");
-			bodyAnimator.AnimationCompleted += OnDefeatedStartAnimationCompleted;
-			PowerupManager.instance.enabled = true;
-			Time.timeScale = GameManager.instance.gameTimeScale;
-		}
-		else
-		{
-			if(punchedMovement != null)
-			{
-				punchedMovement.enabled = false;
-			}
-
-			movement.ResetNumPorosGrabbed();
-			movement.enabled = true;
-
-			shadow.followParent = true;
-			shadow.followBlitz = false;
-			shadow.baseY = originalShadowY;
-			shadow.enabled = true;
-
-			// After a survived punch the boss is put back in lane 3 and jumps there; the landing
-			// picks the next action.
-			moveToLane.forceMovement = true;
-			moveToLane.ClearEventListener();
-			moveToLane.overrideJump = false;
-			moveToLane.overrideInitialPlacement = true;
-			moveToLane.currentLane = 3;
-			moveToLane.overrideAdjustZ = false;
-
-			if(!moveToLane.enabled)
-			{
-				moveToLane.enabled = true;
-			}
-		}
-	}
-
-	void OnDefeatedStartAnimationCompleted(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
-	{
-		bodyAnimator.AnimationCompleted -= OnDefeatedStartAnimationCompleted;
-		if(clip.name == "defeated_body_start")
-		{
-			bodyAnimator.Play("defeated_body");
-			GetComponent<VeigarBlinkAndDestroyBehavior>().enabled = true;
-		}
+		GetComponent<VeigarBlinkAndDestroyBehavior>().enabled = true;
 	}
 }
