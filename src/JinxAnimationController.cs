@@ -18,51 +18,25 @@ public class JinxAnimationController : SingleSpriteBossAnimationController
 	[HideInInspector]
 	public bool isDying;
 
-	private Transform myTransform;
-
 	private JinxMoveTowardsPlayerBehavior movement;
 
 	void Awake()
 	{
 		mInstance = this;
 
-		myTransform = transform;
-		bodyMesh = myTransform.Find("sprites/body").GetComponent<MeshRenderer>();
-		bodySprite = bodyMesh.GetComponent<tk2dSprite>();
-		bodyAnimator = bodyMesh.GetComponent<tk2dSpriteAnimator>();
-		bodyBlink = bodyMesh.GetComponent<BlinkBehavior>();
-
 		tossedMovement = GetComponent<JinxTossedBodyMovementBehavior>();
 		punchedMovement = GetComponent<JinxPunchedBodyMovementBehavior>();
 		movement = GetComponent<JinxMoveTowardsPlayerBehavior>();
-		moveToLane = GetComponent<MoveToLaneBehavior>();
-
-		// The resting shadow height is read from the prefab, since this object's shadow may have
-		// been moved by an earlier fight.
-		Transform prefabShadow = PrefabManager.instance.ObjectPool("jinx").GetPrefab().transform.FindChildRecursive("shadow");
-		originalShadowY = prefabShadow.localPosition.y;
-
-		shadow = GetComponent<ShadowBehavior>();
-		shadow.followParent = true;
-		shadow.followBlitz = false;
-		shadow.baseY = originalShadowY;
-		shadow.enabled = true;
-
-		shadowMesh = myTransform.FindChildRecursive("shadow").GetComponent<MeshRenderer>();
+		FindBodyAndShadow("jinx");
 	}
 
-	void OnEnable()
+	protected override void OnEnable()
 	{
 		isPaused = false;
 		SetColor(Color.white);
 		isDying = false;
 		PlayRunningAnimation(true);
 		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.LateSoftUpdate, SoftUpdate);
-	}
-
-	void OnDisable()
-	{
-		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.LateSoftUpdate, SoftUpdate);
 	}
 
 	/// <summary>

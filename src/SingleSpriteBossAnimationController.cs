@@ -31,6 +31,46 @@ public abstract class SingleSpriteBossAnimationController : BossAnimationControl
 	/// </summary>
 	protected abstract BossAttackManager bossManager { get; }
 
+	protected Transform myTransform;
+
+	/// <summary>
+	/// Finds the body sprite and the shadow. The resting shadow height is read from the boss's
+	/// prefab (poolName), since this object's shadow may have been moved by an earlier fight.
+	/// </summary>
+	protected void FindBodyAndShadow(string poolName)
+	{
+		myTransform = transform;
+		bodyMesh = myTransform.Find("sprites/body").GetComponent<MeshRenderer>();
+		bodySprite = bodyMesh.GetComponent<tk2dSprite>();
+		bodyAnimator = bodyMesh.GetComponent<tk2dSpriteAnimator>();
+		bodyBlink = bodyMesh.GetComponent<BlinkBehavior>();
+		moveToLane = GetComponent<MoveToLaneBehavior>();
+
+		Transform prefabShadow = PrefabManager.instance.ObjectPool(poolName).GetPrefab().transform.FindChildRecursive("shadow");
+		originalShadowY = prefabShadow.localPosition.y;
+
+		shadow = GetComponent<ShadowBehavior>();
+		shadow.followParent = true;
+		shadow.followBlitz = false;
+		shadow.baseY = originalShadowY;
+		shadow.enabled = true;
+
+		shadowMesh = myTransform.FindChildRecursive("shadow").GetComponent<MeshRenderer>();
+	}
+
+	protected virtual void OnEnable()
+	{
+		isPaused = false;
+		SetColor(Color.white);
+		PlayRunningAnimation();
+		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.LateSoftUpdate, SoftUpdate);
+	}
+
+	void OnDisable()
+	{
+		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.LateSoftUpdate, SoftUpdate);
+	}
+
 	protected void SoftUpdate(GameObject dispatcher)
 	{
 		// Blinking runs for the time given to SetBlinkEnabled.

@@ -11,50 +11,16 @@ public class VelKozAnimationController : SingleSpriteBossAnimationController
 
 	protected override BossAttackManager bossManager { get { return VelKozBossManager.instance; } }
 
-	private Transform myTransform;
-
 	private VelKozMoveTowardsPlayerBehavior movement;
 
 	void Awake()
 	{
 		mInstance = this;
 
-		myTransform = transform;
-		bodyMesh = myTransform.Find("sprites/body").GetComponent<MeshRenderer>();
-		bodySprite = bodyMesh.GetComponent<tk2dSprite>();
-		bodyAnimator = bodyMesh.GetComponent<tk2dSpriteAnimator>();
-		bodyBlink = bodyMesh.GetComponent<BlinkBehavior>();
-
 		tossedMovement = GetComponent<VelKozTossedBodyMovementBehavior>();
 		punchedMovement = GetComponent<VelKozPunchedBodyMovementBehavior>();
 		movement = GetComponent<VelKozMoveTowardsPlayerBehavior>();
-		moveToLane = GetComponent<MoveToLaneBehavior>();
-
-		// The resting shadow height is read from the prefab, since this object's shadow may have
-		// been moved by an earlier fight.
-		Transform prefabShadow = PrefabManager.instance.ObjectPool("velkoz").GetPrefab().transform.FindChildRecursive("shadow");
-		originalShadowY = prefabShadow.localPosition.y;
-
-		shadow = GetComponent<ShadowBehavior>();
-		shadow.followParent = true;
-		shadow.followBlitz = false;
-		shadow.baseY = originalShadowY;
-		shadow.enabled = true;
-
-		shadowMesh = myTransform.FindChildRecursive("shadow").GetComponent<MeshRenderer>();
-	}
-
-	void OnEnable()
-	{
-		isPaused = false;
-		SetColor(Color.white);
-		PlayRunningAnimation();
-		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.LateSoftUpdate, SoftUpdate);
-	}
-
-	void OnDisable()
-	{
-		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.LateSoftUpdate, SoftUpdate);
+		FindBodyAndShadow("velkoz");
 	}
 
 	/// <summary>
