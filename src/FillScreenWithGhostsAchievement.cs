@@ -45,15 +45,17 @@ public class FillScreenWithGhostsAchievement : BPRAchievement
 	{
 		if (!this.completed && ((NewPoroSpawnedEvent)e).poroType == Enums.SpecialPoroType.Ghost)
 		{
-			// Pooled poros waiting for reuse are inactive, so only poros in play are found.
+			// The lanes' contents hold what is in play; the ghost poros among them are counted.
 			int ghosts = 0;
-			GameObject[] poroArray = GameObject.FindGameObjectsWithTag("poro");
-			for (int i = 0; i < poroArray.Length; i++)
+			for (int i = 0; i < LaneManager.instance.spawns.Length; i++)
 			{
-				IAmPoroBehavior iAmPoro = poroArray[i].GetComponent<IAmPoroBehavior>();
-				if (iAmPoro != null && iAmPoro.poroType == Enums.SpecialPoroType.Ghost)
+				foreach (GameObject content in LaneManager.instance.spawns[i].laneContents)
 				{
-					ghosts++;
+					IAmPoroBehavior iAmPoro = content.GetComponent<IAmPoroBehavior>();
+					if (iAmPoro != null && iAmPoro.poroType == Enums.SpecialPoroType.Ghost)
+					{
+						ghosts++;
+					}
 				}
 			}
 			if (ghosts >= this.num)

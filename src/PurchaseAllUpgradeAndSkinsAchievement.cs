@@ -1,8 +1,10 @@
 using System;
 
 /// <summary>
-/// Completes when every upgrade and every champion and skin has been bought. Purchases raise no
-/// event, so the check runs at each game start, after the setup screen where they are made.
+/// Completes when every upgrade and every champion and skin that can be bought has been: not
+/// upgrade 0 (None), nor Rusty Blitz, which unlocks only once every achievement, this one included,
+/// is complete. Purchases raise no event, so the check runs at each game start, after the setup
+/// screen where they are made.
 /// </summary>
 public class PurchaseAllUpgradeAndSkinsAchievement : BPRAchievement
 {
@@ -34,7 +36,7 @@ public class PurchaseAllUpgradeAndSkinsAchievement : BPRAchievement
 	{
 		get
 		{
-			for (int i = 0; i < UpgradeManager.instance.hasPurchasedUpgrade.Length; i++)
+			for (int i = 1; i < UpgradeManager.instance.hasPurchasedUpgrade.Length; i++)
 			{
 				if (!UpgradeManager.instance.hasPurchasedUpgrade[i])
 				{
@@ -43,7 +45,7 @@ public class PurchaseAllUpgradeAndSkinsAchievement : BPRAchievement
 			}
 			for (int i = 0; i < ChampionManager.instance.hasPurchasedChampion.Length; i++)
 			{
-				if (!ChampionManager.instance.hasPurchasedChampion[i])
+				if (!ChampionManager.instance.hasPurchasedChampion[i] && i != (int)Enums.PlayableChampions.RustyBlitz)
 				{
 					return false;
 				}

@@ -8,8 +8,9 @@ namespace Game.Tests
     /// <summary>
     /// The progress rules the champion, achievement and results jobs rest on: story wins unlock
     /// the champions in turn and their saved count survives a reload under the key the
-    /// achievements read; the last achievement unlocks Rusty Blitz, announced once; a run's gold
-    /// adds to the saved total and restarts on the next screen.
+    /// achievements read; the last achievement unlocks Rusty Blitz, announced once; buying all that
+    /// is sold (Rusty Blitz is not) and ghost poros in every lane complete their achievements; a
+    /// run's gold adds to the saved total and restarts on the next screen.
     /// </summary>
     public class ProgressRulesTests
     {
@@ -77,6 +78,53 @@ namespace Game.Tests
             champions.CheckForNotification(Enums.PlayableChampions.RustyBlitz);
             Assert.Empty(ShownCards());
             Assert.True(SaveDataManager.instance.GetBool(Constants.instance.HAS_SHOWN_NOTIFICATION_FOR_CHAMPION_KEY + "RustyBlitz", false));
+        }
+
+        [Fact]
+        public void BuyingAllThatIsSoldAndGhostsInEveryLaneCompleteTheirAchievements()
+        {
+            SetupHost.Start(3, SetupHost.SetupScreen);
+            // A level whose every lane runs ghost poros (the poro prefab with ghost clips and bobbing).
+            SetupHost.Register(4, () =>
+            {
+                StoryHost.GameScreen();
+                Cards();
+                Object.FindObjectOfType<LaneManager>().summonersRiftInfo.laneTypes.types[0] = Enums.SpawnableObjects.GhostPoro;
+                GameObject poro = Resources.Load<GameObject>("poro");
+                tk2dSpriteAnimation clips = poro.GetComponent<tk2dSpriteAnimation>();
+                clips.clips = clips.clips.Select(c => new tk2dSpriteAnimationClip { name = c.name.Replace("white", "ghost"), fps = c.fps, frames = c.frames, wrapMode = c.wrapMode }).ToArray();
+                poro.GetComponent<OscillatingMovementBehavior>().movementCurve = AnimationCurve.Linear(0f, 0f, 1f, 0f);
+            });
+            TutorialSequenceBehavior.instance.hasSeenTutorial = true;
+            foreach (string key in new[] { StatisticsManager.numTimesGameBeatenAsBlitzKey, StatisticsManager.numTimesGameBeatenAsThreshKey, StatisticsManager.numTimesGameBeatenAsNautilusKey })
+            {
+                StatisticsManager.SetStatistic(key, 1);
+            }
+            CurrencyManager.instance.totalGold = 100000;
+
+            // On the setup screen: every champion and skin, Rusty Blitz locked, then Blitzcrank
+            // chosen; every upgrade.
+            foreach (Enums.PlayableChampions champion in System.Enum.GetValues(typeof(Enums.PlayableChampions)))
+            {
+                SetupHost.Click(SetupHost.Find("wrapper/" + champion));
+            }
+            SetupHost.Click(SetupHost.Find("wrapper/Blitzcrank"));
+            GameObject popup = PopupCollection.instance.selectItemPopup;
+            for (int i = 1; i < 6; i++)
+            {
+                SetupHost.Click(SetupHost.Find("items/" + (Enums.UpgradeNames)i));
+                SetupHost.Click(popup.transform.Find("buy button").gameObject);
+                SetupHost.Click(popup.transform.Find("close button").gameObject);
+            }
+            Assert.False(ChampionManager.instance.hasPurchasedChampion[(int)Enums.PlayableChampions.RustyBlitz]);
+            SetupHost.Click(SetupHost.Find("character windows/map button"));
+            StandIn.Step();
+            SetupHost.Click(SetupHost.Find("map window/start button"));
+
+            // The game starts and its intro row of five ghost poros runs in.
+            BPRAchievement bigSpender = AchievementsManager.achievements.Find(a => a.type == Enums.AchievementType.PurchaseAllUpgradeAndSkins);
+            BPRAchievement ghosts = AchievementsManager.achievements.Find(a => a.type == Enums.AchievementType.FillScreenWithGhosts);
+            Assert.True(StandIn.RunUntil(() => bigSpender.completed && ghosts.completed, 600));
         }
 
         [Fact]
