@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// Completes once num bosses are defeated in a single game. The count is kept here, cleared at
-/// each game start and never saved.
+/// Completes once num bosses are defeated in a single game. The count is BossManager's, which counts
+/// each boss once (a strong grab ends the fight more than once); it is never saved.
 /// </summary>
 public class DefeatBossesOneGameAchievement : BPRAchievement
 {
@@ -52,7 +52,7 @@ public class DefeatBossesOneGameAchievement : BPRAchievement
 	{
 		if (!this.completed)
 		{
-			this.bossesDefeated++;
+			this.bossesDefeated = BossManager.instance.numBossesDefeatedThisGame;
 			if (this.bossesDefeated >= this.num)
 			{
 				this._completed = true;
