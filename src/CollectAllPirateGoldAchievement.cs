@@ -56,7 +56,7 @@ public class CollectAllPirateGoldAchievement : BPRAchievement
 			bool flag = false;
 			// The cast assumes only PirateGoldCollectedEvent is sent on this channel; any other
 			// event type would throw.
-			int poroID = ((PirateGoldCollectedEvent)e).pirateID;
+			int poroID = ((PirateGoldCollectedEvent)e).poroID;
 			if (!this.currentCoinsCollectedInfo.ContainsKey(poroID))
 			{
 				this.currentCoinsCollectedInfo.Add(poroID, 0);

@@ -1,12 +1,12 @@
 /// <summary>
-/// A pirate poro's coin is collected; pirateID tells which pirate poro it came from.
+/// A pirate poro's coin is collected; poroID tells which pirate poro it came from.
 /// </summary>
 public class PirateGoldCollectedEvent : IEvent
 {
-	public readonly int pirateID;
+	public readonly int poroID;
 
-	public PirateGoldCollectedEvent(int pirateID)
+	public PirateGoldCollectedEvent(int poroID)
 	{
-		this.pirateID = pirateID;
+		this.poroID = poroID;
 	}
 }

@@ -49,7 +49,7 @@ namespace Game.Tests
         {
             public List<int> received = new List<int>();
             public bool HandleEvent(IEvent evt) { return true; }
-            public bool OnGold(IEvent e) { received.Add(((PirateGoldCollectedEvent)e).pirateID); return true; }
+            public bool OnGold(IEvent e) { received.Add(((PirateGoldCollectedEvent)e).poroID); return true; }
         }
 
         [Fact]
