@@ -7,12 +7,14 @@ using UnityEngine;
 public class PoroSnaxBehavior : MonoBehaviour
 {
     private Transform poroTransform;
+    private RunAwayFromPlayerBehavior run;
     private GameObjectPool effectPool;
     private GameObject effect;
 
     void Awake()
     {
         poroTransform = transform;
+        run = GetComponent<RunAwayFromPlayerBehavior>();
     }
 
     void OnEnable()
@@ -27,15 +29,32 @@ public class PoroSnaxBehavior : MonoBehaviour
         effectTr.parent = poroTransform;
         // Just in front of the poro.
         effectTr.localPosition = new Vector3(0f, 0f, -0.00001f);
+
+        SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
     }
 
     void OnDisable()
     {
+        SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
+
         // return to pool
         if (effect != null && effectPool != null)
         {
             effectPool.Unspawn(effect);
         }
         effect = null;
+    }
+
+    /// <summary>
+    /// While the poro runs its own lane, the run holds it a slow poro's pace ahead of the track (its
+    /// negative time); this pulls it back twice that, so it comes at the player at a slow poro's pace.
+    /// </summary>
+    void SoftUpdate(GameObject dispatcher)
+    {
+        if (run.enabled && !run.matchPlayer && !run.matchCamera && !run.isRunningOffScreen)
+        {
+            float pace = 3f / Constants.instance.SLOW_TIME_ON_SCREEN * (SpeedManager.instance.currentSpeed / SpeedManager.instance.summonersRiftBaseSpeed);
+            poroTransform.Translate(-2f * pace * Time.deltaTime, 0f, 0f);
+        }
     }
 }

@@ -7,9 +7,9 @@ namespace Game.Tests
     public class J2StoryRunTests
     {
         /// <summary>The game screen entered directly, its intro run until the player has control.</summary>
-        private static GameObject StartRun()
+        private static GameObject StartRun(System.Action screen = null)
         {
-            SetupHost.Start(4, StoryHost.GameScreen);
+            SetupHost.Start(4, screen ?? StoryHost.GameScreen);
             TutorialSequenceBehavior.instance.hasSeenTutorial = true;
             Assert.True(StandIn.RunUntil(() => IntroSequenceBehavior.instance.canGrab, 60));
             return ChampionManager.instance.player;
@@ -103,6 +103,54 @@ namespace Game.Tests
             Assert.True(StandIn.RunUntil(() => !pickup.activeSelf, 120));
             Assert.Equal(3, HealthManager.instance.lives);
             Assert.True(StandIn.RunUntil(() => thirdLife.activeSelf, 120));
+        }
+
+        [Fact]
+        public void TheSignGrowsAsTheCameraPassesAndAGlitteringPoroComesSlowlyToThePlayer()
+        {
+            // The level puts a sign in lane 1 from its start; a cleared lane drops poro snax rather than a life or a teleport.
+            GameObject player = StartRun(() =>
+            {
+                StoryHost.GameScreen();
+                GameObject.Find("_UniversalManagers").GetComponent<Constants>().POROS_FOR_EXTRA_LIFE = 100;
+                GameObject managers = GameObject.Find("_GameManagers");
+                managers.GetComponent<PowerupManager>().numSnaxToSpawnBeforeTeleport = 9;
+                LevelInfo level = managers.GetComponent<LaneManager>().summonersRiftInfo;
+                level.specialSpawns = new[] { Enums.SpecialSpawnableObjects.UnderConstructionSign };
+                level.specialSpawnLanes = new[] { 1 };
+                level.specialSpawnStartRows = new[] { 0 };
+                level.specialSpawnEndRows = new[] { -1 };
+            });
+            SpawnManager lane2 = LaneManager.instance.spawns[2];
+            UnderConstructionSignBehavior sign = LaneManager.instance.spawns[1].laneContents[0].GetComponent<UnderConstructionSignBehavior>();
+            Assert.True(StandIn.RunUntil(() => sign.length > 0f, 300));
+            Assert.True(sign.transform.Find("back").localPosition.x > 0f);
+
+            // Lane 3's catch drops the snax at the lane's edge, where it waits to come within reach.
+            StoryHost.Press(StoryHost.lower, 2);
+            Assert.True(StandIn.RunUntil(() => GameObject.Find("poroSnaxPickup(Clone)") != null, 120));
+            GameObject snax = GameObject.Find("poroSnaxPickup(Clone)");
+            Assert.True(StandIn.RunUntil(() => snax.transform.position.x - player.transform.position.x < 1.9f, 1200));
+
+            // Lane 2's catch brings in a new row; a grabbed snax glitters it, and it comes on at a slow poro's pace.
+            StoryHost.Press(StoryHost.upper, 20);
+            StoryHost.Press(StoryHost.upper, 2);
+            Assert.True(StandIn.RunUntil(() => lane2.laneContents.Count == 0, 300));
+            Assert.True(StandIn.RunUntil(() => lane2.laneContents.Count == 1 && ControlsManager.PlayerCanMove(), 300));
+            GameObject poro = lane2.laneContents[0];
+            StoryHost.Press(StoryHost.lower, 20);
+            StoryHost.Press(StoryHost.lower, 2);
+            Assert.True(StandIn.RunUntil(() => !snax.activeSelf && poro.GetComponent<PoroSnaxBehavior>().enabled, 300));
+            float lead = poro.transform.position.x - player.transform.position.x;
+            StandIn.Run(60);
+            Assert.True(poro.transform.position.x - player.transform.position.x < lead);
+
+            // Caught, it pays double.
+            int gold = CurrencyManager.instance.currentGold;
+            StoryHost.Press(StoryHost.upper, 20);
+            StoryHost.Press(StoryHost.upper, 2);
+            Assert.True(StandIn.RunUntil(() => !lane2.laneContents.Contains(poro), 300));
+            Assert.Equal(gold + 2 * Constants.instance.FAST_GOLD, CurrencyManager.instance.currentGold);
         }
     }
 }

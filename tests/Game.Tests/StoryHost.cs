@@ -177,12 +177,12 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The "extraLifePickup" prefab PowerupManager.CreatePowerup drops into a lane: grabbable on
-        /// the poro layer, with the behaviours the drop, the run, the bump and the grab reach.
+        /// A pickup prefab PowerupManager.CreatePowerup drops into a lane ("extraLifePickup", "poroSnaxPickup"):
+        /// grabbable on the poro layer, with the behaviours the drop, the run, the bump and the grab reach.
         /// </summary>
-        public static GameObject ExtraLifePickup()
+        public static GameObject Pickup<T>(string name) where T : Component
         {
-            GameObject pickup = new GameObject("extraLifePickup");
+            GameObject pickup = new GameObject(name);
             pickup.layer = PoroLayer;
             BoxCollider box = pickup.AddComponent<BoxCollider>();
             box.isTrigger = true;
@@ -201,10 +201,21 @@ namespace Game.Tests
             {
                 ((Behaviour)pickup.AddComponent(type)).enabled = false;
             }
-            pickup.AddComponent<ExtraLifePickupCollisionBehavior>();
+            pickup.AddComponent<T>();
             Part(pickup.transform, "sprite", Clips(pickup, new[] { "extra_life" }));
             Part(pickup.transform, "shadow", null);
             return StandIn.Prefab(pickup);
+        }
+
+        /// <summary>The "underConstructionSign" prefab a lane's special spawn places: the sign, its tiled middle and its back.</summary>
+        private static GameObject UnderConstructionSign()
+        {
+            GameObject sign = new GameObject("underConstructionSign");
+            sign.tag = "underConstructionSign";
+            SetupHost.Child<tk2dTiledSprite>(sign.transform, "middle");
+            SetupHost.Child(sign.transform, "back");
+            sign.AddComponent<UnderConstructionSignBehavior>();
+            return StandIn.Prefab(sign);
         }
 
         /// <summary>The level title card the intro shows: a card and its text, each fading.</summary>
@@ -256,6 +267,7 @@ namespace Game.Tests
             constants.NUM_LANES = 5;
             constants.GRABBABLE_LAYER = 1 << PoroLayer;
             constants.FAST_TIME_ON_SCREEN = 6f;
+            constants.SLOW_TIME_ON_SCREEN = 10f;
             constants.STATIC_TIME_ON_SCREEN = 100f;
             constants.TIME_TO_RETURN_TO_RIGHT = 1f;
             constants.TIME_TO_WAIT_AFTER_BOUNCE = 1;
@@ -269,8 +281,16 @@ namespace Game.Tests
             StandIn.RegisterPrefab("poro", Poro());
             StandIn.RegisterPrefab("levelTitleCard", LevelTitleCard());
             Effects("gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "baronNasher",
-                "poroGrabPoof", "poroGrabCoin", "hitFlash", "lifeLostIndicator", "extraLife", "extraLifePickup", "plusGoldNGUI", "magePoroBeam");
-            StandIn.RegisterPrefab("extraLifePickup", ExtraLifePickup());
+                "poroGrabPoof", "poroGrabCoin", "hitFlash", "lifeLostIndicator", "extraLife", "extraLifePickup", "plusGoldNGUI", "magePoroBeam", "poroSnaxEffect");
+            StandIn.RegisterPrefab("extraLifePickup", Pickup<ExtraLifePickupCollisionBehavior>("extraLifePickup"));
+            StandIn.RegisterPrefab("poroSnaxPickup", Pickup<PoroSnaxPickupCollisionBehavior>("poroSnaxPickup"));
+            GameObject tinySnax = Part(null, "tinyPoroSnax", null);
+            MoveToPositionRelativeToTargetBehavior flight = tinySnax.AddComponent<MoveToPositionRelativeToTargetBehavior>();
+            flight.moveX = flight.moveY = true;
+            flight.timeToArriveAtDestination = 0.25f;
+            flight.enabled = false;
+            StandIn.RegisterPrefab("tinyPoroSnax", StandIn.Prefab(tinySnax));
+            StandIn.RegisterPrefab("underConstructionSign", UnderConstructionSign());
             GameObject coins = Resources.Load<GameObject>("poroGrabCoin");
             coins.AddComponent<ParticleSystem>();
             SetupHost.Child<ParticleSystem>(coins.transform, "sparkles");
@@ -318,6 +338,7 @@ namespace Game.Tests
                 laneObjects[i] = SetupHost.Child(target, "Lane " + i);
                 laneObjects[i].transform.position = new Vector3(1.6f, 0.6f - 0.2f * i, 0f);
                 laneObjects[i].AddComponent<PoroSpawn>().enabled = false;
+                laneObjects[i].AddComponent<UnderConstructionSignSpawn>().enabled = false;
                 spawns[i] = laneObjects[i].AddComponent<SpawnManager>();
                 spawns[i].patterns = new List<Enums.PoroPattern>();
             }
