@@ -4,6 +4,7 @@ using UnityEngine;
 /// Tosses a caught minion up in an arc in front of the player and holds it there for the uppercut,
 /// which turns this off. Several minions tossed at once spread out by horizontalOffsetFactor. The x
 /// speed adds to the minion's own track movement; y follows the curve from the height at enable.
+/// While tossed, the minion stuns what it hits.
 /// </summary>
 public class TossedMinionMovementBehavior : MonoBehaviour
 {
@@ -49,5 +50,15 @@ public class TossedMinionMovementBehavior : MonoBehaviour
         float y = originalY + verticalMovementCurve.Evaluate(curvePoint);
 
         myTransform.position = new Vector3(x, y, myTransform.position.z);
+    }
+
+    void OnTriggerEnter(Collider trig)
+    {
+        if (enabled && trig.name.Contains("obstacle hit box"))
+        {
+            //stun
+            StunnedBehavior stun = trig.transform.parent.GetComponent<StunnedBehavior>();
+            stun.enabled = true;
+        }
     }
 }
