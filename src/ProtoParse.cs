@@ -86,6 +86,7 @@ public static class ProtoParse
         if (!string.IsNullOrEmpty(res.error))
         {
             Debug.Log(res.error);
+            SocialGamingManager.instance.CallOnFriendScoresFinishedEvent(false);
         }
         else
         {
@@ -181,6 +182,7 @@ public static class ProtoParse
             if (url.Equals(SEND_UPDATE) || url.Equals(SEND_RANK) || url.Equals(SEND_CHARINFO))
             {
                 SelteNorSdk.CallPluginMethod(PluginMethod.ToastMsg, new string[] { Localization.Get("net no") });
+                SocialGamingManager.instance.CallOnFriendScoresFinishedEvent(false);
             }
             return;
         }

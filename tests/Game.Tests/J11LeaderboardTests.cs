@@ -11,7 +11,8 @@ namespace Game.Tests
     /// <summary>
     /// J11: after login, the leaderboards button asks for a nickname first; the dice and the input
     /// checks make a name, OK sends it to the server and the popup moves on to the board, which
-    /// shows the server's ranks with the player's own row first.
+    /// shows the server's ranks with the player's own row first, or its failure label when they
+    /// cannot be had.
     /// </summary>
     public class J11LeaderboardTests
     {
@@ -85,6 +86,36 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheBoardShowsItsFailureWhenTheRanksCannotBeHad()
+        {
+            StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "j11-down-" + Guid.NewGuid());
+            StandIn.Reset();
+            server::PoroServer poroServer = new server::PoroServer();
+            ServerSetting.urlPrefix = "http://127.0.0.1:" + poroServer.Start(0) + "/index.php?act=";
+            poroServer.Stop();
+            StandIn.RegisterScene(1, BuildTitle);
+            StandIn.LoadScene(1);
+            // A returning player with a saved nickname.
+            UserData.nickname = "PoroKing";
+            UserData.bServerNameInit = true;
+            GameObject loading = boardPopup.transform.Find("loading symbol").gameObject, failure = boardPopup.transform.Find("failure label").gameObject;
+
+            // Not signed in yet: the rank request is refused at once.
+            UICamera.Notify(button, "OnClick", null);
+            Assert.True(failure.activeSelf);
+            Assert.False(loading.activeSelf);
+            UICamera.Notify(boardPopup.transform.Find("close button").gameObject, "OnClick", null);
+
+            // Signed in, with the server down: the login request fails, then the rank request.
+            SDKCall.instance.StartCoroutine(SDKCall.instance.login());
+            Assert.True(StandIn.RunUntil(() => StandIn.log.Contains("begin proto parse"), 300));
+            UICamera.Notify(button, "OnClick", null);
+            Assert.False(failure.activeSelf);
+            Assert.True(StandIn.RunUntil(() => failure.activeSelf, 300));
+            Assert.False(loading.activeSelf);
+        }
+
         string[] Row(int n)
         {
             Transform cell = grid.transform.Find("leaderboard cell " + n);
@@ -139,6 +170,7 @@ namespace Game.Tests
             boardPopup = popups.leaderboardsScreenPopup = new GameObject("leaderboards popup");
             Child(boardPopup, "loading symbol");
             Child(boardPopup, "failure label");
+            Child(boardPopup, "close button").AddComponent<AchievementsLeaderboardsCloseButtonBehavior>();
             Child(Child(boardPopup, "add friends"), "text").AddComponent<UILabel>();
             Child(Child(boardPopup, "scroll bar area"), "scroll bar").AddComponent<UIScrollBar>();
             GameObject scrollView = Child(boardPopup, "scroll view");
