@@ -17,7 +17,7 @@ public class FollowOpenUrl : MonoBehaviour {
         myTransform = transform;
     }
 
-    void onPress(bool down)
+    void OnPress(bool down)
     {
         if (down == true)
         {

@@ -13,7 +13,7 @@ public class NickCancelUI : MonoBehaviour {
     {
 	
 	}
-    void onPress(bool down)
+    void OnPress(bool down)
     {
         if (down == true)
         {

@@ -11,7 +11,7 @@ public class NickOkButton : MonoBehaviour {
 	void Update () {
 	
 	}
-    void onPress(bool down)
+    void OnPress(bool down)
     {
         if (down == true)
         {

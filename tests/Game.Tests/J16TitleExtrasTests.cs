@@ -70,6 +70,12 @@ namespace Game.Tests
 
             SetupHost.Click(SetupHost.Find("weibo/link"));
             Assert.Contains(StandIn.log, line => line.Contains("OpenURL") && line.Contains("https://www.example.com/weibo"));
+
+            // The secret popup and the follow link click when pressed.
+            int sounds = SoundManager.Instance.transform.childCount;
+            UICamera.Notify(secret.gameObject, "OnPress", true);
+            UICamera.Notify(SetupHost.Find("weibo/link"), "OnPress", true);
+            Assert.Equal(sounds + 2, SoundManager.Instance.transform.childCount);
         }
 
         [Fact]
