@@ -10,12 +10,14 @@ namespace Game.Tests
         public void BuyAndEquipAnUpgradeInEachSlotThenResetTheSlots()
         {
             SetupHost.Start(3, SetupHost.SetupScreen);
+            new GameObject("Text Manager").AddComponent<TextManager>()._localizationFiles = new[] { Resources.Load<TextAsset>("Zh_CN") };
             CurrencyManager.instance.totalGold = 200;
             GameObject popup = PopupCollection.instance.selectItemPopup;
 
             // Boots cost 50: bought, then put in slot one.
             SetupHost.Click(SetupHost.Find("items/BootsOfMobility"));
             Assert.True(popup.activeSelf);
+            Assert.Equal("轻灵之靴", popup.transform.Find("name").GetComponent<UILabel>().text);
             Assert.Equal("boots_of_mobility", popup.transform.Find("icon").GetComponent<UISprite>().spriteName);
             Assert.False(popup.transform.Find("equip one button").gameObject.activeSelf);
             SetupHost.Click(popup.transform.Find("buy button").gameObject);
