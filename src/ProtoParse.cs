@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class ProtoParse
 {
-    private static string URL_PREFIX => ServerSetting.urlPrefix;
+    private static string URL_PREFIX { get { return ServerSetting.urlPrefix; } }
 
     public static string S_char_login = "charLogin";
     public static string S_char_update = "charUpdate";

@@ -90,8 +90,8 @@ public class SocialGamingManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The platform's leaderboard has no stand-in service; the score is logged. The in-game board
-    /// shows the game server's ranks, which EndGameBehavior sends there itself.
+    /// The game keeps no platform leaderboard; the score is only logged. The in-game board shows the
+    /// game server's ranks, which EndGameBehavior sends there itself.
     /// </summary>
     public void ReportScore(int score, int leaderboardIndex)
     {
@@ -99,7 +99,7 @@ public class SocialGamingManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Asks the game server for the endless-mode ranks; its reply calls
+    /// Asks the game server for the endless-mode ranks; its reply, or the request's failure, calls
     /// CallOnFriendScoresFinishedEvent.
     /// </summary>
     public void SetUpFriendScores(int leaderboardIndex)

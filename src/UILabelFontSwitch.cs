@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Keeps the label beside it in step with the language: it shows the text of its key in the
 /// current language, checked when the label appears and whenever the language changes
-/// (SelectLanguageButtonBehavior). The labels' fonts are art and not part of the stand-in UI.
+/// (SelectLanguageButtonBehavior). The label keeps its own font.
 /// </summary>
 public class UILabelFontSwitch : MonoBehaviour
 {
