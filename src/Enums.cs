@@ -23,12 +23,14 @@ namespace Enums
 	}
 
 	/// <summary>
-	/// The story bosses in the order they are fought (BossManager advances nextBoss by one), each
-	/// sharing its int value with the BackgroundAreas member it is fought in; then None, then the
+	/// None (0), then the story bosses from 1 in the order they are fought (BossManager advances
+	/// nextBoss by one), each one past the BackgroundAreas member it is fought in and sharing its
+	/// int value with the area its defeat opens on the map (SummonersRift shares None's); then the
 	/// guests Baron Nashor summons. The names build statistic, save and sprite keys.
 	/// </summary>
 	public enum BossType
 	{
+		None,
 		Singed,
 		Jinx,
 		Lulu,
@@ -40,7 +42,6 @@ namespace Enums
 		Annie,
 		Katarina,
 		BaronNashor,
-		None,
 		TwistedFateBoss,
 		TahmKench,
 		SionBoss,

@@ -27,7 +27,7 @@ public class SetupScreenSetMapButtonsBehavior : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Selecting an area starts the next run there, against the boss that shares its int value;
+	/// Selecting an area starts the next run there, against the boss met there (one past its value);
 	/// only its button stays highlighted. Deselecting clears every highlight.
 	/// </summary>
 	public void SetArea(bool selected, Enums.BackgroundAreas area)
@@ -35,7 +35,7 @@ public class SetupScreenSetMapButtonsBehavior : MonoBehaviour
 		if (selected)
 		{
 			StartingGameInfoManager.startingBackground = area;
-			StartingGameInfoManager.startingNextBoss = (Enums.BossType)area;
+			StartingGameInfoManager.startingNextBoss = (Enums.BossType)((int)area + 1);
 		}
 
 		for (int i = 0; i < buttons.Length; i++)

@@ -38,13 +38,13 @@ public class SetupScreenSetUpMapButtonBehavior : MonoBehaviour {
 		// Enum.Parse throws if the object name matches no BackgroundAreas member.
 		area = (Enums.BackgroundAreas) System.Enum.Parse(typeof(Enums.BackgroundAreas), areaName);
 		if (ChampionManager.instance.currentBaseChampion != Enums.BasePlayableChampions.Urf) {
-			// This cast relies on each area sharing its int value with the boss fought there, so
+			// This cast relies on each area sharing its int value with the boss fought before it, so
 			// the two enums must stay in the same order.
 			bossToUnlock = (Enums.BossType) area;
 			isUnlocked = true;
-            // The Jinx area is always open; every other area needs at least one win over its boss
+            // SummonersRift is always open; every other area needs at least one win over its boss
             // with the current champion, unless the debug level unlock is on.
-            if (bossToUnlock != Enums.BossType.Jinx)
+            if (bossToUnlock != Enums.BossType.None)
 			{
                 if (DebugData.AreLevelsUnlocked)
                 {

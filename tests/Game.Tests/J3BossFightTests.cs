@@ -157,9 +157,10 @@ namespace Game.Tests
         /// camera, player and UI anchors, then Application.LoadLevel(game screen) so that each manager initialises.</summary>
         static void LoadGameScreen(Action prefabs)
         {
-            // A run already under way: the screen manager knows it came from the setup screen.
+            // A run already under way: the screen manager knows it came from the setup screen, which left Singed next.
             StandIn.Build(() => new GameObject("_ScreenManager").AddComponent<ScreenManager>());
             ScreenManager.instance.previousLevelIndex = 2;
+            StartingGameInfoManager.startingNextBoss = Enums.BossType.Singed;
             ScreenManager.instance.currentLevelIndex = 4;
             StandIn.Build(() =>
             {
