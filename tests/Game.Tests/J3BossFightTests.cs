@@ -474,12 +474,12 @@ namespace Game.Tests
                         Assert.Equal(manager.maxHealth - health + 1, manager.currentPhase);
                     }
                 }
-                // The defeat counts the kill and the victory (which opens the boss's area on the map)
-                // and pays the boss's gold, the streak bonus and the first-defeat bonus.
+                // The defeat counts the kill and the victory (which opens the next area on the map)
+                // and pays the boss's gold, the streak bonus and the first-defeat bonus (3000 for Singed, 1000 more for each after).
                 Assert.Equal(++kills, bosses.numBossesDefeatedThisGame);
                 Assert.Equal(1, StatisticsManager.GetStatistic("num" + boss + "VictoriesAsBlitz"));
                 Assert.True(StandIn.RunUntil(() => CurrencyManager.instance.currentGold > gold, 1200));
-                Assert.Equal(1000 + bosses.CalculateStreakBonusForBossesDefeated(kills) + 3000 + 1000 * ((int)boss - 1),
+                Assert.Equal(1000 + bosses.CalculateStreakBonusForBossesDefeated(kills) + 3000 + 1000 * (kills - 1),
                     CurrencyManager.instance.currentGold - gold);
                 Assert.Equal(Enums.BossType.None, bosses.currentBoss);
             }
