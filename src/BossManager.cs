@@ -287,7 +287,9 @@ public class BossManager : MonoBehaviour
     public void CheckForConsecutiveKills ()
     {
         numBossesDefeatedThisGame++;
-        StatisticsManager.IncrementStatistic(string.Format("num{0}VictoriesAs{1}", currentBoss, ChampionManager.instance.currentBaseChampion));
+        // Urf's victories are not counted: the map reads them for the other champions only.
+        if (ChampionManager.instance.currentBaseChampion != Enums.BasePlayableChampions.Urf)
+            StatisticsManager.IncrementStatistic(string.Format("num{0}VictoriesAs{1}", currentBoss, ChampionManager.instance.currentBaseChampion));
     }
     
     /// <summary>

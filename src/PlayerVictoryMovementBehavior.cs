@@ -119,7 +119,9 @@ public class PlayerVictoryMovementBehavior : MonoBehaviour
 		CameraManager.instance.FlashScreen(0.2f);
 		GameObject.Find("victory border").GetComponent<UISprite>().enabled = true;
 		AnimationManager.pause();
-		StatisticsManager.IncrementStatistic("numTimeGamesBeatenAs" + ChampionManager.instance.currentBaseChampion);
+		// Urf's wins are not counted: the achievements read them for the other champions only.
+		if (ChampionManager.instance.currentBaseChampion != Enums.BasePlayableChampions.Urf)
+			StatisticsManager.IncrementStatistic("numTimeGamesBeatenAs" + ChampionManager.instance.currentBaseChampion);
 		EventManager.instance.QueueEvent(new VictoryEvent());
 		victorySequenceStartTime = 0f;
 		// The popup is raised one second after the flash, counted in soft updates.

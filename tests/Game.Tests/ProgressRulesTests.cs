@@ -8,7 +8,7 @@ namespace Game.Tests
     /// <summary>
     /// The progress rules the champion, achievement and results jobs rest on: story wins unlock
     /// the champions in turn and their saved count survives a reload under the key the
-    /// achievements read; the last achievement unlocks Rusty Blitz, announced once; a run's gold
+    /// achievements read; Urf's boss kills count no victory; the last achievement unlocks Rusty Blitz, announced once; a run's gold
     /// adds to the saved total and restarts on the next screen.
     /// </summary>
     public class ProgressRulesTests
@@ -62,6 +62,12 @@ namespace Game.Tests
             Assert.Equal(new[] { storyWins[1].iconName(true) }, ShownCards());
             Assert.False(storyWins[0].completed);
             Assert.True(storyWins[1].completed);
+
+            // Urf keeps no boss-victory counts (the map reads them for the others only): a boss he beats is counted for
+            // the run and the fight goes on.
+            champions.currentChampion = Enums.PlayableChampions.Urf;
+            new GameObject("bosses").AddComponent<BossManager>().CheckForConsecutiveKills();
+            Assert.Equal(1, BossManager.instance.numBossesDefeatedThisGame);
 
             // Every other achievement done: the last one, Blitz's story win, unlocks Rusty Blitz
             // and its card follows the achievement's; it is announced once, and the flag is saved.
