@@ -467,6 +467,7 @@ public class GangplankAnimationController : BossAnimationController
         {
             GetComponent<AdjustZPositionBasedOnYPosition>().enabled = true;
             PlayRunningAnimation(false);
+            GameObject.Find("bossTitleCard").GetComponent<GangplankTitleCardBehavior>().enabled = true;
         }
     }
     void OnRopeSwingAnimationComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)

@@ -18,6 +18,7 @@ public class GangplankBossManager : BossAttackManager {
 
 	private GangplankSummonPorosBehavior summon;
 	private GangplankParrleyBehavior parrley;
+	private GangplankCannonBarrageBehavior barrage;
 	private GangplankMoveTowardsPlayerBehavior poroMovement;
 	private GangplankCollisionBehavior collision;
 
@@ -29,6 +30,7 @@ public class GangplankBossManager : BossAttackManager {
 		mInstance = this;
 		summon = GetComponent<GangplankSummonPorosBehavior>();
 		parrley = GetComponent<GangplankParrleyBehavior>();
+		barrage = GetComponent<GangplankCannonBarrageBehavior>();
 		poroMovement = GetComponent<GangplankMoveTowardsPlayerBehavior>();
 		collision = GetComponent<GangplankCollisionBehavior>();
 	}
@@ -41,6 +43,7 @@ public class GangplankBossManager : BossAttackManager {
 		currentPhase = 0;
 		IncrementPhase ();
 		SetNewAction ();
+		poroMovement.enabled = true;
 
 		ControlsManager.StartInitialControlSequence ();
 
@@ -73,9 +76,10 @@ public class GangplankBossManager : BossAttackManager {
 
 			nextAction = currentPhaseActions[currentActionIndex];
 			// Summons and the parrley start only in the first cycle of a phase; the parrley then
-			// restarts itself. A phase with a single such action stays idle afterwards.
+			// restarts itself. A phase without a cannon barrage, the only action that runs again,
+			// waits afterwards.
 			if (numCyclesInPhase > 0 && (nextAction == Enums.GangplankActions.SummonPoros || nextAction == Enums.GangplankActions.Parrley)) {
-				if (currentPhaseActions.Length > 1) {
+				if (currentPhaseActions.Contains (Enums.GangplankActions.CannonBarrage)) {
 					currentActionIndex++;
 					SetNewAction ();
 				}
@@ -125,9 +129,7 @@ public class GangplankBossManager : BossAttackManager {
 				SetNewAction ();
 				break;
 			case Enums.GangplankActions.CannonBarrage:
-				GangplankAnimationController.instance.PlayCannonBarrageAnimation ();
-				BPRSoundManager.instance.PlaySound (Constants.instance.GANGPLANK_CANNON_BARRAGE_SOUND);
-				SetNewAction ();
+				barrage.enabled = true;
 				break;
 			}
 		}
@@ -169,8 +171,11 @@ public class GangplankBossManager : BossAttackManager {
 			if (parrley.enabled) {
 				parrley.enabled = false;
 			}
+			barrage.enabled = false;
 			nextAction = Enums.GangplankActions.None;
 			PrefabManager.instance.ObjectPool ("parrley").UnspawnAll ();
+			PrefabManager.instance.ObjectPool ("cannonballMarker").UnspawnAll ();
+			PrefabManager.instance.ObjectPool ("cannonball").UnspawnAll ();
 		}
 	}
 

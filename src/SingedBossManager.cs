@@ -46,6 +46,7 @@ public class SingedBossManager : BossAttackManager {
 		currentPhase = 0;
 		IncrementPhase ();
 		SetNewAction ();
+		poroMovement.enabled = true;
 
 		ControlsManager.StartInitialControlSequence ();
 

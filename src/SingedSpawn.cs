@@ -40,6 +40,7 @@ public class SingedSpawn : SpawnBehavior {
                 // one.
                 SingedAnimationController.instance.enabled = true;
             }
+            GameObject.Find("bossTitleCard").GetComponent<BossTitleCardBehavior>().enabled = true;
 
             isSpawning = false;
             this.enabled = false;

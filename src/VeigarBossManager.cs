@@ -40,6 +40,7 @@ public class VeigarBossManager : BossAttackManager {
 		currentPhase = 0;
 		IncrementPhase ();
 		SetNewAction ();
+		poroMovement.enabled = true;
 
 		ControlsManager.StartInitialControlSequence ();
 

@@ -45,6 +45,7 @@ public class VeigarSpawn : SpawnBehavior
 
 				VeigarAnimationController.instance.enabled = true;
 			}
+			GameObject.Find("bossTitleCard").GetComponent<BossTitleCardBehavior>().enabled = true;
 			
 			this.isSpawning = false;
 			this.enabled = false;

@@ -11,11 +11,12 @@ namespace Game.Tests
     public class J3BossFightTests
     {
         // Clips that end (and drive the fight onward); every other placeholder clip loops.
-        static readonly string[] OnceClips = ("entrance_body_swing entrance_body_fall entrance_body_end_fall entrance_rope jump_body_prep jump_body jump_body_end tossed_body punched_body punched_body_end "
+        static readonly string[] OnceClips = ("entrance_body_start entrance_body_end entrance_body_swing entrance_body_fall entrance_body_end_fall entrance_rope jump_body_prep jump_body jump_body_end tossed_body punched_body punched_body_end "
             + "defeated_body_start defeated_body whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
             + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield tossed_body_small punched_body_small punched_body_end_small "
             + "jump_body_prep_small jump_body_small jump_body_end_small hit_head hit_small_head hit_legs eat_body eat_head_start internal_punch_body internal_punch_head "
-            + "explode_body explode_head ice_appear ice_disappear explosion").Split(' ');
+            + "explode_body explode_head ice_appear ice_disappear explosion singed_title_card_exit velkoz_title_card_flourish velkoz_title_card_exit annie_title_card_flourish "
+            + "katarina_title_card_flourish katarina_title_card_exit baronnasher_title_card_flourish").Split(' ');
         static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
             + "idle_body slow_down_body grabbed_body pulled_body grabbed_body_no_shield pulled_body_no_shield "
             + "stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small explode_body_end explode_legs_end explode_butt_end eat_head_blitzcrank mobile_escape").Split(' ');
@@ -132,12 +133,17 @@ namespace Game.Tests
             foreach (Type t in components)
             {
                 var c = (Behaviour)root.AddComponent(t);
-                // Gangplank's spawner leaves his controller on: it plays his rope entrance as he appears.
-                c.enabled = typeof(BossCollisionBehavior).IsAssignableFrom(t) || t == typeof(GangplankAnimationController);
+                // Gangplank's spawner leaves his controller on: it plays his rope entrance as he appears; Lulu's, Vel'Koz's,
+                // Annie's and Katarina's leave their entrance on.
+                c.enabled = typeof(BossCollisionBehavior).IsAssignableFrom(t) || t == typeof(GangplankAnimationController) || OnEntrances.Contains(t);
                 // Placeholder inspector values: flat movement curves, half-second timings.
                 foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
                 {
                     f.SetValue(c, new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0)));
+                }
+                foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(tk2dSpriteAnimation)))
+                {
+                    f.SetValue(c, library);
                 }
                 foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(float) && f.Name.StartsWith("time") || f.Name == "verticalMovementDuration"))
                 {
@@ -224,12 +230,23 @@ namespace Game.Tests
                     go.AddComponent<TweenPosition>().enabled = false;
                     go.AddComponent<MeshRenderer>();
                     go.AddComponent<tk2dSprite>();
-                    go.AddComponent<tk2dSpriteAnimator>();
+                    go.AddComponent<tk2dSpriteAnimator>().Library = Library(go);
                     go.AddComponent<UILabel>();
-                    go.AddComponent<FadeInOrOutSpriteBehavior>().enabled = false;
+                    go.AddComponent<FadeInOrOutSpriteBehavior>().alphaCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+                    go.GetComponent<FadeInOrOutSpriteBehavior>().enabled = false;
                 }
                 Child(titleCard.transform, "flash").AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
-                titleCard.AddComponent<BossTitleCardBehavior>().enabled = false;
+                var card = titleCard.AddComponent<BossTitleCardBehavior>();
+                card.enabled = false;
+                card.timeToLeaveMiddle = 0.5f;
+                // Gangplank's card turns in and out; both cards flash when they arrive and start the fight when they have left.
+                var gangplankCard = Child(titleCard.transform, "gangplankCard");
+                Child(gangplankCard.transform, "flag").AddComponent<tk2dSpriteAnimator>();
+                var gangplank = titleCard.AddComponent<GangplankTitleCardBehavior>();
+                gangplank.enabled = false;
+                gangplank.timeToLeaveMiddle = 0.5f;
+                titleCard.transform.Find("piece 1").GetComponent<TweenPosition>().onFinished.AddRange(new[] { new EventDelegate(card, "MakeFlash"), new EventDelegate(card, "StartFight") });
+                gangplankCard.AddComponent<TweenRotation>().onFinished.AddRange(new[] { new EventDelegate(gangplank, "MakeFlash"), new EventDelegate(gangplank, "StartFight") });
                 new GameObject("level title card unit");
                 new GameObject("You Have Slain Panel");
                 new GameObject("game screen camera").AddComponent<GameScreenCameraAspectRatioBehavior>();
@@ -254,6 +271,8 @@ namespace Game.Tests
 
         static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn), typeof(LissandraSpawn), typeof(AnnieSpawn) };
 
+        static readonly Type[] OnEntrances = { typeof(LuluEntranceBehavior), typeof(VelKozEntranceBehavior), typeof(AnnieEntranceBehavior), typeof(KatarinaEntranceBehavior) };
+
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
         /// <summary>The bosses in story order up to Baron Nashor: pool, sprite parts and the components of the prefab.</summary>
@@ -269,7 +288,7 @@ namespace Game.Tests
             (Enums.BossType.Lulu, "lulu", new[] { "body", "petals" }, Grabbable.Concat(new[] { typeof(LuluTossedBodyMovementBehavior), typeof(LuluPunchedBodyMovementBehavior),
                 typeof(LuluMoveTowardsPlayerBehavior), typeof(LuluSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(LuluChargeWhimsyShotBehavior),
                 typeof(LuluFireWhimsyShotBehavior), typeof(LuluWhimsyShootingBehavior), typeof(LuluShieldPorosBehavior), typeof(LuluSlowBlitzBehavior),
-                typeof(LuluCollisionBehavior), typeof(LuluAnimationController), typeof(LuluBlinkAndDestroyBehavior), typeof(LuluBossManager) }).ToArray()),
+                typeof(LuluCollisionBehavior), typeof(LuluEntranceBehavior), typeof(LuluAnimationController), typeof(LuluBlinkAndDestroyBehavior), typeof(LuluBossManager) }).ToArray()),
             (Enums.BossType.Lissandra, "lissandra", new[] { "body" }, Grabbable.Concat(new[] { typeof(LissandraTossedBodyMovementBehavior),
                 typeof(LissandraPunchedBodyMovementBehavior), typeof(LissandraMoveTowardsPlayerBehavior), typeof(LissandraSummonPorosBehavior), typeof(FollowPlayerBehavior),
                 typeof(MoveToPositionRelativeToTargetBehavior), typeof(LissandraChargeIceShotBehavior), typeof(LissandraFireIceShotBehavior), typeof(LissandraShootingBehavior),
@@ -283,7 +302,7 @@ namespace Game.Tests
             (Enums.BossType.Gangplank, "gangplank", new[] { "body", "head", "legs", "front arm", "back arm", "rope", "front arm/parrley burst" }, Grabbable.Concat(new[] {
                 typeof(GangplankTossedBodyMovementBehavior), typeof(GangplankPunchedBodyMovementBehavior), typeof(GangplankMoveTowardsPlayerBehavior),
                 typeof(GangplankSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(GangplankChargeParrleyBehavior), typeof(GangplankFireParrleyBehavior),
-                typeof(GangplankParrleyBehavior), typeof(GangplankCollisionBehavior), typeof(GangplankAnimationController), typeof(GangplankBlinkAndDestroyBehavior),
+                typeof(GangplankParrleyBehavior), typeof(GangplankCannonBarrageBehavior), typeof(GangplankCollisionBehavior), typeof(GangplankAnimationController), typeof(GangplankBlinkAndDestroyBehavior),
                 typeof(GangplankBossManager) }).ToArray()),
             (Enums.BossType.Twitch, "twitch", new[] { "body" }, Grabbable.Concat(new[] { typeof(TwitchTossedBodyMovementBehavior), typeof(TwitchPunchedBodyMovementBehavior),
                 typeof(TwitchMoveTowardsPlayerBehavior), typeof(TwitchSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(TwitchAmbushBehavior),
@@ -293,16 +312,16 @@ namespace Game.Tests
             (Enums.BossType.VelKoz, "velkoz", new[] { "body" }, Grabbable.Concat(new[] { typeof(VelKozTossedBodyMovementBehavior), typeof(VelKozPunchedBodyMovementBehavior),
                 typeof(VelKozMoveTowardsPlayerBehavior), typeof(VelKozSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(VelKozPlasmaFissionBehavior),
                 typeof(VelKozChargePlasmaFissionBehavior), typeof(VelKozFirePlasmaFissionBehavior), typeof(VelKozVoidRiftBehavior), typeof(VelKozLifeformDisintegrationRayBehavior),
-                typeof(VelKozCollisionBehavior), typeof(VelKozAnimationController), typeof(VelKozBlinkAndDestroyBehavior), typeof(VelKozBossManager) }).ToArray()),
+                typeof(VelKozCollisionBehavior), typeof(VelKozEntranceBehavior), typeof(VelKozAnimationController), typeof(VelKozBlinkAndDestroyBehavior), typeof(VelKozBossManager) }).ToArray()),
             (Enums.BossType.Annie, "annie", new[] { "body", "head", "back arm", "front arm", "front arm/disintegrate charge", "molten shield" }, Grabbable.Concat(new[] {
                 typeof(AnnieTossedBodyMovementBehavior), typeof(AnniePunchedBodyMovementBehavior), typeof(AnnieMoveTowardsPlayerBehavior), typeof(AnnieSummonPorosBehavior),
                 typeof(FollowPlayerBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(AnnieChargeBehavior), typeof(AnnieChargingBehavior),
                 typeof(AnnieChargeDisintegrateBehavior), typeof(AnnieFireDisintegrateBehavior), typeof(AnnieDisintegrateBehavior), typeof(AnnieTibbersBehavior),
                 typeof(AnnieMoltenShieldBehavior), typeof(AnnieMoltenShieldChargeBehavior), typeof(AnnieScreenHopBehavior), typeof(AnnieIncinerateBehavior),
-                typeof(AnnieCollisionBehavior), typeof(AnnieAnimationController), typeof(AnnieBlinkAndDestroyBehavior), typeof(AnnieBossManager) }).ToArray()),
+                typeof(AnnieCollisionBehavior), typeof(AnnieEntranceBehavior), typeof(AnnieAnimationController), typeof(AnnieBlinkAndDestroyBehavior), typeof(AnnieBossManager) }).ToArray()),
             (Enums.BossType.Katarina, "katarina", new[] { "body" }, Grabbable.Concat(new[] { typeof(KatarinaTossedBodyMovementBehavior), typeof(KatarinaPunchedBodyMovementBehavior),
                 typeof(KatarinaMoveTowardsPlayerBehavior), typeof(KatarinaSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(KatarinaDaggerTossBehavior),
-                typeof(KatarinaDeathLotusBehavior), typeof(KatarinaShunpoBehavior), typeof(KatarinaCollisionBehavior), typeof(KatarinaAnimationController),
+                typeof(KatarinaDeathLotusBehavior), typeof(KatarinaShunpoBehavior), typeof(KatarinaCollisionBehavior), typeof(KatarinaEntranceBehavior), typeof(KatarinaAnimationController),
                 typeof(KatarinaBlinkAndDestroyBehavior), typeof(KatarinaBossManager) }).ToArray()),
         };
 
@@ -319,6 +338,8 @@ namespace Game.Tests
             for (int i = 0; i < 2; i++)
             {
                 string[] names = manager is LissandraBossManager ? new[] { "SummonPoros", "MoveAroundBlitz" } : new[] { "SummonPoros" };
+                // Gangplank's phases end with his cannon barrage: two cannonballs dropping from one unit up.
+                names = manager is GangplankBossManager ? new[] { "SummonPoros", "CannonBarrage" } : names;
                 var actions = Array.CreateInstance(actionsField.FieldType.GetElementType(), names.Length);
                 for (int a = 0; a < names.Length; a++)
                 {
@@ -329,6 +350,13 @@ namespace Game.Tests
                 phases.SetValue(phase, i);
             }
             phasesField.SetValue(manager, phases);
+            var barrage = prefab.GetComponent<GangplankCannonBarrageBehavior>();
+            if (barrage != null)
+            {
+                barrage.numCannonballs = 2;
+                barrage.dropHeight = 1f;
+                barrage.fallSpeed = 4f;
+            }
             var grabRange = manager.GetType().GetField("numPorosToGrabPerPhase");
             if (grabRange != null)
             {
@@ -412,6 +440,17 @@ namespace Game.Tests
                     Phases(Boss(spec.Item2, library, spec.Item3, spec.Item4));
                 }
                 Empty("poro").AddComponent<PoroFlungMovementBehavior>();
+                // Gangplank's cannon barrage: a marker, the cannonball, the hole it leaves, and an explosion and a fish that play out.
+                Empty("cannonballMarker");
+                Empty("cannonball");
+                Empty("hole");
+                foreach (string name in new[] { "cannonballExplosion", "cannonballFish" })
+                {
+                    var effect = Empty(name);
+                    effect.AddComponent<tk2dSpriteAnimator>().Library = library;
+                    effect.AddComponent<UnspawnAfterAnimationCompleteBehavior>().clip = "explosion";
+                    effect.GetComponent<UnspawnAfterAnimationCompleteBehavior>().enabled = false;
+                }
                 Empty("luluPetalHitBox").AddComponent<FollowTargetScript>();
                 // Lulu's pet, grabbed and punched back into her.
                 Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
@@ -442,8 +481,14 @@ namespace Game.Tests
 
                 // The title card starts the fight; the phase's poro summon hands back to the manager, which cycles.
                 BossAttackManager manager = bosses.currentManager;
-                manager.enabled = true;
-                Assert.True(StandIn.RunUntil(() => manager.numCyclesInPhase > 0, 120));
+                Assert.True(StandIn.RunUntil(() => manager.numCyclesInPhase > 0, 1200));
+                // The boss comes within reach as poros are caught (Twitch once he is out of his manhole).
+                Assert.True(boss == Enums.BossType.Twitch || ((Behaviour)bosses.currentBossObject.GetComponent(typeof(BossManager).Assembly.GetType(boss + "MoveTowardsPlayerBehavior"))).enabled);
+                if (boss == Enums.BossType.Gangplank)
+                {
+                    // His cannon barrage has blown a hole in one of the lanes.
+                    Assert.Contains(LaneManager.instance.lanes, lane => lane.transform.position.y == GameObject.Find("hole(Clone)").transform.position.y);
+                }
 
                 GameObject bossObject = bosses.currentBossObject;
                 for (int health = manager.maxHealth - 1; health >= 0; health--)
@@ -494,7 +539,6 @@ namespace Game.Tests
             BaronNasherBossManager baron = BaronNasherBossManager.instance;
             Assert.True(StandIn.RunUntil(() => !GameManager.instance.baronNashor.GetComponent<BaronNasherEntranceBehavior>().enabled, 300));
             Assert.Same(baron, bosses.currentManager);
-            baron.enabled = true;
             Assert.True(StandIn.RunUntil(() => baron.numCyclesInPhase > 0, 120));
             // The ground he froze thaws under each hit.
             var chunk = new GameObject("chunk");
