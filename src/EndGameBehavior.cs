@@ -277,14 +277,15 @@ public class EndGameBehavior : MonoBehaviour
 
             Debug.Log("bestNum:" + UserData.curStageBestNum + "---------->areaName:" + areaName);
 
-            // The stage best is reset after the comparison so the next run starts from zero.
-            UserData.curStageBestNum = 0;
-
             if(StatisticsManager.numPorosCaught > 0)
             {
                 ProtoParse.rpcModifyPoroNum(StatisticsManager.numPorosCaught,0);
             }
            }
+
+        // The stage best is reset after the comparison, endless runs included, so the next run
+        // starts from zero.
+        UserData.curStageBestNum = 0;
 
         SaveDataManager.instance.Save();
 

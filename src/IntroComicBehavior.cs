@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The intro comic screen: shows the pages of the chosen champion's comic on the "panel" child
 /// ("comic-intro-{champion}-{page}", from 1), each for timePerPage seconds or until the comic is
-/// clicked, then marks the comic seen and goes on to the game.
+/// clicked, then marks the comic seen and goes on to the game (a replay goes back).
 /// </summary>
 public class IntroComicBehavior : MonoBehaviour
 {
@@ -80,7 +80,10 @@ public class IntroComicBehavior : MonoBehaviour
 			enabled = false;
 
 			SaveDataManager.instance.SetBool(Constants.instance.HAS_SEEN_INTRO_COMIC_KEY, true, true);
-			ScreenManager.instance.ChangeScreen(Constants.instance.GAME_SCREEN_INDEX, true, true);
+			// Once the tutorial has been seen the title offers the comic only as a replay, which
+			// returns to where it came from.
+			ScreenManager.instance.ChangeScreen(TutorialSequenceBehavior.instance.hasSeenTutorial
+				? ScreenManager.instance.previousLevelIndex : Constants.instance.GAME_SCREEN_INDEX, true, true);
 		}
 	}
 }

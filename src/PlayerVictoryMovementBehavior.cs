@@ -135,6 +135,18 @@ public class PlayerVictoryMovementBehavior : MonoBehaviour
 		{
 			SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.SoftUpdate, CountdownToVictoryPopup);
 			PopupManager.instance.currentPopup = Enums.PopupType.Victory;
+			Invoke("StartOutroComic", 3f);
 		}
+	}
+
+	/// <summary>
+	/// The end of the game: saved as such, then the outro comic plays soft-paused and hands on to
+	/// the results.
+	/// </summary>
+	private void StartOutroComic()
+	{
+		EndGameBehavior.instance.SetFinalSaveData(true);
+		SoftPauseScript.softPaused = true;
+		PopupManager.instance.currentPopup = Enums.PopupType.OutroComic;
 	}
 }

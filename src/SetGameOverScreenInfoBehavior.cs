@@ -210,7 +210,12 @@ public class SetGameOverScreenInfoBehavior : MonoBehaviour
             achievementsAlert.SetActive(true);
         }
 
-        StartingGameInfoManager.shouldDisplayTutorialAgain = false;
+        // Replays the tutorial for a struggling first-time player: under 10 caught as Blitz on
+        // Summoner's Rift, not infinite mode, and no Singed victories yet.
+        StartingGameInfoManager.shouldDisplayTutorialAgain = PoroManager.instance.numPorosCaught < 10
+            && ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Blitz
+            && !GameManager.instance.isInfiniteMode && BackgroundManager.instance.currentBackground == Enums.BackgroundAreas.SummonersRift
+            && StatisticsManager.numSingedVictories < 1;
 
         if (ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Urf)
         {

@@ -6,26 +6,11 @@ using UnityEngine;
 public class ShowPopupsBehavior : MonoBehaviour
 {
     /// <summary>
-    /// Sets root and every object under it active or inactive. When showing, the children are set
-    /// first and the root last, so the tree's OnEnable handlers run once, with the whole tree
-    /// active; when hiding, the root goes first.
+    /// Sets root active or inactive, and the tree under it with it. Each object under the root
+    /// keeps its own state, so one that is off (an alert not earned) stays off when the tree shows.
     /// </summary>
     public void mySetActiveRecursively(GameObject root, bool active)
     {
-        if (!active)
-        {
-            root.SetActive(false);
-        }
-
-        Transform rootTransform = root.transform;
-        for (int i = 0; i < rootTransform.childCount; i++)
-        {
-            mySetActiveRecursively(rootTransform.GetChild(i).gameObject, active);
-        }
-
-        if (active)
-        {
-            root.SetActive(true);
-        }
+        root.SetActive(active);
     }
 }

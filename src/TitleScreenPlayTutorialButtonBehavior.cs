@@ -36,8 +36,12 @@ public class TitleScreenPlayTutorialButtonBehavior : MonoBehaviour {
 		StartingGameInfoManager.shouldDisplayTutorialAgain = true;
 		StartingGameInfoManager.forceTutorialAgain = true;
 
-		// Every base champion plays the tutorial as Blitzcrank.
-		ChampionManager.instance.currentChampion = Enums.PlayableChampions.Blitzcrank;
+		// A Blitz skin keeps the current champion; any other base champion plays the tutorial as
+		// Blitzcrank.
+		if(ChampionManager.instance.currentBaseChampion != Enums.BasePlayableChampions.Blitz)
+		{
+			ChampionManager.instance.currentChampion = Enums.PlayableChampions.Blitzcrank;
+		}
 
 		ScreenManager.instance.ChangeScreen(Constants.instance.GAME_SCREEN_INDEX, true, true);
 	}
