@@ -1,12 +1,13 @@
 // The host's part of the start (what Unity's scene and prefab assets hold): the preloader scene (build
 // index 0) with its prefabs, and the title scene, built in code on the stand-in engine. Only engine
 // assets are built here: objects, components, children and inspector settings; the game's scripts do
-// the rest. The J1 test reuses these builders.
+// the rest. The J1 test reuses these builders, and the other tests' scenes build the universal
+// managers with them.
 using UnityEngine;
 
 public static class Scenes
 {
-    static GameObject universalManagersPrefab;
+    public static GameObject universalManagersPrefab;
     static GameObject notificationCardPrefab;
     static GameObject debugPanelPrefab;
     static GameObject transitionPanelPrefab;
@@ -109,7 +110,7 @@ public static class Scenes
     /// <summary>
     /// "UI Root" with its child "Camera" (the UI camera); returns the camera's transform.
     /// </summary>
-    static Transform UIRoot()
+    public static Transform UIRoot()
     {
         GameObject root = new GameObject("UI Root");
         GameObject camera = Child(root.transform, "Camera");
@@ -121,7 +122,7 @@ public static class Scenes
     /// <summary>
     /// The object holding CreateUniversalManagersScript and the (disabled) loading bar driver.
     /// </summary>
-    static void Creator()
+    public static void Creator()
     {
         GameObject creator = new GameObject("_CreateUniversalManagers");
         CreateUniversalManagersScript create = creator.AddComponent<CreateUniversalManagersScript>();
@@ -137,11 +138,12 @@ public static class Scenes
     /// <summary>
     /// The four prefabs CreateUniversalManagersScript instantiates.
     /// </summary>
-    static void BuildPrefabs()
+    public static void BuildPrefabs()
     {
         // The managers in the order their Awake / OnEnable need each other.
         GameObject managers = new GameObject("_UniversalManagers");
         managers.AddComponent<Constants>();
+        managers.AddComponent<SettingsManager>();
         managers.AddComponent<SoftPauseScript>();
         managers.AddComponent<EventManager>();
         managers.AddComponent<ScreenManager>();

@@ -68,7 +68,7 @@ namespace Game.Tests
             TutorialSequenceBehavior.instance.hasSeenTutorial = true;
             foreach (string key in new[] { StatisticsManager.numTimesGameBeatenAsBlitzKey, StatisticsManager.numTimesGameBeatenAsThreshKey, StatisticsManager.numTimesGameBeatenAsNautilusKey })
             {
-                StatisticsManager.SetStatistic(key, 1);
+                StatisticsManager.SetStatistic(key, 1, true);
             }
             CurrencyManager.instance.totalGold = 10000;
 

@@ -57,43 +57,21 @@ namespace Game.Tests
             StandIn.Step();
         }
 
+        /// <summary>
+        /// The UI root and the universal managers as the example's scenes create them, with the shop's prices.
+        /// </summary>
         private static void Managers()
         {
-            GameObject transition = new GameObject("Transition Panel");
-            transition.AddComponent<BoxCollider>();
-            Child<TweenPosition>(transition.transform, "left half");
-            Child<TweenPosition>(transition.transform, "right half");
-            Child<UISprite>(transition.transform, "logo");
-            Child<UIProgressBar>(transition.transform, "progress bar");
-            Child(transition.transform, "text");
-            transition.AddComponent<ScreenTransitionManager>();
-
-            GameObject managers = new GameObject("_UniversalManagers");
-            managers.AddComponent<Constants>();
-            managers.AddComponent<SoftPauseScript>();
-            managers.AddComponent<EventManager>();
-            managers.AddComponent<ScreenManager>();
-            managers.AddComponent<SaveDataManager>();
-            managers.AddComponent<SoundManager>();
-            managers.AddComponent<BPRSoundManager>();
-            managers.AddComponent<PrefabManager>();
-            ChampionManager champions = managers.AddComponent<ChampionManager>();
-            int numChampions = System.Enum.GetValues(typeof(Enums.PlayableChampions)).Length;
-            champions.championPrices = new int[numChampions];
-            for (int i = 0; i < numChampions; i++)
+            Scenes.UIRoot();
+            Scenes.BuildPrefabs();
+            GameObject managers = Scenes.universalManagersPrefab;
+            int[] prices = managers.GetComponent<ChampionManager>().championPrices = new int[System.Enum.GetValues(typeof(Enums.PlayableChampions)).Length];
+            for (int i = 0; i < prices.Length; i++)
             {
-                champions.championPrices[i] = 100 * (i + 1);
+                prices[i] = 100 * (i + 1);
             }
-            champions.hasPurchasedChampion = new bool[numChampions];
-            champions.hasPurchasedChampion[0] = true;
-            champions.hasShownNotificationForChampion = new bool[numChampions];
-            champions.hasHadPerfectRunWithChampion = new bool[numChampions];
-            managers.AddComponent<CurrencyManager>();
-            UpgradeManager upgrades = managers.AddComponent<UpgradeManager>();
-            upgrades.upgradePrices = new[] { 0, 50, 100, 150, 200, 250 };
-            upgrades.hasPurchasedUpgrade = new bool[6];
-            TutorialSequenceBehavior tutorial = managers.AddComponent<TutorialSequenceBehavior>();
-            tutorial.enabled = false;
+            managers.GetComponent<UpgradeManager>().upgradePrices = new[] { 0, 50, 100, 150, 200, 250 };
+            Scenes.Creator();
         }
 
         /// <summary>
@@ -116,7 +94,6 @@ namespace Game.Tests
         /// </summary>
         public static void GameScreen(bool infinite)
         {
-            Application.targetFrameRate = 60;
             foreach (string name in new[] { "blitzcrank", "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "baronNasher" })
             {
                 GameObject prefab = new GameObject(name);
@@ -127,7 +104,6 @@ namespace Game.Tests
             new GameObject("Boss Title Card Panel");
             new GameObject("level title card unit");
             GameObject game = new GameObject("_GameManagers");
-            game.AddComponent<PoroManager>();
             game.AddComponent<EndGameBehavior>().enabled = false;
             game.AddComponent<LaneManager>().summonBoss = true;
             GameManager manager = game.AddComponent<GameManager>();

@@ -259,7 +259,8 @@ namespace Game.Tests
         /// </summary>
         public static void GameScreen()
         {
-            Constants constants = GameObject.Find("_UniversalManagers").GetComponent<Constants>();
+            // The universal managers' settings: on their prefab while the first scene is still to create them.
+            Constants constants = (GameObject.Find("_UniversalManagers") ?? Scenes.universalManagersPrefab).GetComponent<Constants>();
             constants.TIME_TO_SHOOT_GRAB = 0.5f;
             constants.TIME_TO_RETRACT_GRAB = 0.5f;
             constants.BASE_GRAB_LENGTH = 2f;
@@ -344,8 +345,6 @@ namespace Game.Tests
             }
 
             GameObject managers = new GameObject("_GameManagers");
-            managers.AddComponent<PoroManager>();
-            managers.AddComponent<ScoreManager>();
             SpeedManager speed = managers.AddComponent<SpeedManager>();
             speed.summonersRiftBaseSpeed = speed.summonersRiftEndSpeed = 1f;
             speed.summonersRiftSpeedCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
