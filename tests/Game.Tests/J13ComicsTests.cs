@@ -53,33 +53,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheOutroComicClosesOnTheChampionThenShowsTheResults()
-        {
-            SetupHost.Start(1, () => { });
-            GameObject outro = new GameObject("outro comic popup");
-            SetupHost.Child<TweenScale>(outro.transform, "circle").enabled = false;
-            SetupHost.Child<UISprite>(outro.transform, "panel");
-            OutroComicBehavior comic = outro.AddComponent<OutroComicBehavior>();
-            comic.preCircleTime = comic.initialCircleScaleTime = comic.winkTime = comic.finalCircleScaleTime = comic.blackScreenTime = 0.5f;
-            outro.SetActive(false);
-            PopupCollection.instance.outroComicPopup = outro;
-
-            // The victory holds the game soft-paused while the comic plays.
-            SoftPauseScript.softPaused = true;
-            PopupManager.instance.currentPopup = Enums.PopupType.OutroComic;
-            Assert.Equal("comic-end-blitz", outro.transform.Find("panel").GetComponent<UISprite>().spriteName);
-            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.GameOver, 600));
-            Assert.True(PopupCollection.instance.gameOverPopup.activeSelf);
-            Assert.False(outro.activeSelf);
-        }
-
-        [Fact]
-        public void BeatingBaronCountsAGameBeatenAsTheChampionThenShowsTheVictoryPopup()
+        public void BeatingBaronCountsAGameBeatenAsTheChampionThenTheVictoryLeadsThroughTheOutroComicToTheResults()
         {
             GameObject player = null;
-            SetupHost.Start(1, () =>
+            SetupHost.Start(4, () =>
             {
-                Transform target = new GameObject("camera target").transform;
+                SetupHost.GameScreen(false);
+                Transform target = GameObject.Find("camera target").transform;
                 GameObject flash = SetupHost.Child<UISprite>(target, "camera flash").gameObject;
                 FadeInOrOutSpriteBehavior fade = flash.AddComponent<FadeInOrOutSpriteBehavior>();
                 fade.isUI = true;
@@ -88,16 +68,21 @@ namespace Game.Tests
                 fade.enabled = false;
                 new GameObject("cameras").AddComponent<CameraManager>().cameraTarget = target;
                 new GameObject("victory border").AddComponent<UISprite>().enabled = false;
-                GameObject card = SetupHost.Child(new GameObject("notifications").transform, "card");
-                SetupHost.Child<UISprite>(card.transform, "icon");
-                SetupHost.Child<UILabel>(card.transform, "text");
-                card.transform.parent.gameObject.AddComponent<NotificationsManager>();
-                new GameObject("social").AddComponent<SocialGamingManager>();
                 player = new GameObject("blitzcrank");
                 player.AddComponent<PlayerVictoryMovementBehavior>().enabled = false;
             });
+            GameObject results = GameObject.Find("results popup");
+            results.SetActive(false);
+            GameObject outro = new GameObject("outro comic popup");
+            SetupHost.Child<TweenScale>(outro.transform, "circle").enabled = false;
+            SetupHost.Child<UISprite>(outro.transform, "panel");
+            OutroComicBehavior comic = outro.AddComponent<OutroComicBehavior>();
+            comic.preCircleTime = comic.initialCircleScaleTime = comic.winkTime = comic.finalCircleScaleTime = comic.blackScreenTime = 0.5f;
+            outro.SetActive(false);
             PopupCollection.instance.victoryPopup = new GameObject("victory popup");
             PopupCollection.instance.victoryPopup.SetActive(false);
+            PopupCollection.instance.outroComicPopup = outro;
+            PopupCollection.instance.gameOverPopup = results;
             Assert.False(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
 
             // The champion's victory jump ends in the victory sequence.
@@ -107,6 +92,14 @@ namespace Game.Tests
             Assert.Equal(1, StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey));
             Assert.Single(AchievementsManager.achievements, a => a is CompleteStoryModeAsCharacterAchievement && a.completed);
             Assert.True(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
+
+            // The victory hands on to the outro comic, which closes on the champion, then to the results of the end of the game.
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.OutroComic, 600));
+            Assert.Equal("comic-end-blitz", outro.transform.Find("panel").GetComponent<UISprite>().spriteName);
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.GameOver, 600));
+            Assert.True(results.activeSelf);
+            Assert.False(outro.activeSelf);
+            Assert.False(results.transform.Find("results panel/buttons/play again button").gameObject.activeSelf);
         }
     }
 }

@@ -89,7 +89,7 @@ namespace Game.Tests
 
         /// <summary>
         /// The game screen entered directly (the first scene): placeholder prefabs for what the game
-        /// and champion managers spawn, the run's managers, and the game-over popup with its results
+        /// and champion managers spawn, the run's managers (the background's without its art), and the game-over popup with its results
         /// panel (shown, so that it wakes as the scene's transition shows it once; the caller hides it).
         /// </summary>
         public static void GameScreen(bool infinite)
@@ -105,6 +105,7 @@ namespace Game.Tests
             new GameObject("level title card unit");
             GameObject game = new GameObject("_GameManagers");
             game.AddComponent<EndGameBehavior>().enabled = false;
+            game.AddComponent<BackgroundManager>();
             game.AddComponent<LaneManager>().summonBoss = true;
             GameManager manager = game.AddComponent<GameManager>();
             manager.gameTimeScale = 1f;
