@@ -15,21 +15,24 @@ namespace Game.Tests
             behavior.timePerPage = 2f;
         }
 
+        private static void Title()
+        {
+            new GameObject("initial play button").AddComponent<TitleScreenInitialPlayButtonBehavior>();
+            GameObject replay = new GameObject("intro comic button");
+            replay.AddComponent<UIButton>();
+            replay.AddComponent<TitleScreenIntroComicButtonBehavior>();
+        }
+
         private static bool Arrived(int level)
         {
             return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
         }
 
         [Fact]
-        public void TheTitlesFirstPlayShowsTheIntroComicThenTheGame()
+        public void TheTitlesFirstPlayShowsTheIntroComicThenTheGameAndItsReplayReturnsToTheTitle()
         {
-            SetupHost.Start(1, () =>
-            {
-                new GameObject("initial play button").AddComponent<TitleScreenInitialPlayButtonBehavior>();
-                GameObject replay = new GameObject("intro comic button");
-                replay.AddComponent<UIButton>();
-                replay.AddComponent<TitleScreenIntroComicButtonBehavior>();
-            });
+            SetupHost.Start(1, Title);
+            SetupHost.Register(1, Title);
             SetupHost.Register(2, Comic);
             Assert.False(GameObject.Find("intro comic button").GetComponent<UIButton>().isEnabled);
 
@@ -50,6 +53,19 @@ namespace Game.Tests
             Assert.True(StandIn.RunUntil(() => Arrived(4), 600));
             Assert.Equal(Enums.BackgroundAreas.SummonersRift, StartingGameInfoManager.startingBackground);
             Assert.Equal(Enums.BossType.Singed, StartingGameInfoManager.startingNextBoss);
+
+            // Back on the title once the tutorial has been seen, the comic button replays the comic, which returns to the title.
+            TutorialSequenceBehavior.instance.hasSeenTutorial = true;
+            ScreenManager.instance.ChangeScreen(Constants.instance.TITLE_SCREEN_INDEX, true, true);
+            Assert.True(StandIn.RunUntil(() => Arrived(1), 600));
+            Assert.True(GameObject.Find("intro comic button").GetComponent<UIButton>().isEnabled);
+            SetupHost.Click(GameObject.Find("intro comic button"));
+            Assert.True(StandIn.RunUntil(() => Arrived(2), 600));
+            for (int page = 0; page < 3; page++)
+            {
+                SetupHost.Click(GameObject.Find("comic"));
+            }
+            Assert.True(StandIn.RunUntil(() => Arrived(1), 600));
         }
 
         [Fact]
