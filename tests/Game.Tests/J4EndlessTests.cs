@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J4: the end of an endless run keeps a new high score, uploads it to the server and marks the leaderboards on the results.</summary>
+    /// <summary>J4: the end of an endless run keeps a new high score, uploads it to the server and marks the leaderboards (only) on the results; the stage best starts again.</summary>
     public class J4EndlessTests
     {
         [Fact]
@@ -19,7 +19,6 @@ namespace Game.Tests
                 {
                     SetupHost.GameScreen(true);
                     new GameObject("SDK").AddComponent<SDKCall>();
-                    new GameObject("social").AddComponent<SocialGamingManager>();
                 });
                 GameObject results = GameObject.Find("results popup");
                 PopupCollection.instance.gameOverPopup = results;
@@ -35,6 +34,7 @@ namespace Game.Tests
                 for (int i = 0; i < 20; i++)
                 {
                     PoroManager.instance.whitePorosCaught++;
+                    UserData.curStageBestNum++;
                 }
                 EndGameBehavior.instance.SetInitialSaveData();
                 EndGameBehavior.instance.SetFinalSaveData();
@@ -42,7 +42,10 @@ namespace Game.Tests
                 PopupManager.instance.currentPopup = Enums.PopupType.GameOver;
 
                 Assert.Equal(20, SaveDataManager.instance.GetInt(Constants.instance.HIGH_SCORE_KEY, 0));
-                Assert.True(results.transform.Find("results panel/buttons/leaderboards button/shop alert").gameObject.activeSelf);
+                Assert.Equal(0, UserData.curStageBestNum);
+                Transform buttons = results.transform.Find("results panel/buttons");
+                Assert.True(buttons.Find("leaderboards button/shop alert").gameObject.activeSelf);
+                Assert.False(buttons.Find("achievements button/shop alert").gameObject.activeSelf);
                 Assert.True(StandIn.RunUntil(() => ServerScore(poroServer) == 20, 300));
             }
             finally
