@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J12: after a game over the results count up the run (a held button skips), the run is saved, and the shop button leads to the setup screen.</summary>
+    /// <summary>J12: after a game over the results count up the run (a held button skips), the run is saved, a struggling first run offers the tutorial again, and the shop button leads to the setup screen.</summary>
     public class J12ResultsTests
     {
         [Fact]
@@ -17,13 +17,13 @@ namespace Game.Tests
             UserData.hasLogined = false;
             UserData.curStageBestNum = 0;
 
-            // A run: 500 gold saved before, 100 picked up, a breakthrough bonus of 30 and a streak bonus of 20, 12 poros caught.
+            // A run: 500 gold saved before, 100 picked up, a breakthrough bonus of 30 and a streak bonus of 20, 9 poros caught (a struggling first run).
             CurrencyManager.instance.totalGold = 500;
             CurrencyManager.instance.currentGold += 100;
             CurrencyManager.instance.breakthroughBonuses = 30;
             CurrencyManager.instance.streakBonuses = 20;
             CurrencyManager.instance.currentGold += 50;
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < 9; i++)
             {
                 PoroManager.instance.whitePorosCaught++;
                 StatisticsManager.IncrementStatistic(StatisticsManager.numWhitePorosCaughtKey);
@@ -51,7 +51,8 @@ namespace Game.Tests
             Assert.Equal("+20" + gold, panel.Find("score area/boss streak bonuses/number").GetComponent<UILabel>().text);
             Assert.Equal("150", panel.Find("score area/current gold/label").GetComponent<UILabel>().text);
             Assert.Equal("650", panel.Find("top bar/total gold/label").GetComponent<UILabel>().text);
-            Assert.Equal("12", panel.Find("poros saved area/poros").GetComponent<UILabel>().text);
+            Assert.Equal("9", panel.Find("poros saved area/poros").GetComponent<UILabel>().text);
+            Assert.True(StartingGameInfoManager.shouldDisplayTutorialAgain);
 
             SetupHost.Click(panel.Find("buttons/shop button").gameObject);
             Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 3 && !ScreenManager.instance.isChangingScreens, 600));
@@ -59,7 +60,7 @@ namespace Game.Tests
             // What the end of the run saved is there after a restart.
             StandIn.Reset();
             Assert.Equal(650, PlayerPrefs.GetInt("totalGold"));
-            Assert.Equal(12, PlayerPrefs.GetInt("Stats-" + StatisticsManager.numWhitePorosCaughtKey));
+            Assert.Equal(9, PlayerPrefs.GetInt("Stats-" + StatisticsManager.numWhitePorosCaughtKey));
         }
     }
 }
