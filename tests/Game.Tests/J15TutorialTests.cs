@@ -46,6 +46,7 @@ namespace Game.Tests
             TutorialMarkerBehavior behavior = marker.AddComponent<TutorialMarkerBehavior>();
             behavior.timeToFadeIn = behavior.timeToFadeOut = 0.2f;
             StandIn.RegisterPrefab("tutorialMarker", StandIn.Prefab(marker));
+            StandIn.RegisterPrefab("piltoverblitz", StoryHost.Blitzcrank());
         }
 
         [Fact]
@@ -89,15 +90,15 @@ namespace Game.Tests
             Assert.Equal(1, SaveDataManager.instance.GetInt(Constants.instance.NUM_GAMES_SEEN_BUMP_TUTORIAL_KEY, 0));
             Assert.False(tutorial.IsDue());
 
-            // Back on the title, the tutorial button forces every step again.
+            // Back on the title, the tutorial button forces every step again; a Blitz skin plays it as itself.
             SetupHost.Register(1, Title);
             ScreenManager.instance.ChangeScreen(Constants.instance.TITLE_SCREEN_INDEX, true, true);
             Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 1 && !ScreenManager.instance.isChangingScreens, 600));
-            ChampionManager.instance.currentChampion = Enums.PlayableChampions.Thresh;
+            ChampionManager.instance.currentChampion = Enums.PlayableChampions.PiltoverBlitz;
 
             SetupHost.Click(GameObject.Find("tutorial button"));
             Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 4 && !ScreenManager.instance.isChangingScreens, 600));
-            Assert.Equal(Enums.PlayableChampions.Blitzcrank, ChampionManager.instance.currentChampion);
+            Assert.Equal(Enums.PlayableChampions.PiltoverBlitz, ChampionManager.instance.currentChampion);
             Assert.True(tutorial.IsDue());
             Assert.True(StandIn.RunUntil(() => tutorial.enabled, 60));
             Assert.False(tutorial.hasShownLeft);
