@@ -112,7 +112,7 @@ namespace Game.Tests
             GameObject player = StartRun(() =>
             {
                 StoryHost.GameScreen();
-                GameObject.Find("_UniversalManagers").GetComponent<Constants>().POROS_FOR_EXTRA_LIFE = 100;
+                Scenes.universalManagersPrefab.GetComponent<Constants>().POROS_FOR_EXTRA_LIFE = 100;
                 GameObject managers = GameObject.Find("_GameManagers");
                 managers.GetComponent<PowerupManager>().numSnaxToSpawnBeforeTeleport = 9;
                 LevelInfo level = managers.GetComponent<LaneManager>().summonersRiftInfo;
