@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -19,12 +18,7 @@ namespace Game.Tests
         [Fact]
         public void CatchesCompleteAnAchievementThatTheWindowListsAndShares()
         {
-            StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "j10-" + Guid.NewGuid());
-            StandIn.Reset();
-            StandIn.Build(BuildManagersAndTitle);
-            // What CreateUniversalManagersScript does once the managers exist.
-            BPRSoundManager.instance.InitializeDictionaries();
-            SaveDataManager.instance.LoadSaveData(true, true);
+            SetupHost.Start(1, BuildTitle);
             BPRAchievement mustache = Find(Enums.AchievementType.CatchMustachePoro);
             BPRAchievement noStun = Find(Enums.AchievementType.CatchPorosOneGameNoStun);
 
@@ -90,33 +84,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The managers the achievements report to, the notification card panel, and the title
-        /// screen's achievements button with its window (hidden).
+        /// The title's text manager, the notification card panel, and the title screen's
+        /// achievements button with its window (hidden).
         /// </summary>
-        void BuildManagersAndTitle()
+        void BuildTitle()
         {
-            GameObject managers = new GameObject("_UniversalManagers");
-            managers.AddComponent<Constants>();
-            managers.AddComponent<ScreenManager>();
-            managers.AddComponent<SoftPauseScript>();
-            managers.AddComponent<SaveDataManager>();
-            managers.AddComponent<EventManager>();
-            managers.AddComponent<StatisticsManager>();
-            ChampionManager champions = managers.AddComponent<ChampionManager>();
-            int numChampions = Enum.GetValues(typeof(Enums.PlayableChampions)).Length;
-            champions.hasPurchasedChampion = new bool[numChampions];
-            champions.hasShownNotificationForChampion = new bool[numChampions];
-            champions.hasHadPerfectRunWithChampion = new bool[numChampions];
-            managers.AddComponent<UpgradeManager>().hasPurchasedUpgrade = new bool[5];
-            managers.AddComponent<PoroManager>();
-            managers.AddComponent<CurrencyManager>();
-            managers.AddComponent<SocialGamingManager>();
-            managers.AddComponent<TextManager>()._localizationFiles = new[] { Resources.Load<TextAsset>("Zh_CN") };
-            managers.AddComponent<BPRSoundManager>();
-            managers.AddComponent<ShowPopupsBehavior>();
-            managers.AddComponent<PopupManager>();
-            PopupCollection popups = managers.AddComponent<PopupCollection>();
-            new GameObject("SDK").AddComponent<SDKCall>();
+            new GameObject("Text Manager").AddComponent<TextManager>()._localizationFiles = new[] { Resources.Load<TextAsset>("Zh_CN") };
+            PopupCollection popups = GameObject.Find("_ScreenAndPopupManager").GetComponent<PopupCollection>();
 
             GameObject panel = new GameObject("Notification Card Panel");
             GameObject card = Child(panel, "card");

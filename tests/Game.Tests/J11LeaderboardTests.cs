@@ -1,5 +1,4 @@
 extern alias server;
-using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -21,8 +20,6 @@ namespace Game.Tests
         [Fact]
         public void NicknameThenRanksFromTheServer()
         {
-            StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "j11-" + Guid.NewGuid());
-            StandIn.Reset();
             server::PoroServer poroServer = new server::PoroServer();
             ServerSetting.urlPrefix = "http://127.0.0.1:" + poroServer.Start(0) + "/index.php?act=";
             try
@@ -32,19 +29,9 @@ namespace Game.Tests
                 Call<server::poro.S_char_update>(poroServer, "index.charUpdate", new server::poro.C_char_update { char_id = rival, char_name = "Rival" });
                 Call<server::poro.S_char_poro_update>(poroServer, "index.poroUpdate", new server::poro.C_char_poro_update { char_id = rival, poro_num = 500 });
 
-                StandIn.RegisterScene(1, BuildTitle);
-                StandIn.LoadScene(1);
-                UserData.nickname = string.Empty;
-                UserData.bServerNameInit = false;
-                UserData.id = 0;
-                UserData.hasLogined = false;
-                UserData.RankLeaderInfiniteArray.Clear();
-                UserData.nickPre.Clear();
-                UserData.nickEnd.Clear();
-                GameObject preloader = new GameObject("preloader");
-                preloader.SetActive(false);
+                SetupHost.Start(1, BuildTitle);
                 typeof(PreloaderCheckToLoadGameBehavior).GetMethod("loadNickName", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(preloader.AddComponent<PreloaderCheckToLoadGameBehavior>(), null);
+                    .Invoke(CreateUniversalManagersScript.instance.GetComponent<PreloaderCheckToLoadGameBehavior>(), null);
 
                 SDKCall.instance.StartCoroutine(SDKCall.instance.login());
                 Assert.True(StandIn.RunUntil(() => UserData.id != 0, 300));
@@ -89,13 +76,10 @@ namespace Game.Tests
         [Fact]
         public void TheBoardShowsItsFailureWhenTheRanksCannotBeHad()
         {
-            StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "j11-down-" + Guid.NewGuid());
-            StandIn.Reset();
             server::PoroServer poroServer = new server::PoroServer();
             ServerSetting.urlPrefix = "http://127.0.0.1:" + poroServer.Start(0) + "/index.php?act=";
             poroServer.Stop();
-            StandIn.RegisterScene(1, BuildTitle);
-            StandIn.LoadScene(1);
+            SetupHost.Start(1, BuildTitle);
             // A returning player with a saved nickname.
             UserData.nickname = "PoroKing";
             UserData.bServerNameInit = true;
@@ -137,25 +121,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The title screen's part for J11: the managers, the SDK object, the leaderboards button and
-        /// the nickname and leaderboard popups (hidden).
+        /// The title screen's part for J11: the SDK object, the leaderboards button and the
+        /// nickname and leaderboard popups (hidden).
         /// </summary>
         void BuildTitle()
         {
-            GameObject managers = new GameObject("_ScreenAndPopupManager");
-            managers.AddComponent<Constants>();
-            managers.AddComponent<ScreenManager>();
-            managers.AddComponent<SaveDataManager>();
-            managers.AddComponent<StatisticsManager>();
-            managers.AddComponent<ShowPopupsBehavior>();
-            managers.AddComponent<PopupManager>();
-            PopupCollection popups = managers.AddComponent<PopupCollection>();
-            managers.AddComponent<SocialGamingManager>();
+            PopupCollection popups = GameObject.Find("_ScreenAndPopupManager").GetComponent<PopupCollection>();
             new GameObject("SDK").AddComponent<SDKCall>();
-
-            popups.confirmMessagePopup = new GameObject("confirm message");
-            Child(popups.confirmMessagePopup, "text").AddComponent<UILabel>();
-            popups.confirmMessagePopup.SetActive(false);
 
             nickPopup = popups.nickNamePopup = new GameObject("nickname popup");
             nickPopup.AddComponent<UIInput>();

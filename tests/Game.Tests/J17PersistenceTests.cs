@@ -4,60 +4,14 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The universal managers that keep the player's progress, as the preloader has them.</summary>
-    internal static class SaveManagers
-    {
-        public static GameObject Build()
-        {
-            GameObject managers = null;
-            StandIn.Build(() =>
-            {
-                // Awake order is creation order: the screen manager comes first, as the others read it.
-                GameObject screens = new GameObject("_ScreenAndPopupManager");
-                screens.AddComponent<ScreenManager>();
-                screens.AddComponent<ShowPopupsBehavior>();
-                screens.AddComponent<PopupManager>();
-                managers = new GameObject("_UniversalManagers");
-                managers.AddComponent<SoftPauseScript>();
-                managers.AddComponent<Constants>();
-                managers.AddComponent<EventManager>();
-                managers.AddComponent<SaveDataManager>();
-                managers.AddComponent<SocialGamingManager>();
-                managers.AddComponent<BPRSoundManager>();
-                ChampionManager champions = managers.AddComponent<ChampionManager>();
-                champions.hasPurchasedChampion = new bool[11];
-                champions.hasPurchasedChampion[0] = true;
-                champions.hasShownNotificationForChampion = new bool[11];
-                champions.hasHadPerfectRunWithChampion = new bool[11];
-                UpgradeManager upgrades = managers.AddComponent<UpgradeManager>();
-                upgrades.hasPurchasedUpgrade = new bool[6];
-                upgrades.upgradePrices = new int[6];
-                managers.AddComponent<CurrencyManager>();
-                managers.AddComponent<PoroManager>();
-                managers.AddComponent<StatisticsManager>();
-            });
-            BPRSoundManager.instance.InitializeDictionaries();
-            SaveDataManager.instance.LoadSaveData(true, true);
-            return managers;
-        }
-
-        public static string NewSaveFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "screens-tests-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-    }
-
     /// <summary>J17: progress, gold, statistics, settings and achievements survive a restart.</summary>
     public class J17PersistenceTests
     {
         [Fact]
         public void ProgressWrittenInOneRunIsReadBackAfterARestart()
         {
-            StandIn.persistentDataPath = SaveManagers.NewSaveFolder();
-            StandIn.Reset();
-            SaveManagers.Build();
+            StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "j17-" + Path.GetRandomFileName());
+            Restart();
             BPRAchievement achievement = AchievementsManager.achievements[0];
             Assert.False(achievement.completed);
 
@@ -75,9 +29,7 @@ namespace Game.Tests
             SaveDataManager.instance.Save();
 
             // A new process over the same saved data.
-            StandIn.Reset();
-            StatisticsManager.InitializeStatistics();
-            SaveManagers.Build();
+            Restart();
 
             Assert.Equal(120, CurrencyManager.instance.totalGold);
             Assert.Equal(120, CurrencyManager.instance.lifetimeGold);
@@ -93,6 +45,14 @@ namespace Game.Tests
             Assert.True(OptionsManager.musicEnabled);
             Assert.True(AchievementsManager.achievements[0].completed);
             Assert.False(AchievementsManager.achievements[1].completed);
+        }
+
+        // The game starting on its first scene, whose universal managers load the save on their first frame.
+        private static void Restart()
+        {
+            StandIn.Reset();
+            Scenes.Start();
+            StandIn.Step();
         }
     }
 }

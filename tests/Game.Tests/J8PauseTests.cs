@@ -15,28 +15,13 @@ namespace Game.Tests
             return child;
         }
 
-        // The game screen's pause button and popups over the managers the pause reads.
+        // The game screen with its pause button and popups.
         private static void BuildGameScreen()
         {
-            StandIn.persistentDataPath = SaveManagers.NewSaveFolder();
-            StandIn.Reset();
-            SoftPauseScript.softPaused = false;
-            StandIn.Build(() =>
+            SetupHost.Start(4, () =>
             {
-                // Awake order is creation order: the screen manager comes first, as the others read it.
-                GameObject screens = new GameObject("_ScreenAndPopupManager");
-                screens.AddComponent<ScreenManager>();
-                screens.AddComponent<ShowPopupsBehavior>();
-                screens.AddComponent<PopupManager>();
-                GameObject managers = new GameObject("_UniversalManagers");
-                managers.AddComponent<SoftPauseScript>();
-                managers.AddComponent<Constants>().GAME_SCREEN_INDEX = 0;
-                managers.AddComponent<EventManager>();
-                managers.AddComponent<SaveDataManager>();
-                managers.AddComponent<SocialGamingManager>();
-                managers.AddComponent<GameManager>().gameTimeScale = 1f;
-
-                GameObject uiRoot = new GameObject("UI Root");
+                SetupHost.GameScreen(false);
+                GameObject uiRoot = new GameObject("Pause UI");
                 pauseButton = Child(uiRoot, "pause button");
                 pauseButton.AddComponent<PauseButtonBehavior>();
 
@@ -65,12 +50,11 @@ namespace Game.Tests
                 noButton = Child(warning, "no button");
                 noButton.AddComponent<ProgressWarningPopupNoButtonBehavior>();
 
-                PopupCollection popups = uiRoot.AddComponent<PopupCollection>();
+                PopupCollection popups = GameObject.Find("_ScreenAndPopupManager").GetComponent<PopupCollection>();
                 popups.pausePopup = pausePopup;
                 popups.resumeCountdownPopup = countdown;
                 popups.progressWarningSecondaryPopup = warning;
             });
-            AchievementsManager.LoadAchievements();
             // As the doors open on a new screen, no popup is up.
             PopupManager.instance.currentPopup = Enums.PopupType.None;
             PopupManager.instance.currentSecondaryPopup = Enums.SecondaryPopupType.None;

@@ -24,16 +24,11 @@ namespace Game.Tests
         [Fact]
         public void TogglesApplyAndSaveLanguageSetsTextAndVoicesAndResetClearsProgress()
         {
-            StandIn.persistentDataPath = SaveManagers.NewSaveFolder();
-            StandIn.Reset();
-            GameObject managers = SaveManagers.Build();
-            TextManager text = managers.AddComponent<TextManager>();
-            text._localizationFiles = new[] { Resources.Load<TextAsset>("Zh_CN") };
-
-            GameObject music = null, sound = null, reset = null, english = null, yes = null, message = null;
-            StandIn.Build(() =>
+            GameObject music = null, sound = null, reset = null, english = null, yes = null;
+            SetupHost.Start(1, () =>
             {
-                GameObject uiRoot = new GameObject("UI Root");
+                new GameObject("Text Manager").AddComponent<TextManager>()._localizationFiles = new[] { Resources.Load<TextAsset>("Zh_CN") };
+                GameObject uiRoot = new GameObject("Options UI");
                 GameObject options = Child(uiRoot, "Options Panel");
                 music = Toggle<OptionsPopupMusicButtonBehavior>(options, "music button");
                 sound = Toggle<OptionsPopupSoundButtonBehavior>(options, "sound button");
@@ -51,15 +46,13 @@ namespace Game.Tests
                 dialogue.AddComponent<ProgressWarningPopupButtonsBehavior>();
                 yes = Child(dialogue, "yes button");
                 yes.AddComponent<ProgressWarningPopupYesButtonBehavior>();
-                message = Child(uiRoot, "Confirm Message Panel");
-                Child(message, "text").AddComponent<UILabel>();
 
-                PopupCollection popups = uiRoot.AddComponent<PopupCollection>();
+                PopupCollection popups = GameObject.Find("_ScreenAndPopupManager").GetComponent<PopupCollection>();
                 popups.optionsPopup = options;
                 popups.selectLanguagePopup = languages;
                 popups.confirmDialoguePopup = dialogue;
-                popups.confirmMessagePopup = message;
             });
+            GameObject message = PopupCollection.instance.confirmMessagePopup;
             Constants constants = Constants.instance;
             PopupManager.instance.currentPopup = Enums.PopupType.Options;
             PopupManager.instance.currentSecondaryPopup = Enums.SecondaryPopupType.None;

@@ -34,7 +34,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A fresh engine with its save in a new folder, and scene index starting on its builder.
+        /// A fresh engine with its save in a new folder, and scene index starting on its builder; the
+        /// sounds and the save are loaded as the preloader's managers load them.
         /// Blitzcrank is owned; champion prices are 100 × (index + 1), upgrade prices 50 × index.
         /// </summary>
         public static void Start(int index, System.Action screen)
@@ -52,8 +53,7 @@ namespace Game.Tests
             StandIn.RegisterScene(index, () => { Managers(); Popups(); screen(); });
             StandIn.LoadScene(index);
             BPRSoundManager.instance.InitializeDictionaries();
-            StatisticsManager.InitializeStatistics();
-            AchievementsManager.LoadAchievements();
+            SaveDataManager.instance.LoadSaveData(true, true);
             StandIn.Step();
         }
 
