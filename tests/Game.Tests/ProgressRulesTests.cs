@@ -19,7 +19,6 @@ namespace Game.Tests
 
         static void Cards()
         {
-            new GameObject("social").AddComponent<SocialGamingManager>();
             GameObject panel = new GameObject("Notification Card Panel");
             card = SetupHost.Child(panel.transform, "card");
             SetupHost.Child<UISprite>(card.transform, "icon");
