@@ -4,7 +4,8 @@ using UnityEngine;
 /// Launches an uppercut minion into the boss, verticalDestinationOffset above the boss's height.
 /// On impact it deals Baron Nashor a small hit, then bounces back and falls along bounceCurve for
 /// bounceDuration and returns to its pool. With shouldSlowTime, time runs at a fifth of the game's
-/// pace until the impact.
+/// pace until the impact. Only Baron Nashor is hit so: in another boss's fight it turns itself off
+/// at once (Lulu's punched Pix flies back into her by its own movement, PixAnimationController).
 /// </summary>
 public class PunchedMinionMovementBehavior : MonoBehaviour
 {
@@ -34,6 +35,11 @@ public class PunchedMinionMovementBehavior : MonoBehaviour
 
     void OnEnable()
     {
+        if (BossManager.instance.currentBoss != Enums.BossType.BaronNashor)
+        {
+            enabled = false;
+            return;
+        }
         hasStartedBounce = false;
         currentTime = 0f;
 
