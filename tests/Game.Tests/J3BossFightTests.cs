@@ -15,17 +15,14 @@ namespace Game.Tests
             + "defeated_body_start defeated_body whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
             + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield tossed_body_small punched_body_small punched_body_end_small "
             + "jump_body_prep_small jump_body_small jump_body_end_small hit_head hit_small_head hit_legs eat_body eat_head_start internal_punch_body internal_punch_head "
-            + "explode_body explode_head ice_appear ice_disappear explosion").Split(' ');
+            + "explode_body explode_head ice_appear ice_disappear explosion boss_toss boss_uppercut boss_uppercut_end").Split(' ');
         static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
             + "idle_body slow_down_body grabbed_body pulled_body grabbed_body_no_shield pulled_body_no_shield "
-            + "stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small explode_body_end explode_legs_end explode_butt_end eat_head_blitzcrank mobile_escape").Split(' ');
+            + "run_left_arm run_right_arm stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small explode_body_end explode_legs_end explode_butt_end eat_head_blitzcrank mobile_escape").Split(' ');
 
-        /// <summary>The champion's side of a hit, which each champion's own animation controller plays: the
-        /// uppercut is asked for when the boss is tossed; the test lands it.</summary>
-        class Champion : PlayerAnimationController
+        /// <summary>Blitzcrank's controller, which uppercuts the tossed boss as the player does.</summary>
+        class Champion : BlitzcrankAnimationController
         {
-            public int uppercuts;
-            public override void PlayBossUppercutAnimation(List<GameObject> objs = null) { uppercuts++; }
             public override void ResumeAllAnimations() { }
             public override float ShadowY(bool getLocal = false) { return 0f; }
             public override void PlayPixSlowDownSequence(bool enabled) { }
@@ -36,19 +33,42 @@ namespace Game.Tests
         }
 
         /// <summary>The champion prefab: the grab with its hit logic, the arm and chain it hangs from.</summary>
-        static void Player()
+        static void Player(tk2dSpriteAnimation library)
         {
             var player = new GameObject("blitzcrank");
             player.AddComponent<FollowTargetScript>();
             player.AddComponent<Champion>();
             player.AddComponent<StunnedBehavior>().enabled = false;
+            player.AddComponent<FrozenBehavior>().enabled = false;
+            player.AddComponent<SlowPlayerBehavior>().enabled = false;
+            player.AddComponent<FullSlowPlayerBehavior>().enabled = false;
+            // Stepping back from a punched Lissandra or Annie, relative to itself.
+            player.AddComponent<MoveToPositionRelativeToTargetBehavior>().enabled = false;
+            player.GetComponent<MoveToPositionRelativeToTargetBehavior>().target = player.transform;
             player.AddComponent<BoundedMovement>();
             player.AddComponent<PlayerMovementBehavior>().enabled = false;
             player.AddComponent<MoveToLaneBehavior>().enabled = false;
             player.AddComponent<FireBehavior>().enabled = false;
             player.AddComponent<WhimsyTransformBehavior>().enabled = false;
             var sprites = Child(player.transform, "sprites").transform;
-            Child(Child(sprites, "right arm").transform, "grab position");
+            // The sprite parts the uppercut plays, the hit boxes it turns off meanwhile.
+            foreach (string part in new[] { "head", "body", "left arm", "right arm", "legs", "door", "flash" })
+            {
+                StoryHost.Part(sprites, part, library);
+            }
+            StoryHost.Part(player.transform, "slowed effect", library);
+            sprites.Find("flash").gameObject.AddComponent<SetInvisibleAfterAnimationCompleteBehavior>().enabled = false;
+            Child(sprites.Find("door"), "smoke 1").AddComponent<ParticleSystem>();
+            Child(sprites.Find("door"), "smoke 2").AddComponent<ParticleSystem>();
+            foreach (string part in new[] { "slowed smoke", "small ice chunks left", "small ice chunks right" })
+            {
+                Child(player.transform, part).AddComponent<ParticleSystem>();
+            }
+            foreach (string box in new[] { "projectile hit box", "obstacle hit box", "ground obstacle hit box" })
+            {
+                Child(player.transform, box).AddComponent<BoxCollider>().isTrigger = true;
+            }
+            Child(sprites.Find("right arm"), "grab position");
             var grab = Child(player.transform, "grab");
             var grabSprite = Child(grab.transform, "sprite");
             grabSprite.AddComponent<MeshRenderer>();
@@ -231,6 +251,18 @@ namespace Game.Tests
                 Child(titleCard.transform, "flash").AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
                 titleCard.AddComponent<BossTitleCardBehavior>().enabled = false;
                 new GameObject("level title card unit");
+                // The background of a killing uppercut, its flash spinning, fading and scaling.
+                var punchBackground = new GameObject("punch effect background");
+                var punchFlash = Child(punchBackground.transform, "flash");
+                punchFlash.AddComponent<MeshRenderer>();
+                punchFlash.AddComponent<tk2dSprite>();
+                punchFlash.AddComponent<RotateObjectBehavior>().enabled = false;
+                punchFlash.AddComponent<FadeInOrOutSpriteBehavior>().alphaCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+                punchFlash.AddComponent<ScaleSpriteUpOrDownBehavior>().scaleCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+                punchFlash.GetComponent<FadeInOrOutSpriteBehavior>().enabled = punchFlash.GetComponent<ScaleSpriteUpOrDownBehavior>().enabled = false;
+                punchFlash.AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
+                punchBackground.AddComponent<PunchEffectBackgroundManager>().enabled = false;
+                punchBackground.GetComponent<PunchEffectBackgroundManager>().timeToShow = 0.5f;
                 new GameObject("You Have Slain Panel");
                 new GameObject("game screen camera").AddComponent<GameScreenCameraAspectRatioBehavior>();
                 var lanes = new GameObject("lanes").AddComponent<LaneManager>();
@@ -404,7 +436,7 @@ namespace Game.Tests
                 var tapSprite = Child(tap.transform, "sprite");
                 tapSprite.AddComponent<MeshRenderer>();
                 tapSprite.AddComponent<tk2dSpriteAnimator>().Library = library;
-                Player();
+                Player(library);
                 SlainBanner();
                 Baron(library);
                 foreach (var spec in Bosses)
@@ -414,9 +446,11 @@ namespace Game.Tests
                 Empty("poro").AddComponent<PoroFlungMovementBehavior>();
                 Empty("luluPetalHitBox").AddComponent<FollowTargetScript>();
                 // Lulu's pet, grabbed and punched back into her.
-                Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
+                var pix = Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
+                    typeof(TossedMinionMovementBehavior), typeof(PunchedMinionMovementBehavior),
                     typeof(MoveToObjectAndAttachAsChildBehavior), typeof(RunAlongTrackBehavior), typeof(RotateAroundTargetBehavior), typeof(PixCollisionBehavior),
-                    typeof(PixAnimationController) }).GetComponent<PixPunchedBodyMovementBehavior>().speed = 4f;
+                    typeof(PixAnimationController) });
+                pix.GetComponent<PixPunchedBodyMovementBehavior>().speed = pix.GetComponent<PunchedMinionMovementBehavior>().speed = 4f;
                 // Annie's bear.
                 Boss("tibbers", library, new[] { "body" }, new[] { typeof(MoveToPositionRelativeToTargetBehavior), typeof(TibbersGrowingMovementBehavior),
                     typeof(TibbersTossedBodyMovementBehavior), typeof(TibbersPunchedBodyMovementBehavior), typeof(TibbersChargeAttackBehavior), typeof(TibbersBehavior),
@@ -456,15 +490,10 @@ namespace Game.Tests
                     Assert.True(bosses.bossIsBeingHit);
                     target.GetComponent<BossCollisionBehavior>().SqueezeSelf();
                     target.GetComponent<BossCollisionBehavior>().PullSelf();
-                    int uppercuts = champion.uppercuts;
                     hitBox.transform.position = target.transform.position;
                     StandIn.Run(2);
                     hitBox.transform.position = new Vector3(0, 100, 0);
-                    Assert.True(champion.uppercuts > uppercuts);
-                    if (boss != Enums.BossType.Lulu)
-                    {
-                        bosses.currentAnimationController.PlayPunchedAnimation();
-                    }
+                    Assert.True(champion.isPunching);
                     Assert.True(StandIn.RunUntil(() => manager.currentHealth == health, 600));
                     if (health > 0)
                     {
