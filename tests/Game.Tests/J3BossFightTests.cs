@@ -15,7 +15,7 @@ namespace Game.Tests
             + "defeated_body_start defeated_body whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
             + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield tossed_body_small punched_body_small punched_body_end_small "
             + "jump_body_prep_small jump_body_small jump_body_end_small hit_head hit_small_head hit_legs eat_body eat_head_start internal_punch_body internal_punch_head "
-            + "explode_body explode_head ice_appear ice_disappear explosion boss_toss boss_uppercut boss_uppercut_end").Split(' ');
+            + "explode_body explode_head ice_appear ice_disappear explosion dagger_toss_body boss_toss boss_uppercut boss_uppercut_end").Split(' ');
         static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
             + "idle_body slow_down_body grabbed_body pulled_body grabbed_body_no_shield pulled_body_no_shield "
             + "run_left_arm run_right_arm stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small explode_body_end explode_legs_end explode_butt_end eat_head_blitzcrank mobile_escape").Split(' ');
@@ -317,7 +317,7 @@ namespace Game.Tests
                 typeof(GangplankSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(GangplankChargeParrleyBehavior), typeof(GangplankFireParrleyBehavior),
                 typeof(GangplankParrleyBehavior), typeof(GangplankCollisionBehavior), typeof(GangplankAnimationController), typeof(GangplankBlinkAndDestroyBehavior),
                 typeof(GangplankBossManager) }).ToArray()),
-            (Enums.BossType.Twitch, "twitch", new[] { "body" }, Grabbable.Concat(new[] { typeof(TwitchTossedBodyMovementBehavior), typeof(TwitchPunchedBodyMovementBehavior),
+            (Enums.BossType.Twitch, "twitch", new[] { "body", "front arm" }, Grabbable.Concat(new[] { typeof(TwitchTossedBodyMovementBehavior), typeof(TwitchPunchedBodyMovementBehavior),
                 typeof(TwitchMoveTowardsPlayerBehavior), typeof(TwitchSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(TwitchAmbushBehavior),
                 typeof(TwitchInvisibilityBehavior), typeof(TwitchSpawnManholeAndAttackBehavior), typeof(TwitchManholeAttackBehavior), typeof(TwitchMoveToUpperPipeBehavior),
                 typeof(TwitchRatTaTatTatBehavior), typeof(TwitchVenomCaskBehavior), typeof(TwitchCollisionBehavior), typeof(TwitchAnimationController),
@@ -339,7 +339,7 @@ namespace Game.Tests
         };
 
         /// <summary>Two phases, each summoning poros (Lissandra's phases also need an attack to cycle through: she
-        /// circles the player); the health allows two hits.</summary>
+        /// circles the player; Twitch throws his venom cask, Katarina tosses her dagger); the health allows two hits.</summary>
         static void Phases(GameObject prefab)
         {
             BossAttackManager manager = prefab.GetComponent<BossAttackManager>();
@@ -351,6 +351,7 @@ namespace Game.Tests
             for (int i = 0; i < 2; i++)
             {
                 string[] names = manager is LissandraBossManager ? new[] { "SummonPoros", "MoveAroundBlitz" } : new[] { "SummonPoros" };
+                names = manager is TwitchBossManager ? new[] { "SummonPoros", "VenomCask" } : manager is KatarinaBossManager ? new[] { "SummonPoros", "Daggers" } : names;
                 var actions = Array.CreateInstance(actionsField.FieldType.GetElementType(), names.Length);
                 for (int a = 0; a < names.Length; a++)
                 {
@@ -426,8 +427,8 @@ namespace Game.Tests
             {
                 library = Library(StandIn.Prefab(new GameObject("clips")));
                 foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "acid", "baronNasherExplosionBit", "primordialBurst", "coinTrail",
-                    "deathLotusDagger", "katarinaDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
-                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile", "iceShot", "iceClawNew", "iceClawWarning", "disintegrateShot", "warning" })
+                    "deathLotusDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
+                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile", "iceShot", "iceClawNew", "iceClawWarning", "disintegrateShot", "warning" })
                 {
                     Empty(name);
                 }
@@ -443,7 +444,19 @@ namespace Game.Tests
                 {
                     Phases(Boss(spec.Item2, library, spec.Item3, spec.Item4));
                 }
-                Empty("poro").AddComponent<PoroFlungMovementBehavior>();
+                Empty("poro").AddComponent<PoroFlungMovementBehavior>().gameObject.AddComponent<BoxCollider>();
+                // Twitch's venom cask, held in his front arm, then thrown to land in a puddle.
+                var cask = Empty("venomCask");
+                Child(cask.transform, "shadow").AddComponent<MeshRenderer>();
+                Child(cask.transform, "glow").AddComponent<MeshRenderer>();
+                cask.AddComponent<tk2dSpriteAnimator>().Library = library;
+                cask.AddComponent<RunAlongTrackBehavior>();
+                cask.AddComponent<ShadowBehavior>();
+                cask.AddComponent<VenomCaskTossedMovementBehavior>().airTime = 0.5f;
+                cask.GetComponent<VenomCaskTossedMovementBehavior>().airCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
+                cask.AddComponent<UnspawnAfterAnimationCompleteBehavior>().clip = "explosion";
+                // Katarina's tossed dagger.
+                Empty("katarinaDagger").AddComponent<MissileMovementBehavior>().speed = 2f;
                 Empty("luluPetalHitBox").AddComponent<FollowTargetScript>();
                 // Lulu's pet, grabbed and punched back into her.
                 var pix = Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
@@ -474,10 +487,17 @@ namespace Game.Tests
                 Assert.True(StandIn.RunUntil(() => bosses.currentBossObject != null, 60));
                 Assert.Equal(boss + 1, bosses.nextBoss);
 
-                // The title card starts the fight; the phase's poro summon hands back to the manager, which cycles.
+                // The title card starts the fight; the phase's poro summon (and attack) hands back to the manager, which cycles.
                 BossAttackManager manager = bosses.currentManager;
                 manager.enabled = true;
-                Assert.True(StandIn.RunUntil(() => manager.numCyclesInPhase > 0, 120));
+                Assert.True(StandIn.RunUntil(() => manager.numCyclesInPhase > 0, 300));
+                if (boss == Enums.BossType.Katarina)
+                {
+                    // Her tossed dagger flies from her toward the player, on her left.
+                    float katarinaX = bosses.currentBossObject.transform.position.x;
+                    Assert.True(ChampionManager.instance.playerTransform.position.x < katarinaX);
+                    Assert.True(GameObject.Find("katarinaDagger(Clone)").transform.position.x < katarinaX - 0.5f);
+                }
 
                 GameObject bossObject = bosses.currentBossObject;
                 for (int health = manager.maxHealth - 1; health >= 0; health--)
