@@ -15,10 +15,10 @@ namespace Game.Tests
             + "defeated_body_start defeated_body whistle_body jump_body_prep_no_shield jump_body_no_shield jump_body_end_no_shield "
             + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield tossed_body_small punched_body_small punched_body_end_small "
             + "jump_body_prep_small jump_body_small jump_body_end_small hit_head hit_small_head hit_legs eat_body eat_head_start internal_punch_body internal_punch_head "
-            + "explode_body explode_head ice_appear ice_disappear explosion dagger_toss_body boss_toss boss_uppercut boss_uppercut_end").Split(' ');
+            + "explode_body explode_head ice_appear ice_disappear explosion dagger_toss_body void_rift_open void_rift_hit boss_toss boss_uppercut boss_uppercut_end").Split(' ');
         static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
             + "idle_body slow_down_body grabbed_body pulled_body grabbed_body_no_shield pulled_body_no_shield "
-            + "run_left_arm run_right_arm stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small explode_body_end explode_legs_end explode_butt_end eat_head_blitzcrank mobile_escape").Split(' ');
+            + "run_left_arm run_right_arm void_rift_loop death_lotus_projectile_idle stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small explode_body_end explode_legs_end explode_butt_end eat_head_blitzcrank mobile_escape").Split(' ');
 
         /// <summary>Blitzcrank's controller, which uppercuts the tossed boss as the player does.</summary>
         class Champion : BlitzcrankAnimationController
@@ -50,6 +50,7 @@ namespace Game.Tests
             player.AddComponent<MoveToLaneBehavior>().enabled = false;
             player.AddComponent<FireBehavior>().enabled = false;
             player.AddComponent<WhimsyTransformBehavior>().enabled = false;
+            player.GetComponent<WhimsyTransformBehavior>().timeToLast = 3f;
             var sprites = Child(player.transform, "sprites").transform;
             // The sprite parts the uppercut plays, the hit boxes it turns off meanwhile.
             foreach (string part in new[] { "head", "body", "left arm", "right arm", "legs", "door", "flash" })
@@ -154,7 +155,7 @@ namespace Game.Tests
                 var c = (Behaviour)root.AddComponent(t);
                 // Gangplank's spawner leaves his controller on: it plays his rope entrance as he appears.
                 c.enabled = typeof(BossCollisionBehavior).IsAssignableFrom(t) || t == typeof(GangplankAnimationController);
-                // Placeholder inspector values: flat movement curves, half-second timings.
+                // Placeholder inspector values: flat movement curves, half-second timings, two shots.
                 foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
                 {
                     f.SetValue(c, new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0)));
@@ -163,6 +164,7 @@ namespace Game.Tests
                 {
                     f.SetValue(c, 0.5f);
                 }
+                t.GetField("numTimesToShoot")?.SetValue(c, 2);
             }
             MoveToLaneBehavior moveToLane = root.GetComponent<MoveToLaneBehavior>();
             if (moveToLane != null)
@@ -219,6 +221,7 @@ namespace Game.Tests
                 }
                 arrows.AddComponent<ControlArrowManager>().enabled = false;
                 managers.AddComponent<BossDefeatEffectManager>().enabled = false;
+                managers.AddComponent<HealthManager>().enabled = false;
                 UnityEngine.Object.DontDestroyOnLoad(managers);
                 prefabs();
             });
@@ -286,6 +289,8 @@ namespace Game.Tests
 
         static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn), typeof(LissandraSpawn), typeof(AnnieSpawn) };
 
+        static readonly Enums.BossType[] Attackers = { Enums.BossType.Lulu, Enums.BossType.Lissandra, Enums.BossType.VelKoz, Enums.BossType.Katarina };
+
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
         /// <summary>The bosses in story order up to Baron Nashor: pool, sprite parts and the components of the prefab.</summary>
@@ -339,7 +344,8 @@ namespace Game.Tests
         };
 
         /// <summary>Two phases, each summoning poros (Lissandra's phases also need an attack to cycle through: she
-        /// circles the player; Twitch throws his venom cask, Katarina tosses her dagger); the health allows two hits.</summary>
+        /// circles the player), then the attacks: Lulu's whimsy, Lissandra's ice shot, Twitch's venom cask, Vel'Koz's void
+        /// rift, Katarina's dagger toss and death lotus; the health allows two hits.</summary>
         static void Phases(GameObject prefab)
         {
             BossAttackManager manager = prefab.GetComponent<BossAttackManager>();
@@ -351,7 +357,9 @@ namespace Game.Tests
             for (int i = 0; i < 2; i++)
             {
                 string[] names = manager is LissandraBossManager ? new[] { "SummonPoros", "MoveAroundBlitz" } : new[] { "SummonPoros" };
-                names = manager is TwitchBossManager ? new[] { "SummonPoros", "VenomCask" } : manager is KatarinaBossManager ? new[] { "SummonPoros", "Daggers" } : names;
+                string attacks = manager is LuluBossManager ? "Whimsy" : manager is LissandraBossManager ? "ShootIceShot" : manager is TwitchBossManager ? "VenomCask"
+                    : manager is VelKozBossManager ? "VoidRift" : manager is KatarinaBossManager ? "Daggers DeathLotus" : "";
+                names = names.Concat(attacks.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
                 var actions = Array.CreateInstance(actionsField.FieldType.GetElementType(), names.Length);
                 for (int a = 0; a < names.Length; a++)
                 {
@@ -363,6 +371,7 @@ namespace Game.Tests
             }
             phasesField.SetValue(manager, phases);
             var grabRange = manager.GetType().GetField("numPorosToGrabPerPhase");
+            manager.GetType().GetField("iceShotSpeedModifiers")?.SetValue(manager, new[] { 0f, 0f });
             if (grabRange != null)
             {
                 grabRange.SetValue(manager, new[] { 1, 1 });
@@ -387,6 +396,38 @@ namespace Game.Tests
             var go = new GameObject(name);
             StandIn.RegisterPrefab(name, StandIn.Prefab(go));
             return go;
+        }
+
+        /// <summary>A boss's missile: its box meets the player's projectile hit box as it flies.</summary>
+        static GameObject Missile(string name, tk2dSpriteAnimation library, params Type[] collision)
+        {
+            var missile = Empty(name);
+            missile.AddComponent<BoxCollider>().isTrigger = true;
+            // Deep enough to meet the player however far in front of him it is drawn.
+            missile.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 4f);
+            missile.AddComponent<tk2dSpriteAnimator>().Library = library;
+            missile.AddComponent<MissileMovementBehavior>().speed = 2f;
+            foreach (Type t in collision)
+            {
+                missile.AddComponent(t);
+            }
+            return missile;
+        }
+
+        /// <summary>The unspawn at the end of a clip, off until the game plays it.</summary>
+        static void Unspawn(GameObject go)
+        {
+            var unspawn = go.AddComponent<UnspawnAfterAnimationCompleteBehavior>();
+            unspawn.clip = "explosion";
+            unspawn.enabled = false;
+        }
+
+        /// <summary>The events the player's hits raise.</summary>
+        class Hits : IEventListener
+        {
+            public List<string> names = new List<string>();
+            public bool HandleEvent(IEvent evt) { return true; }
+            public bool OnHit(IEvent e) { names.Add(e.GetType().Name); return true; }
         }
 
         /// <summary>Baron Nashor, made at the start of the run and waiting behind the player; one poro summon per phase, the
@@ -427,8 +468,8 @@ namespace Game.Tests
             {
                 library = Library(StandIn.Prefab(new GameObject("clips")));
                 foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "acid", "baronNasherExplosionBit", "primordialBurst", "coinTrail",
-                    "deathLotusDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
-                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile", "iceShot", "iceClawNew", "iceClawWarning", "disintegrateShot", "warning" })
+                    "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
+                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCaskGoop", "deadlyVenomEffect", "parrley", "missile", "iceClawNew", "iceClawWarning", "disintegrateShot", "warning" })
                 {
                     Empty(name);
                 }
@@ -454,9 +495,32 @@ namespace Game.Tests
                 cask.AddComponent<ShadowBehavior>();
                 cask.AddComponent<VenomCaskTossedMovementBehavior>().airTime = 0.5f;
                 cask.GetComponent<VenomCaskTossedMovementBehavior>().airCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
-                cask.AddComponent<UnspawnAfterAnimationCompleteBehavior>().clip = "explosion";
-                // Katarina's tossed dagger.
-                Empty("katarinaDagger").AddComponent<MissileMovementBehavior>().speed = 2f;
+                Unspawn(cask);
+                // The bosses' missiles, each with what it does to the player it meets.
+                Missile("katarinaDagger", library);
+                Missile("whimsyShot", library, typeof(WhimsyShotCollisionBehavior));
+                Missile("luluStunProjectile", library, typeof(LuluStunProjectileCollisionBehavior));
+                Missile("iceShot", library, typeof(IceShotCollisionBehavior));
+                Unspawn(Missile("deathLotusDagger", library, typeof(DeathLotusDaggerCollisionBehavior)));
+                var iceShotParticles = Empty("iceShotParticles");
+                iceShotParticles.AddComponent<FollowTargetScript>();
+                iceShotParticles.AddComponent<ParticleSystem>();
+                iceShotParticles.AddComponent<DestroyAfterDelayBehavior>().enabled = false;
+                var whimsyEffect = Empty("whimsyShotTransformationEffect");
+                whimsyEffect.AddComponent<FollowTargetScript>();
+                whimsyEffect.AddComponent<tk2dSpriteAnimator>().Library = library;
+                Unspawn(whimsyEffect);
+                // Vel'Koz's void rift: its "hit" part plays its clip over the player's lane.
+                var rift = Empty("voidRift");
+                rift.AddComponent<tk2dSpriteAnimator>().Library = library;
+                Unspawn(rift);
+                var riftHit = Child(rift.transform, "hit");
+                riftHit.AddComponent<MeshRenderer>();
+                riftHit.AddComponent<tk2dSpriteAnimator>().Library = library;
+                typeof(tk2dSpriteAnimator).GetField("defaultClipId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .SetValue(riftHit.GetComponent<tk2dSpriteAnimator>(), Array.FindIndex(library.clips, c => c.name == "void_rift_hit"));
+                riftHit.AddComponent<BoxCollider>().isTrigger = true;
+                riftHit.AddComponent<VoidRiftCollisionBehavior>();
                 Empty("luluPetalHitBox").AddComponent<FollowTargetScript>();
                 // Lulu's pet, grabbed and punched back into her.
                 var pix = Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
@@ -479,8 +543,16 @@ namespace Game.Tests
             GrabCollisionBehavior grab = ChampionManager.instance.playerTransform.Find("grab").GetComponent<GrabCollisionBehavior>();
             var champion = (Champion)PlayerAnimationController.instance;
             int kills = 0;
+            var hits = new Hits();
+            WhimsyTransformBehavior playerWhimsy = ChampionManager.instance.player.GetComponent<WhimsyTransformBehavior>();
+            foreach (string hit in new[] { "HitByBossAttackEvent", "PlayerStunnedEvent", "PlayerFrozenEvent" })
+            {
+                EventManager.instance.AddListener(hits, hit, new DelegateEventHandler(hits.OnHit));
+            }
             foreach (Enums.BossType boss in Bosses.Select(spec => spec.Item1))
             {
+                hits.names.Clear();
+                bool whimsy = false;
                 Assert.Equal(boss, bosses.nextBoss);
                 int gold = CurrencyManager.instance.currentGold;
                 bosses.SummonBoss(LaneManager.instance.spawns[3]);
@@ -490,7 +562,16 @@ namespace Game.Tests
                 // The title card starts the fight; the phase's poro summon (and attack) hands back to the manager, which cycles.
                 BossAttackManager manager = bosses.currentManager;
                 manager.enabled = true;
-                Assert.True(StandIn.RunUntil(() => manager.numCyclesInPhase > 0, 300));
+                Assert.True(StandIn.RunUntil(() => { whimsy |= playerWhimsy.enabled; return manager.numCyclesInPhase > 0; }, 900));
+                // The attacks that reach the player affect him, each a hit: Lulu's whimsy shot turns him and her stun
+                // projectile stuns him, Lissandra's ice shot freezes him, Vel'Koz's void rift and Katarina's death-lotus
+                // daggers stun him.
+                if (Attackers.Contains(boss))
+                {
+                    Assert.Contains("HitByBossAttackEvent", hits.names);
+                    Assert.Contains(boss == Enums.BossType.Lissandra ? "PlayerFrozenEvent" : "PlayerStunnedEvent", hits.names);
+                    Assert.Equal(boss == Enums.BossType.Lulu, whimsy);
+                }
                 if (boss == Enums.BossType.Katarina)
                 {
                     // Her tossed dagger flies from her toward the player, on her left.
@@ -505,6 +586,7 @@ namespace Game.Tests
                     // The grab reaches the boss (for Lulu, her pet Pix), pulls it in and flings it at the player, who
                     // uppercuts it; a punched Pix flies back into Lulu.
                     GameObject target = boss == Enums.BossType.Lulu ? GameObject.Find("pix(Clone)") : bossObject;
+                    Assert.NotNull(target);
                     grab.Init();
                     grab.CheckCollision(target);
                     Assert.True(bosses.bossIsBeingHit);
