@@ -119,7 +119,9 @@ public class PlayerVictoryMovementBehavior : MonoBehaviour
 		CameraManager.instance.FlashScreen(0.2f);
 		GameObject.Find("victory border").GetComponent<UISprite>().enabled = true;
 		AnimationManager.pause();
-		StatisticsManager.IncrementStatistic("numTimeGamesBeatenAs" + ChampionManager.instance.currentBaseChampion);
+		// Urf's wins are not counted: the achievements read them for the other champions only.
+		if (ChampionManager.instance.currentBaseChampion != Enums.BasePlayableChampions.Urf)
+			StatisticsManager.IncrementStatistic("numTimeGamesBeatenAs" + ChampionManager.instance.currentBaseChampion);
 		EventManager.instance.QueueEvent(new VictoryEvent());
 		victorySequenceStartTime = 0f;
 		// The popup is raised one second after the flash, counted in soft updates.
@@ -133,6 +135,18 @@ public class PlayerVictoryMovementBehavior : MonoBehaviour
 		{
 			SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.SoftUpdate, CountdownToVictoryPopup);
 			PopupManager.instance.currentPopup = Enums.PopupType.Victory;
+			Invoke("StartOutroComic", 3f);
 		}
+	}
+
+	/// <summary>
+	/// The end of the game: saved as such, then the outro comic plays soft-paused and hands on to
+	/// the results.
+	/// </summary>
+	private void StartOutroComic()
+	{
+		EndGameBehavior.instance.SetFinalSaveData(true);
+		SoftPauseScript.softPaused = true;
+		PopupManager.instance.currentPopup = Enums.PopupType.OutroComic;
 	}
 }

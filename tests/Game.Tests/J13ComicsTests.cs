@@ -15,21 +15,24 @@ namespace Game.Tests
             behavior.timePerPage = 2f;
         }
 
+        private static void Title()
+        {
+            new GameObject("initial play button").AddComponent<TitleScreenInitialPlayButtonBehavior>();
+            GameObject replay = new GameObject("intro comic button");
+            replay.AddComponent<UIButton>();
+            replay.AddComponent<TitleScreenIntroComicButtonBehavior>();
+        }
+
         private static bool Arrived(int level)
         {
             return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
         }
 
         [Fact]
-        public void TheTitlesFirstPlayShowsTheIntroComicThenTheGame()
+        public void TheTitlesFirstPlayShowsTheIntroComicThenTheGameAndItsReplayReturnsToTheTitle()
         {
-            SetupHost.Start(1, () =>
-            {
-                new GameObject("initial play button").AddComponent<TitleScreenInitialPlayButtonBehavior>();
-                GameObject replay = new GameObject("intro comic button");
-                replay.AddComponent<UIButton>();
-                replay.AddComponent<TitleScreenIntroComicButtonBehavior>();
-            });
+            SetupHost.Start(1, Title);
+            SetupHost.Register(1, Title);
             SetupHost.Register(2, Comic);
             Assert.False(GameObject.Find("intro comic button").GetComponent<UIButton>().isEnabled);
 
@@ -50,36 +53,29 @@ namespace Game.Tests
             Assert.True(StandIn.RunUntil(() => Arrived(4), 600));
             Assert.Equal(Enums.BackgroundAreas.SummonersRift, StartingGameInfoManager.startingBackground);
             Assert.Equal(Enums.BossType.Singed, StartingGameInfoManager.startingNextBoss);
+
+            // Back on the title once the tutorial has been seen, the comic button replays the comic, which returns to the title.
+            TutorialSequenceBehavior.instance.hasSeenTutorial = true;
+            ScreenManager.instance.ChangeScreen(Constants.instance.TITLE_SCREEN_INDEX, true, true);
+            Assert.True(StandIn.RunUntil(() => Arrived(1), 600));
+            Assert.True(GameObject.Find("intro comic button").GetComponent<UIButton>().isEnabled);
+            SetupHost.Click(GameObject.Find("intro comic button"));
+            Assert.True(StandIn.RunUntil(() => Arrived(2), 600));
+            for (int page = 0; page < 3; page++)
+            {
+                SetupHost.Click(GameObject.Find("comic"));
+            }
+            Assert.True(StandIn.RunUntil(() => Arrived(1), 600));
         }
 
         [Fact]
-        public void TheOutroComicClosesOnTheChampionThenShowsTheResults()
-        {
-            SetupHost.Start(1, () => { });
-            GameObject outro = new GameObject("outro comic popup");
-            SetupHost.Child<TweenScale>(outro.transform, "circle").enabled = false;
-            SetupHost.Child<UISprite>(outro.transform, "panel");
-            OutroComicBehavior comic = outro.AddComponent<OutroComicBehavior>();
-            comic.preCircleTime = comic.initialCircleScaleTime = comic.winkTime = comic.finalCircleScaleTime = comic.blackScreenTime = 0.5f;
-            outro.SetActive(false);
-            PopupCollection.instance.outroComicPopup = outro;
-
-            // The victory holds the game soft-paused while the comic plays.
-            SoftPauseScript.softPaused = true;
-            PopupManager.instance.currentPopup = Enums.PopupType.OutroComic;
-            Assert.Equal("comic-end-blitz", outro.transform.Find("panel").GetComponent<UISprite>().spriteName);
-            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.GameOver, 600));
-            Assert.True(PopupCollection.instance.gameOverPopup.activeSelf);
-            Assert.False(outro.activeSelf);
-        }
-
-        [Fact]
-        public void BeatingBaronCountsAGameBeatenAsTheChampionThenShowsTheVictoryPopup()
+        public void BeatingBaronCountsAGameBeatenAsTheChampionThenTheVictoryLeadsThroughTheOutroComicToTheResults()
         {
             GameObject player = null;
-            SetupHost.Start(1, () =>
+            SetupHost.Start(4, () =>
             {
-                Transform target = new GameObject("camera target").transform;
+                SetupHost.GameScreen(false);
+                Transform target = GameObject.Find("camera target").transform;
                 GameObject flash = SetupHost.Child<UISprite>(target, "camera flash").gameObject;
                 FadeInOrOutSpriteBehavior fade = flash.AddComponent<FadeInOrOutSpriteBehavior>();
                 fade.isUI = true;
@@ -88,16 +84,21 @@ namespace Game.Tests
                 fade.enabled = false;
                 new GameObject("cameras").AddComponent<CameraManager>().cameraTarget = target;
                 new GameObject("victory border").AddComponent<UISprite>().enabled = false;
-                GameObject card = SetupHost.Child(new GameObject("notifications").transform, "card");
-                SetupHost.Child<UISprite>(card.transform, "icon");
-                SetupHost.Child<UILabel>(card.transform, "text");
-                card.transform.parent.gameObject.AddComponent<NotificationsManager>();
-                new GameObject("social").AddComponent<SocialGamingManager>();
                 player = new GameObject("blitzcrank");
                 player.AddComponent<PlayerVictoryMovementBehavior>().enabled = false;
             });
+            GameObject results = GameObject.Find("results popup");
+            results.SetActive(false);
+            GameObject outro = new GameObject("outro comic popup");
+            SetupHost.Child<TweenScale>(outro.transform, "circle").enabled = false;
+            SetupHost.Child<UISprite>(outro.transform, "panel");
+            OutroComicBehavior comic = outro.AddComponent<OutroComicBehavior>();
+            comic.preCircleTime = comic.initialCircleScaleTime = comic.winkTime = comic.finalCircleScaleTime = comic.blackScreenTime = 0.5f;
+            outro.SetActive(false);
             PopupCollection.instance.victoryPopup = new GameObject("victory popup");
             PopupCollection.instance.victoryPopup.SetActive(false);
+            PopupCollection.instance.outroComicPopup = outro;
+            PopupCollection.instance.gameOverPopup = results;
             Assert.False(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
 
             // The champion's victory jump ends in the victory sequence.
@@ -107,6 +108,14 @@ namespace Game.Tests
             Assert.Equal(1, StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey));
             Assert.Single(AchievementsManager.achievements, a => a is CompleteStoryModeAsCharacterAchievement && a.completed);
             Assert.True(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
+
+            // The victory hands on to the outro comic, which closes on the champion, then to the results of the end of the game.
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.OutroComic, 600));
+            Assert.Equal("comic-end-blitz", outro.transform.Find("panel").GetComponent<UISprite>().spriteName);
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.GameOver, 600));
+            Assert.True(results.activeSelf);
+            Assert.False(outro.activeSelf);
+            Assert.False(results.transform.Find("results panel/buttons/play again button").gameObject.activeSelf);
         }
     }
 }
