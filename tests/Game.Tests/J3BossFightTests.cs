@@ -16,17 +16,14 @@ namespace Game.Tests
             + "tossed_body_no_shield punched_body_no_shield punched_body_end_no_shield tossed_body_small punched_body_small punched_body_end_small "
             + "jump_body_prep_small jump_body_small jump_body_end_small hit_head hit_small_head hit_legs eat_body eat_head_start internal_punch_body internal_punch_head "
             + "explode_body explode_head ice_appear ice_disappear explosion singed_title_card_exit velkoz_title_card_flourish velkoz_title_card_exit annie_title_card_flourish "
-            + "katarina_title_card_flourish katarina_title_card_exit baronnasher_title_card_flourish").Split(' ');
+            + "katarina_title_card_flourish katarina_title_card_exit baronnasher_title_card_flourish dagger_toss_body void_rift_open void_rift_hit boss_toss boss_uppercut boss_uppercut_end").Split(' ');
         static readonly string[] LoopClips = ("run_body run_legs run_head run_front_arm run_back_arm run_butt run_small_head "
             + "idle_body slow_down_body grabbed_body pulled_body grabbed_body_no_shield pulled_body_no_shield "
-            + "stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small explode_body_end explode_legs_end explode_butt_end eat_head_blitzcrank mobile_escape").Split(' ');
+            + "run_left_arm run_right_arm void_rift_loop death_lotus_projectile_idle stopped_legs run_body_small grabbed_body_small pulled_body_small defeated_body_small explode_body_end explode_legs_end explode_butt_end eat_head_blitzcrank mobile_escape").Split(' ');
 
-        /// <summary>The champion's side of a hit, which each champion's own animation controller plays: the
-        /// uppercut is asked for when the boss is tossed; the test lands it.</summary>
-        class Champion : PlayerAnimationController
+        /// <summary>Blitzcrank's controller, which uppercuts the tossed boss as the player does.</summary>
+        class Champion : BlitzcrankAnimationController
         {
-            public int uppercuts;
-            public override void PlayBossUppercutAnimation(List<GameObject> objs = null) { uppercuts++; }
             public override void ResumeAllAnimations() { }
             public override float ShadowY(bool getLocal = false) { return 0f; }
             public override void PlayPixSlowDownSequence(bool enabled) { }
@@ -37,19 +34,43 @@ namespace Game.Tests
         }
 
         /// <summary>The champion prefab: the grab with its hit logic, the arm and chain it hangs from.</summary>
-        static void Player()
+        static void Player(tk2dSpriteAnimation library)
         {
             var player = new GameObject("blitzcrank");
             player.AddComponent<FollowTargetScript>();
             player.AddComponent<Champion>();
             player.AddComponent<StunnedBehavior>().enabled = false;
+            player.AddComponent<FrozenBehavior>().enabled = false;
+            player.AddComponent<SlowPlayerBehavior>().enabled = false;
+            player.AddComponent<FullSlowPlayerBehavior>().enabled = false;
+            // Stepping back from a punched Lissandra or Annie, relative to itself.
+            player.AddComponent<MoveToPositionRelativeToTargetBehavior>().enabled = false;
+            player.GetComponent<MoveToPositionRelativeToTargetBehavior>().target = player.transform;
             player.AddComponent<BoundedMovement>();
             player.AddComponent<PlayerMovementBehavior>().enabled = false;
             player.AddComponent<MoveToLaneBehavior>().enabled = false;
             player.AddComponent<FireBehavior>().enabled = false;
             player.AddComponent<WhimsyTransformBehavior>().enabled = false;
+            player.GetComponent<WhimsyTransformBehavior>().timeToLast = 3f;
             var sprites = Child(player.transform, "sprites").transform;
-            Child(Child(sprites, "right arm").transform, "grab position");
+            // The sprite parts the uppercut plays, the hit boxes it turns off meanwhile.
+            foreach (string part in new[] { "head", "body", "left arm", "right arm", "legs", "door", "flash" })
+            {
+                StoryHost.Part(sprites, part, library);
+            }
+            StoryHost.Part(player.transform, "slowed effect", library);
+            sprites.Find("flash").gameObject.AddComponent<SetInvisibleAfterAnimationCompleteBehavior>().enabled = false;
+            Child(sprites.Find("door"), "smoke 1").AddComponent<ParticleSystem>();
+            Child(sprites.Find("door"), "smoke 2").AddComponent<ParticleSystem>();
+            foreach (string part in new[] { "slowed smoke", "small ice chunks left", "small ice chunks right" })
+            {
+                Child(player.transform, part).AddComponent<ParticleSystem>();
+            }
+            foreach (string box in new[] { "projectile hit box", "obstacle hit box", "ground obstacle hit box" })
+            {
+                Child(player.transform, box).AddComponent<BoxCollider>().isTrigger = true;
+            }
+            Child(sprites.Find("right arm"), "grab position");
             var grab = Child(player.transform, "grab");
             var grabSprite = Child(grab.transform, "sprite");
             grabSprite.AddComponent<MeshRenderer>();
@@ -136,7 +157,7 @@ namespace Game.Tests
                 // Gangplank's spawner leaves his controller on: it plays his rope entrance as he appears; Lulu's, Vel'Koz's,
                 // Annie's and Katarina's leave their entrance on.
                 c.enabled = typeof(BossCollisionBehavior).IsAssignableFrom(t) || t == typeof(GangplankAnimationController) || OnEntrances.Contains(t);
-                // Placeholder inspector values: flat movement curves, half-second timings.
+                // Placeholder inspector values: flat movement curves, half-second timings, two shots.
                 foreach (var f in t.GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
                 {
                     f.SetValue(c, new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0)));
@@ -149,6 +170,7 @@ namespace Game.Tests
                 {
                     f.SetValue(c, 0.5f);
                 }
+                t.GetField("numTimesToShoot")?.SetValue(c, 2);
             }
             MoveToLaneBehavior moveToLane = root.GetComponent<MoveToLaneBehavior>();
             if (moveToLane != null)
@@ -206,6 +228,7 @@ namespace Game.Tests
                 }
                 arrows.AddComponent<ControlArrowManager>().enabled = false;
                 managers.AddComponent<BossDefeatEffectManager>().enabled = false;
+                managers.AddComponent<HealthManager>().enabled = false;
                 UnityEngine.Object.DontDestroyOnLoad(managers);
                 prefabs();
             });
@@ -249,6 +272,18 @@ namespace Game.Tests
                 titleCard.transform.Find("piece 1").GetComponent<TweenPosition>().onFinished.AddRange(new[] { new EventDelegate(card, "MakeFlash"), new EventDelegate(card, "StartFight") });
                 gangplankCard.AddComponent<TweenRotation>().onFinished.AddRange(new[] { new EventDelegate(gangplank, "MakeFlash"), new EventDelegate(gangplank, "StartFight") });
                 new GameObject("level title card unit");
+                // The background of a killing uppercut, its flash spinning, fading and scaling.
+                var punchBackground = new GameObject("punch effect background");
+                var punchFlash = Child(punchBackground.transform, "flash");
+                punchFlash.AddComponent<MeshRenderer>();
+                punchFlash.AddComponent<tk2dSprite>();
+                punchFlash.AddComponent<RotateObjectBehavior>().enabled = false;
+                punchFlash.AddComponent<FadeInOrOutSpriteBehavior>().alphaCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+                punchFlash.AddComponent<ScaleSpriteUpOrDownBehavior>().scaleCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+                punchFlash.GetComponent<FadeInOrOutSpriteBehavior>().enabled = punchFlash.GetComponent<ScaleSpriteUpOrDownBehavior>().enabled = false;
+                punchFlash.AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
+                punchBackground.AddComponent<PunchEffectBackgroundManager>().enabled = false;
+                punchBackground.GetComponent<PunchEffectBackgroundManager>().timeToShow = 0.5f;
                 new GameObject("You Have Slain Panel");
                 new GameObject("game screen camera").AddComponent<GameScreenCameraAspectRatioBehavior>();
                 var lanes = new GameObject("lanes").AddComponent<LaneManager>();
@@ -273,6 +308,8 @@ namespace Game.Tests
         static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn), typeof(LissandraSpawn), typeof(AnnieSpawn) };
 
         static readonly Type[] OnEntrances = { typeof(LuluEntranceBehavior), typeof(VelKozEntranceBehavior), typeof(AnnieEntranceBehavior), typeof(KatarinaEntranceBehavior) };
+
+        static readonly Enums.BossType[] Attackers = { Enums.BossType.Lulu, Enums.BossType.Lissandra, Enums.BossType.VelKoz, Enums.BossType.Katarina };
 
         static readonly Type[] Grabbable = { typeof(MoveToLaneBehavior), typeof(RunAlongTrackBehavior) };
 
@@ -305,7 +342,7 @@ namespace Game.Tests
                 typeof(GangplankSummonPorosBehavior), typeof(FollowPlayerBehavior), typeof(GangplankChargeParrleyBehavior), typeof(GangplankFireParrleyBehavior),
                 typeof(GangplankParrleyBehavior), typeof(GangplankCannonBarrageBehavior), typeof(GangplankCollisionBehavior), typeof(GangplankAnimationController), typeof(GangplankBlinkAndDestroyBehavior),
                 typeof(GangplankBossManager) }).ToArray()),
-            (Enums.BossType.Twitch, "twitch", new[] { "body" }, Grabbable.Concat(new[] { typeof(TwitchTossedBodyMovementBehavior), typeof(TwitchPunchedBodyMovementBehavior),
+            (Enums.BossType.Twitch, "twitch", new[] { "body", "front arm" }, Grabbable.Concat(new[] { typeof(TwitchTossedBodyMovementBehavior), typeof(TwitchPunchedBodyMovementBehavior),
                 typeof(TwitchMoveTowardsPlayerBehavior), typeof(TwitchSummonPorosBehavior), typeof(MoveToPositionRelativeToTargetBehavior), typeof(TwitchAmbushBehavior),
                 typeof(TwitchInvisibilityBehavior), typeof(TwitchSpawnManholeAndAttackBehavior), typeof(TwitchManholeAttackBehavior), typeof(TwitchMoveToUpperPipeBehavior),
                 typeof(TwitchRatTaTatTatBehavior), typeof(TwitchVenomCaskBehavior), typeof(TwitchCollisionBehavior), typeof(TwitchAnimationController),
@@ -327,7 +364,8 @@ namespace Game.Tests
         };
 
         /// <summary>Two phases, each summoning poros (Lissandra's phases also need an attack to cycle through: she
-        /// circles the player); the health allows two hits.</summary>
+        /// circles the player), then the attacks: Lulu's whimsy, Lissandra's ice shot, Twitch's venom cask, Vel'Koz's void
+        /// rift, Katarina's dagger toss and death lotus; the health allows two hits.</summary>
         static void Phases(GameObject prefab)
         {
             BossAttackManager manager = prefab.GetComponent<BossAttackManager>();
@@ -341,6 +379,9 @@ namespace Game.Tests
                 string[] names = manager is LissandraBossManager ? new[] { "SummonPoros", "MoveAroundBlitz" } : new[] { "SummonPoros" };
                 // Gangplank's phases end with his cannon barrage: two cannonballs dropping from one unit up.
                 names = manager is GangplankBossManager ? new[] { "SummonPoros", "CannonBarrage" } : names;
+                string attacks = manager is LuluBossManager ? "Whimsy" : manager is LissandraBossManager ? "ShootIceShot" : manager is TwitchBossManager ? "VenomCask"
+                    : manager is VelKozBossManager ? "VoidRift" : manager is KatarinaBossManager ? "Daggers DeathLotus" : "";
+                names = names.Concat(attacks.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
                 var actions = Array.CreateInstance(actionsField.FieldType.GetElementType(), names.Length);
                 for (int a = 0; a < names.Length; a++)
                 {
@@ -359,6 +400,7 @@ namespace Game.Tests
                 barrage.fallSpeed = 4f;
             }
             var grabRange = manager.GetType().GetField("numPorosToGrabPerPhase");
+            manager.GetType().GetField("iceShotSpeedModifiers")?.SetValue(manager, new[] { 0f, 0f });
             if (grabRange != null)
             {
                 grabRange.SetValue(manager, new[] { 1, 1 });
@@ -383,6 +425,38 @@ namespace Game.Tests
             var go = new GameObject(name);
             StandIn.RegisterPrefab(name, StandIn.Prefab(go));
             return go;
+        }
+
+        /// <summary>A boss's missile: its box meets the player's projectile hit box as it flies.</summary>
+        static GameObject Missile(string name, tk2dSpriteAnimation library, params Type[] collision)
+        {
+            var missile = Empty(name);
+            missile.AddComponent<BoxCollider>().isTrigger = true;
+            // Deep enough to meet the player however far in front of him it is drawn.
+            missile.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 4f);
+            missile.AddComponent<tk2dSpriteAnimator>().Library = library;
+            missile.AddComponent<MissileMovementBehavior>().speed = 2f;
+            foreach (Type t in collision)
+            {
+                missile.AddComponent(t);
+            }
+            return missile;
+        }
+
+        /// <summary>The unspawn at the end of a clip, off until the game plays it.</summary>
+        static void Unspawn(GameObject go)
+        {
+            var unspawn = go.AddComponent<UnspawnAfterAnimationCompleteBehavior>();
+            unspawn.clip = "explosion";
+            unspawn.enabled = false;
+        }
+
+        /// <summary>The events the player's hits raise.</summary>
+        class Hits : IEventListener
+        {
+            public List<string> names = new List<string>();
+            public bool HandleEvent(IEvent evt) { return true; }
+            public bool OnHit(IEvent e) { names.Add(e.GetType().Name); return true; }
         }
 
         /// <summary>Baron Nashor, made at the start of the run and waiting behind the player; one poro summon per phase, the
@@ -423,8 +497,8 @@ namespace Game.Tests
             {
                 library = Library(StandIn.Prefab(new GameObject("clips")));
                 foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "acid", "baronNasherExplosionBit", "primordialBurst", "coinTrail",
-                    "deathLotusDagger", "katarinaDagger", "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
-                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "voidRift", "deadlyVenomEffect", "parrley", "whimsyShot", "missile", "iceShot", "iceClawNew", "iceClawWarning", "disintegrateShot", "warning" })
+                    "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
+                    "twitchManhole", "twitchManholeLid", "twitchShot", "venomCaskGoop", "deadlyVenomEffect", "parrley", "missile", "iceClawNew", "iceClawWarning", "disintegrateShot", "warning" })
                 {
                     Empty(name);
                 }
@@ -433,14 +507,49 @@ namespace Game.Tests
                 var tapSprite = Child(tap.transform, "sprite");
                 tapSprite.AddComponent<MeshRenderer>();
                 tapSprite.AddComponent<tk2dSpriteAnimator>().Library = library;
-                Player();
+                Player(library);
                 SlainBanner();
                 Baron(library);
                 foreach (var spec in Bosses)
                 {
                     Phases(Boss(spec.Item2, library, spec.Item3, spec.Item4));
                 }
-                Empty("poro").AddComponent<PoroFlungMovementBehavior>();
+                Empty("poro").AddComponent<PoroFlungMovementBehavior>().gameObject.AddComponent<BoxCollider>();
+                // Twitch's venom cask, held in his front arm, then thrown to land in a puddle.
+                var cask = Empty("venomCask");
+                Child(cask.transform, "shadow").AddComponent<MeshRenderer>();
+                Child(cask.transform, "glow").AddComponent<MeshRenderer>();
+                cask.AddComponent<tk2dSpriteAnimator>().Library = library;
+                cask.AddComponent<RunAlongTrackBehavior>();
+                cask.AddComponent<ShadowBehavior>();
+                cask.AddComponent<VenomCaskTossedMovementBehavior>().airTime = 0.5f;
+                cask.GetComponent<VenomCaskTossedMovementBehavior>().airCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
+                Unspawn(cask);
+                // The bosses' missiles, each with what it does to the player it meets.
+                Missile("katarinaDagger", library);
+                Missile("whimsyShot", library, typeof(WhimsyShotCollisionBehavior));
+                Missile("luluStunProjectile", library, typeof(LuluStunProjectileCollisionBehavior));
+                Missile("iceShot", library, typeof(IceShotCollisionBehavior));
+                Unspawn(Missile("deathLotusDagger", library, typeof(DeathLotusDaggerCollisionBehavior)));
+                var iceShotParticles = Empty("iceShotParticles");
+                iceShotParticles.AddComponent<FollowTargetScript>();
+                iceShotParticles.AddComponent<ParticleSystem>();
+                iceShotParticles.AddComponent<DestroyAfterDelayBehavior>().enabled = false;
+                var whimsyEffect = Empty("whimsyShotTransformationEffect");
+                whimsyEffect.AddComponent<FollowTargetScript>();
+                whimsyEffect.AddComponent<tk2dSpriteAnimator>().Library = library;
+                Unspawn(whimsyEffect);
+                // Vel'Koz's void rift: its "hit" part plays its clip over the player's lane.
+                var rift = Empty("voidRift");
+                rift.AddComponent<tk2dSpriteAnimator>().Library = library;
+                Unspawn(rift);
+                var riftHit = Child(rift.transform, "hit");
+                riftHit.AddComponent<MeshRenderer>();
+                riftHit.AddComponent<tk2dSpriteAnimator>().Library = library;
+                typeof(tk2dSpriteAnimator).GetField("defaultClipId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .SetValue(riftHit.GetComponent<tk2dSpriteAnimator>(), Array.FindIndex(library.clips, c => c.name == "void_rift_hit"));
+                riftHit.AddComponent<BoxCollider>().isTrigger = true;
+                riftHit.AddComponent<VoidRiftCollisionBehavior>();
                 // Gangplank's cannon barrage: a marker, the cannonball, the hole it leaves, and an explosion and a fish that play out.
                 Empty("cannonballMarker");
                 Empty("cannonball");
@@ -454,9 +563,11 @@ namespace Game.Tests
                 }
                 Empty("luluPetalHitBox").AddComponent<FollowTargetScript>();
                 // Lulu's pet, grabbed and punched back into her.
-                Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
+                var pix = Boss("pix", library, new[] { "body" }, new[] { typeof(PixTossedBodyMovementBehavior), typeof(PixPunchedBodyMovementBehavior),
+                    typeof(TossedMinionMovementBehavior), typeof(PunchedMinionMovementBehavior),
                     typeof(MoveToObjectAndAttachAsChildBehavior), typeof(RunAlongTrackBehavior), typeof(RotateAroundTargetBehavior), typeof(PixCollisionBehavior),
-                    typeof(PixAnimationController) }).GetComponent<PixPunchedBodyMovementBehavior>().speed = 4f;
+                    typeof(PixAnimationController) });
+                pix.GetComponent<PixPunchedBodyMovementBehavior>().speed = pix.GetComponent<PunchedMinionMovementBehavior>().speed = 4f;
                 // Annie's bear.
                 Boss("tibbers", library, new[] { "body" }, new[] { typeof(MoveToPositionRelativeToTargetBehavior), typeof(TibbersGrowingMovementBehavior),
                     typeof(TibbersTossedBodyMovementBehavior), typeof(TibbersPunchedBodyMovementBehavior), typeof(TibbersChargeAttackBehavior), typeof(TibbersBehavior),
@@ -472,23 +583,48 @@ namespace Game.Tests
             GrabCollisionBehavior grab = ChampionManager.instance.playerTransform.Find("grab").GetComponent<GrabCollisionBehavior>();
             var champion = (Champion)PlayerAnimationController.instance;
             int kills = 0;
+            var hits = new Hits();
+            WhimsyTransformBehavior playerWhimsy = ChampionManager.instance.player.GetComponent<WhimsyTransformBehavior>();
+            foreach (string hit in new[] { "HitByBossAttackEvent", "PlayerStunnedEvent", "PlayerFrozenEvent" })
+            {
+                EventManager.instance.AddListener(hits, hit, new DelegateEventHandler(hits.OnHit));
+            }
             foreach (Enums.BossType boss in Bosses.Select(spec => spec.Item1))
             {
+                hits.names.Clear();
+                bool whimsy = false;
                 Assert.Equal(boss, bosses.nextBoss);
                 int gold = CurrencyManager.instance.currentGold;
                 bosses.SummonBoss(LaneManager.instance.spawns[3]);
                 Assert.True(StandIn.RunUntil(() => bosses.currentBossObject != null, 60));
                 Assert.Equal(boss + 1, bosses.nextBoss);
 
-                // The title card starts the fight; the phase's poro summon hands back to the manager, which cycles.
+                // The title card starts the fight; the phase's poro summon (and attack) hands back to the manager, which cycles.
                 BossAttackManager manager = bosses.currentManager;
-                Assert.True(StandIn.RunUntil(() => manager.numCyclesInPhase > 0, 1200));
-                // The boss comes within reach as poros are caught (Twitch once he is out of his manhole).
-                Assert.True(boss == Enums.BossType.Twitch || ((Behaviour)bosses.currentBossObject.GetComponent(typeof(BossManager).Assembly.GetType(boss + "MoveTowardsPlayerBehavior"))).enabled);
+                Assert.True(StandIn.RunUntil(() => { whimsy |= playerWhimsy.enabled; return manager.numCyclesInPhase > 0; }, 1200));
+                // The boss comes within reach as poros are caught (Twitch once he is out of his manhole; Katarina hops
+                // instead once she has tossed her dagger).
+                Assert.True(boss == Enums.BossType.Twitch || boss == Enums.BossType.Katarina || ((Behaviour)bosses.currentBossObject.GetComponent(typeof(BossManager).Assembly.GetType(boss + "MoveTowardsPlayerBehavior"))).enabled);
                 if (boss == Enums.BossType.Gangplank)
                 {
                     // His cannon barrage has blown a hole in one of the lanes.
                     Assert.Contains(LaneManager.instance.lanes, lane => lane.transform.position.y == GameObject.Find("hole(Clone)").transform.position.y);
+                }
+                // The attacks that reach the player affect him, each a hit: Lulu's whimsy shot turns him and her stun
+                // projectile stuns him, Lissandra's ice shot freezes him, Vel'Koz's void rift and Katarina's death-lotus
+                // daggers stun him.
+                if (Attackers.Contains(boss))
+                {
+                    Assert.Contains("HitByBossAttackEvent", hits.names);
+                    Assert.Contains(boss == Enums.BossType.Lissandra ? "PlayerFrozenEvent" : "PlayerStunnedEvent", hits.names);
+                    Assert.Equal(boss == Enums.BossType.Lulu, whimsy);
+                }
+                if (boss == Enums.BossType.Katarina)
+                {
+                    // Her tossed dagger flies from her toward the player, on her left.
+                    float katarinaX = bosses.currentBossObject.transform.position.x;
+                    Assert.True(ChampionManager.instance.playerTransform.position.x < katarinaX);
+                    Assert.True(GameObject.Find("katarinaDagger(Clone)").transform.position.x < katarinaX - 0.5f);
                 }
 
                 GameObject bossObject = bosses.currentBossObject;
@@ -497,20 +633,16 @@ namespace Game.Tests
                     // The grab reaches the boss (for Lulu, her pet Pix), pulls it in and flings it at the player, who
                     // uppercuts it; a punched Pix flies back into Lulu.
                     GameObject target = boss == Enums.BossType.Lulu ? GameObject.Find("pix(Clone)") : bossObject;
+                    Assert.NotNull(target);
                     grab.Init();
                     grab.CheckCollision(target);
                     Assert.True(bosses.bossIsBeingHit);
                     target.GetComponent<BossCollisionBehavior>().SqueezeSelf();
                     target.GetComponent<BossCollisionBehavior>().PullSelf();
-                    int uppercuts = champion.uppercuts;
                     hitBox.transform.position = target.transform.position;
                     StandIn.Run(2);
                     hitBox.transform.position = new Vector3(0, 100, 0);
-                    Assert.True(champion.uppercuts > uppercuts);
-                    if (boss != Enums.BossType.Lulu)
-                    {
-                        bosses.currentAnimationController.PlayPunchedAnimation();
-                    }
+                    Assert.True(champion.isPunching);
                     Assert.True(StandIn.RunUntil(() => manager.currentHealth == health, 600));
                     if (health > 0)
                     {
