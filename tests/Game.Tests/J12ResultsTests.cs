@@ -9,49 +9,45 @@ namespace Game.Tests
         [Fact]
         public void TheResultsTallyTheRunWhichIsSavedThenTheShopButtonOpensTheSetupScreen()
         {
-            SetupHost.Start(4, () => SetupHost.GameScreen(false));
-            SetupHost.Register(3, SetupHost.SetupScreen);
-            GameObject results = GameObject.Find("results popup");
-            PopupCollection.instance.gameOverPopup = results;
-            results.SetActive(false);
-            UserData.hasLogined = false;
-            UserData.curStageBestNum = 0;
-
-            // A run: 500 gold saved before, 100 picked up, a breakthrough bonus of 30 and a streak bonus of 20, 9 poros caught (a struggling first run).
-            CurrencyManager.instance.totalGold = 500;
-            CurrencyManager.instance.currentGold += 100;
-            CurrencyManager.instance.breakthroughBonuses = 30;
-            CurrencyManager.instance.streakBonuses = 20;
-            CurrencyManager.instance.currentGold += 50;
-            for (int i = 0; i < 9; i++)
+            // A player with 500 gold saved starts a run from the setup screen: Blitzcrank on Summoner's Rift.
+            SetupHost.Start(3, () =>
             {
-                PoroManager.instance.whitePorosCaught++;
-                StatisticsManager.IncrementStatistic(StatisticsManager.numWhitePorosCaughtKey);
-            }
+                PlayerPrefs.SetInt("totalGold", 500);
+                PlayerPrefs.SetInt("hasSeenTutorial", 1);
+                SetupHost.SetupScreen();
+            });
+            SetupHost.Register(3, SetupHost.SetupScreen);
+            SetupHost.Register(4, StoryHost.GameScreenWithResults);
+            SetupHost.Click(SetupHost.Find("character windows/map button"));
+            StandIn.Step();
+            SetupHost.Click(SetupHost.Find("map window/start button"));
+            Assert.True(StandIn.RunUntil(() => IntroSequenceBehavior.instance != null && IntroSequenceBehavior.instance.canGrab, 600));
 
-            // Baron has eaten the player: the end of the run saves and opens the results, as EndGameBehavior's countdown ends.
-            EndGameBehavior.instance.SetInitialSaveData();
-            EndGameBehavior.instance.SetFinalSaveData();
-            SoftPauseScript.softPaused = true;
-            PopupManager.instance.currentPopup = Enums.PopupType.GameOver;
+            // One poro caught, then the player steps out of its lane and lets the poros past until Baron has eaten it.
+            StoryHost.Press(StoryHost.lower, 2);
+            Assert.True(StandIn.RunUntil(() => LaneManager.instance.spawns[3].laneContents.Count == 1 && ControlsManager.PlayerCanMove(), 300));
+            StoryHost.Press(StoryHost.upper, 20);
+            GameObject results = PopupCollection.instance.gameOverPopup;
+            Assert.True(StandIn.RunUntil(() => results.activeSelf, 3600));
+            Assert.True(EndGameBehavior.instance.hasBeenEaten);
+            Assert.Equal(0, HealthManager.instance.lives);
 
             Transform panel = results.transform.Find("results panel");
-            UILabel goldCollected = panel.Find("score area/gold collected/number").GetComponent<UILabel>();
-            string gold = Localization.Get("gold");
+            UILabel totalGold = panel.Find("top bar/total gold/label").GetComponent<UILabel>();
             StandIn.Run(30);
-            int counted = int.Parse(goldCollected.text.Trim('+').Replace(gold, ""));
-            Assert.InRange(counted, 1, 99);
+            Assert.InRange(int.Parse(totalGold.text), 501, 504);
 
             // Holding the button skips to the end of every tally.
             StandIn.SetMouse(Vector3.zero, true);
             StandIn.Step();
             StandIn.SetMouse(Vector3.zero, false);
-            Assert.Equal("+100" + gold, goldCollected.text);
-            Assert.Equal("+30" + gold, panel.Find("score area/breakthrough bonuses/number").GetComponent<UILabel>().text);
-            Assert.Equal("+20" + gold, panel.Find("score area/boss streak bonuses/number").GetComponent<UILabel>().text);
-            Assert.Equal("150", panel.Find("score area/current gold/label").GetComponent<UILabel>().text);
-            Assert.Equal("650", panel.Find("top bar/total gold/label").GetComponent<UILabel>().text);
-            Assert.Equal("9", panel.Find("poros saved area/poros").GetComponent<UILabel>().text);
+            string gold = Localization.Get("gold");
+            Assert.Equal("+5" + gold, panel.Find("score area/gold collected/number").GetComponent<UILabel>().text);
+            Assert.Equal("+0" + gold, panel.Find("score area/breakthrough bonuses/number").GetComponent<UILabel>().text);
+            Assert.Equal("+0" + gold, panel.Find("score area/boss streak bonuses/number").GetComponent<UILabel>().text);
+            Assert.Equal("5", panel.Find("score area/current gold/label").GetComponent<UILabel>().text);
+            Assert.Equal("505", totalGold.text);
+            Assert.Equal("1", panel.Find("poros saved area/poros").GetComponent<UILabel>().text);
             Assert.True(StartingGameInfoManager.shouldDisplayTutorialAgain);
 
             SetupHost.Click(panel.Find("buttons/shop button").gameObject);
@@ -59,8 +55,8 @@ namespace Game.Tests
 
             // What the end of the run saved is there after a restart.
             StandIn.Reset();
-            Assert.Equal(650, PlayerPrefs.GetInt("totalGold"));
-            Assert.Equal(9, PlayerPrefs.GetInt("Stats-" + StatisticsManager.numWhitePorosCaughtKey));
+            Assert.Equal(505, PlayerPrefs.GetInt("totalGold"));
+            Assert.Equal(1, PlayerPrefs.GetInt("Stats-" + StatisticsManager.numWhitePorosCaughtKey));
         }
     }
 }

@@ -111,6 +111,14 @@ namespace Game.Tests
             manager.gameTimeScale = 1f;
             manager.isInfiniteMode = infinite;
 
+            ResultsPopup();
+        }
+
+        /// <summary>
+        /// The game-over popup: the results panel's tallies and buttons (alerts off), shown.
+        /// </summary>
+        public static GameObject ResultsPopup()
+        {
             Transform panel = Child(new GameObject("results popup").transform, "results panel").transform;
             foreach (string tally in new[] { "score area/gold collected/number", "score area/breakthrough bonuses/number", "score area/boss streak bonuses/number",
                 "score area/current gold/label", "top bar/total gold/label", "poros saved area/poros" })
@@ -131,6 +139,7 @@ namespace Game.Tests
             SetGameOverScreenInfoBehavior info = panel.parent.gameObject.AddComponent<SetGameOverScreenInfoBehavior>();
             info.timeToArriveAtEndValue = 2f;
             info.enabled = false;
+            return panel.parent.gameObject;
         }
 
         /// <summary>

@@ -303,6 +303,18 @@ namespace Game.Tests
             plusGold.AddComponent<TweenScale>().enabled = false;
             plusGold.AddComponent<BonusTextEffectBehavior>().enabled = false;
             Resources.Load<GameObject>("baronNasher").AddComponent<BaronNashorGameOverEatPlayerBehavior>().enabled = false;
+            // Baron runs behind the player, on at the game-over speed once the run ends, and eats it.
+            GameObject baron = Resources.Load<GameObject>("baronNasher");
+            baron.AddComponent<LocalTimeScale>();
+            baron.AddComponent<RunAlongTrackBehavior>().keepRunningOnGameOver = true;
+            tk2dSpriteAnimation baronClips = Clips(baron, new[] { "run_body", "run_head", "run_small_head", "run_legs", "run_butt", "eat_body", "eat_head_start" });
+            Transform baronSprites = SetupHost.Child(baron.transform, "sprites").transform;
+            foreach (string part in new[] { "body", "head", "small head", "legs", "butt" })
+            {
+                Part(baronSprites, part, baronClips).AddComponent<BlinkBehavior>().enabled = false;
+            }
+            Part(baronSprites.Find("head"), "acid charge", baronClips);
+            baron.AddComponent<BaronNasherAnimationController>();
             foreach (string life in new[] { "lifeLostIndicator", "extraLife" })
             {
                 GameObject indicator = Resources.Load<GameObject>(life);
@@ -409,6 +421,18 @@ namespace Game.Tests
             upper = Hemisphere(web, "upper");
             lower = Hemisphere(web, "lower");
             controls.AddComponent<ControlsManager>();
+        }
+
+        /// <summary>
+        /// The game screen whose popups hold the results (SetupHost's), hidden as the scene keeps them
+        /// until the transition into the screen shows and hides its popups.
+        /// </summary>
+        public static void GameScreenWithResults()
+        {
+            GameScreen();
+            GameObject results = SetupHost.ResultsPopup();
+            results.SetActive(false);
+            GameObject.Find("_ScreenAndPopupManager").GetComponent<PopupCollection>().gameOverPopup = results;
         }
 
         private static GameObject Hemisphere(Transform web, string side)
