@@ -302,6 +302,7 @@ namespace UnityEngine
         {
             if (go.destroyed) return;
             List<Transform> all = new List<Transform>(Descendants(go.transform, true));
+            foreach (Transform t in all) t.gameObject.dying = true;
             foreach (Transform t in all)
                 foreach (Component c in t.gameObject.components.ToArray())
                     if (c.enabledState) { c.enabledState = false; Call(c, "OnDisable", null); }

@@ -11,6 +11,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool isAsset;
         internal bool persistent;
+        // Being destroyed: inactive from its OnDisable calls on, as in Unity.
+        internal bool dying;
         bool active = true;
         Transform ownTransform;
 
@@ -44,7 +46,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!active || isAsset || destroyed) return false;
+                if (!active || isAsset || destroyed || dying) return false;
                 Transform p = ownTransform.parent;
                 return p == null || p.gameObject.activeInHierarchy;
             }

@@ -80,12 +80,12 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("left thumb"));
             Assert.True(GameObject.Find("right thumb").activeSelf);
 
-            tutorial.numGrabs++;
-            StandIn.Run(40);
+            // A tap grabs lane 2's poro; the lane's next row runs at the player and is bumped.
+            StoryHost.Press(StoryHost.upper, 2);
+            Assert.True(StandIn.RunUntil(() => tutorial.numGrabs == 1, 120));
             Assert.True(tutorial.enabled);
-            tutorial.numBumps++;
-            StandIn.Step();
-            Assert.False(tutorial.enabled);
+            Assert.True(StandIn.RunUntil(() => !tutorial.enabled, 900));
+            Assert.Equal(1, tutorial.numBumps);
             Assert.True(tutorial.hasSeenTutorial);
             Assert.Equal(1, SaveDataManager.instance.GetInt(Constants.instance.NUM_GAMES_SEEN_BUMP_TUTORIAL_KEY, 0));
             Assert.False(tutorial.IsDue());
