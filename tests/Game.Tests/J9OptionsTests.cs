@@ -24,9 +24,13 @@ namespace Game.Tests
         [Fact]
         public void TogglesApplyAndSaveLanguageSetsTextAndVoicesAndResetClearsProgress()
         {
-            GameObject music = null, sound = null, reset = null, english = null, yes = null;
+            GameObject music = null, sound = null, reset = null, english = null, yes = null, optionsButton = null, languageButton = null;
             SetupHost.Start(1, () =>
             {
+                optionsButton = new GameObject("options button");
+                optionsButton.AddComponent<TitleScreenOptionsButtonBehavior>();
+                languageButton = new GameObject("select language button");
+                languageButton.AddComponent<TitleScreenSelectLanguageButtonBehavior>();
                 new GameObject("Text Manager").AddComponent<TextManager>()._localizationFiles = new[] { Resources.Load<TextAsset>("Zh_CN") };
                 GameObject uiRoot = new GameObject("Options UI");
                 GameObject options = Child(uiRoot, "Options Panel");
@@ -51,12 +55,13 @@ namespace Game.Tests
                 popups.optionsPopup = options;
                 popups.selectLanguagePopup = languages;
                 popups.confirmDialoguePopup = dialogue;
+                options.SetActive(false);
+                languages.SetActive(false);
             });
             GameObject message = PopupCollection.instance.confirmMessagePopup;
             Constants constants = Constants.instance;
-            PopupManager.instance.currentPopup = Enums.PopupType.Options;
-            PopupManager.instance.currentSecondaryPopup = Enums.SecondaryPopupType.None;
-            BPRSoundManager.instance.PlayMusic(constants.MENU_THEME_MUSIC);
+            Assert.Equal(constants.MENU_THEME_MUSIC, SoundManager.GetCurrentSong().name);
+            SetupHost.Click(optionsButton);
 
             // Music off stops the music, on plays it again; both are saved.
             UICamera.Notify(music, "OnClick", null);
@@ -81,7 +86,7 @@ namespace Game.Tests
             // The language: NGUI's too, saved, and the voice lines load from its folder; the text
             // always comes from the Zh_CN file.
             Assert.Equal("zh_CN", Localization.language);
-            PopupManager.instance.currentSecondaryPopup = Enums.SecondaryPopupType.SelectLanguage;
+            SetupHost.Click(languageButton);
             UICamera.Notify(english, "OnClick", null);
             Assert.Equal("en_US", OptionsManager.language);
             Assert.Equal("en_US", Localization.language);
