@@ -15,10 +15,11 @@ namespace Game.Tests
             return child;
         }
 
-        // The game screen with its pause button and popups.
+        // The game screen with its pause button and popups, started from the setup screen.
         private static void BuildGameScreen()
         {
-            SetupHost.Start(4, () =>
+            SetupHost.Start(3, SetupHost.SetupScreen);
+            SetupHost.Register(4, () =>
             {
                 SetupHost.GameScreen(false);
                 GameObject uiRoot = new GameObject("Pause UI");
@@ -55,9 +56,10 @@ namespace Game.Tests
                 popups.resumeCountdownPopup = countdown;
                 popups.progressWarningSecondaryPopup = warning;
             });
-            // As the doors open on a new screen, no popup is up.
-            PopupManager.instance.currentPopup = Enums.PopupType.None;
-            PopupManager.instance.currentSecondaryPopup = Enums.SecondaryPopupType.None;
+            SetupHost.Click(SetupHost.Find("character windows/map button"));
+            StandIn.Step();
+            SetupHost.Click(SetupHost.Find("map window/start button"));
+            Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 4 && !ScreenManager.instance.isChangingScreens, 600));
         }
 
         [Fact]
