@@ -10,7 +10,7 @@ namespace Game.Tests
         {
             Transform panel = new GameObject("Title Panel").transform;
             SetupHost.Child(panel, "normal buttons");
-            SetupHost.Child(panel, "initial play button");
+            SetupHost.Child<TitleScreenInitialPlayButtonBehavior>(panel, "initial play button");
             GameObject tutorial = SetupHost.Child(panel, "tutorial button");
             tutorial.AddComponent<UIButton>();
             tutorial.AddComponent<TitleScreenPlayTutorialButtonBehavior>();
@@ -53,6 +53,14 @@ namespace Game.Tests
         public void TheTutorialStepsThroughMovingGrabbingAndBumpingAndIsReplayedFromTheTitle()
         {
             SetupHost.Start(1, Title);
+            SetupHost.Register(2, () =>
+            {
+                GameObject comic = new GameObject("comic");
+                SetupHost.Child<UISprite>(comic.transform, "panel");
+                IntroComicBehavior pages = comic.AddComponent<IntroComicBehavior>();
+                pages.numPages = 1;
+                pages.timePerPage = 10f;
+            });
             SetupHost.Register(4, Game);
             TutorialSequenceBehavior tutorial = TutorialSequenceBehavior.instance;
             tutorial.numGrabsToFinish = tutorial.numBumpsToFinish = 1;
@@ -61,8 +69,10 @@ namespace Game.Tests
             Assert.False(GameObject.Find("tutorial button").GetComponent<UIButton>().isEnabled);
             Assert.True(tutorial.IsDue());
 
-            // The first run (after the intro comic): the game's intro hands the tutorial the run once the controls start.
-            ScreenManager.instance.ChangeScreen(Constants.instance.GAME_SCREEN_INDEX, true, true);
+            // The first run, after the intro comic: the game's intro hands the tutorial the run once the controls start.
+            SetupHost.Click(GameObject.Find("initial play button"));
+            Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 2 && !ScreenManager.instance.isChangingScreens, 600));
+            SetupHost.Click(GameObject.Find("comic"));
             Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 4, 600));
             Assert.True(IntroSequenceBehavior.instance.enabled);
             Assert.False(tutorial.enabled);
