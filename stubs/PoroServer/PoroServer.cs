@@ -51,8 +51,9 @@ public class PoroServer
             {
                 client = listener.AcceptTcpClient();
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException)
             {
+                // Stopped: the listener is closed, or was before the accept began.
                 return;
             }
             using (client)
