@@ -38,13 +38,7 @@ public class KatarinaAnimationController : SingleSpriteBossAnimationController
 		if(clip.name == "dagger_toss_body")
 		{
 			// The dagger leaves toward the player as the toss ends, then she hops away.
-			GameObject dagger = PrefabManager.instance.ObjectPool("katarinaDagger").Spawn(myTransform.position);
-			bool playerIsToTheRight = myTransform.position.x < ChampionManager.instance.playerTransform.position.x;
-			MissileMovementBehavior daggerMovement = dagger.GetComponent<MissileMovementBehavior>();
-			// Disabling and re-enabling the pooled dagger's movement applies the new speed.
-			daggerMovement.enabled = false;
-			daggerMovement.speed = Mathf.Abs(daggerMovement.speed) * (playerIsToTheRight ? -1 : 1);
-			daggerMovement.enabled = true;
+			ShootAtPlayer("katarinaDagger");
 			GetComponent<KatarinaDaggerTossBehavior>().ExecuteHop();
 			PlayRunningAnimation();
 		}

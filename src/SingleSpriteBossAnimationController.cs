@@ -85,6 +85,20 @@ public abstract class SingleSpriteBossAnimationController : BossAnimationControl
 	}
 
 	/// <summary>
+	/// Spawns a missile from the named pool at the boss, moving toward the player.
+	/// </summary>
+	protected void ShootAtPlayer(string poolName)
+	{
+		GameObject missile = PrefabManager.instance.ObjectPool(poolName).Spawn(myTransform.position);
+		bool playerIsToTheRight = myTransform.position.x < ChampionManager.instance.playerTransform.position.x;
+		MissileMovementBehavior movement = missile.GetComponent<MissileMovementBehavior>();
+		// Disabling and re-enabling the pooled missile's movement applies the new speed.
+		movement.enabled = false;
+		movement.speed = Mathf.Abs(movement.speed) * (playerIsToTheRight ? -1 : 1);
+		movement.enabled = true;
+	}
+
+	/// <summary>
 	/// Plays a body clip from its first frame unless it is already playing, and shows the body.
 	/// Returns whether the clip was started.
 	/// </summary>

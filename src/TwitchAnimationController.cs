@@ -57,13 +57,7 @@ public class TwitchAnimationController : SingleSpriteBossAnimationController
 		if(clip.name == "manhole_shot_body")
 		{
 			// The shot leaves toward the player when the aiming clip ends.
-			GameObject shot = PrefabManager.instance.ObjectPool("twitchShot").Spawn(myTransform.position);
-			bool playerIsToTheRight = myTransform.position.x < ChampionManager.instance.playerTransform.position.x;
-			MissileMovementBehavior shotMovement = shot.GetComponent<MissileMovementBehavior>();
-			// Disabling and re-enabling the pooled shot's movement applies the new speed.
-			shotMovement.enabled = false;
-			shotMovement.speed = Mathf.Abs(shotMovement.speed) * (playerIsToTheRight ? -1 : 1);
-			shotMovement.enabled = true;
+			ShootAtPlayer("twitchShot");
 			BPRSoundManager.instance.PlaySound(Constants.instance.TWITCH_MANHOLE_ATTACK_SHOT_SOUND);
 		}
 	}
