@@ -15,38 +15,46 @@ namespace Game.Tests
             ServerSetting.urlPrefix = "http://127.0.0.1:" + poroServer.Start(0) + "/index.php?act=";
             try
             {
-                SetupHost.Start(4, () =>
+                // A player who has beaten the game once, best endless run 1 poro, starts the game, which signs in.
+                SetupHost.StartFromPreloader(() =>
                 {
-                    SetupHost.GameScreen(true);
-                    new GameObject("SDK").AddComponent<SDKCall>();
+                    PlayerPrefs.SetInt("hasSeenTutorial", 1);
+                    PlayerPrefs.SetInt("Stats-" + StatisticsManager.numTimesGameBeatenAsBlitzKey, 1);
+                    PlayerPrefs.SetInt("highScore", 1);
                 });
-                GameObject results = GameObject.Find("results popup");
-                PopupCollection.instance.gameOverPopup = results;
-                results.SetActive(false);
-                UserData.id = 0;
-                UserData.hasLogined = false;
-                SDKCall.instance.StartCoroutine(SDKCall.instance.login());
-                Assert.True(StandIn.RunUntil(() => UserData.id != 0, 300));
+                SetupHost.Register(3, SetupHost.SetupScreen);
+                SetupHost.Register(4, StoryHost.GameScreenWithResults);
+                Assert.True(StandIn.RunUntil(Scenes.TitleReached, 1800));
+                Assert.NotEqual(0, UserData.id);
+
+                // The title's endless button, open once the game is beaten, leads through the setup screen to an endless run.
+                SetupHost.Click(SetupHost.Find("Title Panel/infinite mode button"));
+                Assert.True(StandIn.RunUntil(() => Application.loadedLevel == 3 && !ScreenManager.instance.isChangingScreens, 600));
+                SetupHost.Click(SetupHost.Find("character windows/map button"));
+                StandIn.Step();
+                SetupHost.Click(SetupHost.Find("map window/start button"));
+                Assert.True(StandIn.RunUntil(() => IntroSequenceBehavior.instance != null && IntroSequenceBehavior.instance.canGrab, 600));
                 Assert.True(GameManager.instance.isInfiniteMode);
 
-                // The best so far is 15; this run catches 20.
-                PoroManager.instance.highScore = 15;
-                for (int i = 0; i < 20; i++)
-                {
-                    PoroManager.instance.whitePorosCaught++;
-                    UserData.curStageBestNum++;
-                }
-                EndGameBehavior.instance.SetInitialSaveData();
-                EndGameBehavior.instance.SetFinalSaveData();
-                SoftPauseScript.softPaused = true;
-                PopupManager.instance.currentPopup = Enums.PopupType.GameOver;
+                // Two poros caught in lane 3 (the next once it has come within reach), then the player steps out of the
+                // lane and lets the poros past until Baron has eaten it.
+                SpawnManager lane = LaneManager.instance.spawns[3];
+                Transform player = ChampionManager.instance.playerTransform;
+                StoryHost.Press(StoryHost.lower, 2);
+                Assert.True(StandIn.RunUntil(() => lane.laneContents.Count == 0, 300));
+                Assert.True(StandIn.RunUntil(() => lane.laneContents.Count == 1 && lane.laneContents[0].transform.position.x - player.position.x < 1.5f, 600));
+                StoryHost.Press(StoryHost.lower, 2);
+                Assert.True(StandIn.RunUntil(() => lane.laneContents.Count == 0 && ControlsManager.PlayerCanMove(), 300));
+                StoryHost.Press(StoryHost.upper, 20);
+                GameObject results = PopupCollection.instance.gameOverPopup;
+                Assert.True(StandIn.RunUntil(() => results.activeSelf, 3600));
 
-                Assert.Equal(20, SaveDataManager.instance.GetInt(Constants.instance.HIGH_SCORE_KEY, 0));
+                Assert.Equal(2, SaveDataManager.instance.GetInt(Constants.instance.HIGH_SCORE_KEY, 0));
                 Assert.Equal(0, UserData.curStageBestNum);
                 Transform buttons = results.transform.Find("results panel/buttons");
                 Assert.True(buttons.Find("leaderboards button/shop alert").gameObject.activeSelf);
                 Assert.False(buttons.Find("achievements button/shop alert").gameObject.activeSelf);
-                Assert.True(StandIn.RunUntil(() => ServerScore(poroServer) == 20, 300));
+                Assert.True(StandIn.RunUntil(() => ServerScore(poroServer) == 2, 300));
             }
             finally
             {

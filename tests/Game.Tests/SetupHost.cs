@@ -64,6 +64,30 @@ namespace Game.Tests
         {
             Scenes.UIRoot();
             Scenes.BuildPrefabs();
+            Prices();
+            Scenes.Creator();
+        }
+
+        /// <summary>
+        /// A fresh engine with its save in a new folder holding what save writes, started as Unity starts the game:
+        /// the example's preloader (with the shop's prices), which loads the save and signs in, then the title.
+        /// </summary>
+        public static void StartFromPreloader(System.Action save)
+        {
+            StandIn.Reset();
+            StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "setup-tests-" + System.Guid.NewGuid().ToString("N"));
+            StandIn.Reset();
+            save();
+            StandIn.RegisterScene(0, () => { Scenes.Preloader(); Prices(); });
+            StandIn.LoadScene(0);
+            StandIn.RegisterScene(Constants.instance.TITLE_SCREEN_INDEX, Scenes.Title);
+        }
+
+        /// <summary>
+        /// The shop's prices on the universal managers' prefab.
+        /// </summary>
+        private static void Prices()
+        {
             GameObject managers = Scenes.universalManagersPrefab;
             int[] prices = managers.GetComponent<ChampionManager>().championPrices = new int[System.Enum.GetValues(typeof(Enums.PlayableChampions)).Length];
             for (int i = 0; i < prices.Length; i++)
@@ -71,7 +95,6 @@ namespace Game.Tests
                 prices[i] = 100 * (i + 1);
             }
             managers.GetComponent<UpgradeManager>().upgradePrices = new[] { 0, 50, 100, 150, 200, 250 };
-            Scenes.Creator();
         }
 
         /// <summary>

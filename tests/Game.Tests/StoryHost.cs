@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Game.Tests
 {
     /// <summary>
-    /// The game screen of a story run, entered directly (SetupHost.Start(4, StoryHost.GameScreen)):
+    /// The game screen of a story or endless run, entered directly (SetupHost.Start(4, StoryHost.GameScreen)):
     /// the real "blitzcrank" and "poro" prefabs (placeholder clips), lanes with their spawners, the
     /// run's managers, the press areas, and placeholder prefabs for the effects the run spawns.
     /// The background art is left out: BackgroundManager wakes (area Summoner's Rift) without its chunk prefab.
@@ -361,7 +361,14 @@ namespace Game.Tests
             speed.summonersRiftBaseSpeed = speed.summonersRiftEndSpeed = 1f;
             speed.summonersRiftSpeedCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
             speed.summonersRiftRowsToReachMaxSpeed = 50;
-            managers.AddComponent<BackgroundManager>();
+            // Endless runs go at their own speeds, through Shurima's lanes, counting their distance.
+            speed.infiniteModeBaseSpeed = speed.infiniteModeEndSpeed = 1f;
+            speed.infiniteModeSpeedCurve = speed.summonersRiftSpeedCurve;
+            speed.infiniteRowsToReachMaxSpeed = 50;
+            managers.AddComponent<InfiniteModeDistanceManager>();
+            // The background lets the poros in as long after the start as after an area without a boss: in an
+            // endless run, once the player has come into lane 3.
+            managers.AddComponent<BackgroundManager>().timeToSpawnPoros = 3.5f;
             managers.AddComponent<HealthManager>();
             managers.AddComponent<TimeManager>().enabled = false;
             IntroSequenceBehavior intro = managers.AddComponent<IntroSequenceBehavior>();
@@ -382,6 +389,7 @@ namespace Game.Tests
                 rowsToClear = 50,
                 specialSpawns = new Enums.SpecialSpawnableObjects[0],
             };
+            lanes.shurimaInfo = lanes.summonersRiftInfo;
             lanes.lanes = laneObjects;
             lanes.spawns = spawns;
             GameManager game = managers.AddComponent<GameManager>();
