@@ -181,128 +181,99 @@ namespace Game.Tests
             return root;
         }
 
-        /// <summary>The game screen as the managers meet it: universal managers that survive the load, the scene's
-        /// camera, player and UI anchors, then Application.LoadLevel(game screen) so that each manager initialises.</summary>
-        static void LoadGameScreen(Action prefabs)
+        /// <summary>The game screen, entered directly: its camera, title cards, punch and defeat effects,
+        /// lanes with the bosses' spawners, and its managers (the run's speed, background, bosses, time, powerups, controls
+        /// and health).</summary>
+        static void GameScreen()
         {
-            // A run already under way: the screen manager knows it came from the setup screen, which left Singed next.
-            StandIn.Build(() => new GameObject("_ScreenManager").AddComponent<ScreenManager>());
-            ScreenManager.instance.previousLevelIndex = 2;
-            StartingGameInfoManager.startingNextBoss = Enums.BossType.Singed;
-            ScreenManager.instance.currentLevelIndex = 4;
-            StandIn.Build(() =>
+            var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+            cam.AddComponent<Camera>().orthographic = true;
+            new GameObject("camera target").AddComponent<LocalTimeScale>().factor = 1f;
+            var cameras = new GameObject("cameras").AddComponent<CameraManager>();
+            cameras.main = cam.GetComponent<Camera>();
+            cameras.cameraTarget = GameObject.Find("camera target").transform;
+            cam.AddComponent<ShakeForTimeBehavior>().enabled = false;
+            cam.AddComponent<MoveToPositionRelativeToTargetBehavior>().enabled = false;
+            cameras.uiCamera = new GameObject("UI Camera").AddComponent<Camera>();
+            cameras.anchor = new GameObject("UI anchor");
+            cameras.anchor.AddComponent<ShakeForTimeBehavior>().enabled = false;
+            cameras.goldMagnetAnchor = cameras.anchor.transform;
+            new GameObject("Boss Title Card Panel");
+            var titleCard = new GameObject("bossTitleCard");
+            foreach (string piece in new[] { "piece 1", "piece 2", "flavor", "flourish" })
             {
-                var managers = new GameObject("_UniversalManagers");
-                var constants = managers.AddComponent<Constants>();
-                foreach (var f in typeof(Constants).GetFields().Where(f => f.Name.EndsWith("_GOLD") && f.FieldType == typeof(int)))
-                {
-                    f.SetValue(constants, 1000);
-                }
-                managers.AddComponent<SoftPauseScript>();
-                managers.AddComponent<EventManager>();
-                managers.AddComponent<PrefabManager>();
-                managers.AddComponent<BPRSoundManager>();
-                managers.AddComponent<SaveDataManager>();
-                managers.AddComponent<CurrencyManager>();
-                var speed = managers.AddComponent<SpeedManager>();
-                speed.summonersRiftSpeedCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-                speed.summonersRiftRowsToReachMaxSpeed = 10;
-                managers.AddComponent<BackgroundManager>();
-                managers.AddComponent<BossManager>().nextBoss = Enums.BossType.Singed;
-                managers.AddComponent<TimeManager>();
-                managers.AddComponent<UpgradeManager>();
-                managers.AddComponent<StatisticsManager>();
-                managers.AddComponent<PowerupManager>().enabled = false;
-                managers.AddComponent<ChampionManager>();
-                managers.AddComponent<GameManager>().gameTimeScale = 1f;
-                managers.AddComponent<ControlsManager>();
-                var web = Child(Child(managers.transform, "control scheme pressing hemispheres: left panel").transform, "web panels").transform;
-                Child(Child(web, "upper left panel").transform, "upper left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
-                Child(Child(web, "lower left panel").transform, "lower left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
-                var arrows = Child(managers.transform, "control arrows");
-                foreach (string arrow in new[] { "up arrow", "down arrow" })
-                {
-                    var go = Child(arrows.transform, arrow);
-                    go.AddComponent<UISprite>();
-                    go.AddComponent<TweenAlpha>();
-                }
-                arrows.AddComponent<ControlArrowManager>().enabled = false;
-                managers.AddComponent<BossDefeatEffectManager>().enabled = false;
-                managers.AddComponent<HealthManager>().enabled = false;
-                UnityEngine.Object.DontDestroyOnLoad(managers);
-                prefabs();
-            });
-            StandIn.RegisterScene(4, () =>
+                var go = Child(titleCard.transform, piece);
+                go.AddComponent<TweenPosition>().enabled = false;
+                go.AddComponent<MeshRenderer>();
+                go.AddComponent<tk2dSprite>();
+                go.AddComponent<tk2dSpriteAnimator>().Library = Library(go);
+                go.AddComponent<UILabel>();
+                go.AddComponent<FadeInOrOutSpriteBehavior>().alphaCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+                go.GetComponent<FadeInOrOutSpriteBehavior>().enabled = false;
+            }
+            Child(titleCard.transform, "flash").AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
+            var card = titleCard.AddComponent<BossTitleCardBehavior>();
+            card.enabled = false;
+            card.timeToLeaveMiddle = 0.5f;
+            // Gangplank's card turns in and out; both cards flash when they arrive and start the fight when they have left.
+            var gangplankCard = Child(titleCard.transform, "gangplankCard");
+            Child(gangplankCard.transform, "flag").AddComponent<tk2dSpriteAnimator>();
+            var gangplank = titleCard.AddComponent<GangplankTitleCardBehavior>();
+            gangplank.enabled = false;
+            gangplank.timeToLeaveMiddle = 0.5f;
+            titleCard.transform.Find("piece 1").GetComponent<TweenPosition>().onFinished.AddRange(new[] { new EventDelegate(card, "MakeFlash"), new EventDelegate(card, "StartFight") });
+            gangplankCard.AddComponent<TweenRotation>().onFinished.AddRange(new[] { new EventDelegate(gangplank, "MakeFlash"), new EventDelegate(gangplank, "StartFight") });
+            new GameObject("level title card unit");
+            // The background of a killing uppercut, its flash spinning, fading and scaling.
+            var punchBackground = new GameObject("punch effect background");
+            var punchFlash = Child(punchBackground.transform, "flash");
+            punchFlash.AddComponent<MeshRenderer>();
+            punchFlash.AddComponent<tk2dSprite>();
+            punchFlash.AddComponent<RotateObjectBehavior>().enabled = false;
+            punchFlash.AddComponent<FadeInOrOutSpriteBehavior>().alphaCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+            punchFlash.AddComponent<ScaleSpriteUpOrDownBehavior>().scaleCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+            punchFlash.GetComponent<FadeInOrOutSpriteBehavior>().enabled = punchFlash.GetComponent<ScaleSpriteUpOrDownBehavior>().enabled = false;
+            punchFlash.AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
+            punchBackground.AddComponent<PunchEffectBackgroundManager>().enabled = false;
+            punchBackground.GetComponent<PunchEffectBackgroundManager>().timeToShow = 0.5f;
+            new GameObject("You Have Slain Panel");
+            new GameObject("game screen camera").AddComponent<GameScreenCameraAspectRatioBehavior>();
+            var lanes = new GameObject("lanes").AddComponent<LaneManager>();
+            lanes.summonBoss = true;
+            lanes.lanes = Enumerable.Range(0, 6).Select(i => new GameObject("Lane " + i)).ToArray();
+            foreach (GameObject lane in lanes.lanes)
             {
-                var cam = new GameObject("Main Camera") { tag = "MainCamera" };
-                cam.AddComponent<Camera>().orthographic = true;
-                new GameObject("camera target").AddComponent<LocalTimeScale>().factor = 1f;
-                var cameras = new GameObject("cameras").AddComponent<CameraManager>();
-                cameras.main = cam.GetComponent<Camera>();
-                cameras.cameraTarget = GameObject.Find("camera target").transform;
-                cam.AddComponent<ShakeForTimeBehavior>().enabled = false;
-                cam.AddComponent<MoveToPositionRelativeToTargetBehavior>().enabled = false;
-                cameras.uiCamera = new GameObject("UI Camera").AddComponent<Camera>();
-                cameras.anchor = new GameObject("UI anchor");
-                cameras.anchor.AddComponent<ShakeForTimeBehavior>().enabled = false;
-                cameras.goldMagnetAnchor = cameras.anchor.transform;
-                new GameObject("Boss Title Card Panel");
-                var titleCard = new GameObject("bossTitleCard");
-                foreach (string piece in new[] { "piece 1", "piece 2", "flavor", "flourish" })
-                {
-                    var go = Child(titleCard.transform, piece);
-                    go.AddComponent<TweenPosition>().enabled = false;
-                    go.AddComponent<MeshRenderer>();
-                    go.AddComponent<tk2dSprite>();
-                    go.AddComponent<tk2dSpriteAnimator>().Library = Library(go);
-                    go.AddComponent<UILabel>();
-                    go.AddComponent<FadeInOrOutSpriteBehavior>().alphaCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-                    go.GetComponent<FadeInOrOutSpriteBehavior>().enabled = false;
-                }
-                Child(titleCard.transform, "flash").AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
-                var card = titleCard.AddComponent<BossTitleCardBehavior>();
-                card.enabled = false;
-                card.timeToLeaveMiddle = 0.5f;
-                // Gangplank's card turns in and out; both cards flash when they arrive and start the fight when they have left.
-                var gangplankCard = Child(titleCard.transform, "gangplankCard");
-                Child(gangplankCard.transform, "flag").AddComponent<tk2dSpriteAnimator>();
-                var gangplank = titleCard.AddComponent<GangplankTitleCardBehavior>();
-                gangplank.enabled = false;
-                gangplank.timeToLeaveMiddle = 0.5f;
-                titleCard.transform.Find("piece 1").GetComponent<TweenPosition>().onFinished.AddRange(new[] { new EventDelegate(card, "MakeFlash"), new EventDelegate(card, "StartFight") });
-                gangplankCard.AddComponent<TweenRotation>().onFinished.AddRange(new[] { new EventDelegate(gangplank, "MakeFlash"), new EventDelegate(gangplank, "StartFight") });
-                new GameObject("level title card unit");
-                // The background of a killing uppercut, its flash spinning, fading and scaling.
-                var punchBackground = new GameObject("punch effect background");
-                var punchFlash = Child(punchBackground.transform, "flash");
-                punchFlash.AddComponent<MeshRenderer>();
-                punchFlash.AddComponent<tk2dSprite>();
-                punchFlash.AddComponent<RotateObjectBehavior>().enabled = false;
-                punchFlash.AddComponent<FadeInOrOutSpriteBehavior>().alphaCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-                punchFlash.AddComponent<ScaleSpriteUpOrDownBehavior>().scaleCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-                punchFlash.GetComponent<FadeInOrOutSpriteBehavior>().enabled = punchFlash.GetComponent<ScaleSpriteUpOrDownBehavior>().enabled = false;
-                punchFlash.AddComponent<PunchEffectBackgroundFlashBehavior>().enabled = false;
-                punchBackground.AddComponent<PunchEffectBackgroundManager>().enabled = false;
-                punchBackground.GetComponent<PunchEffectBackgroundManager>().timeToShow = 0.5f;
-                new GameObject("You Have Slain Panel");
-                new GameObject("game screen camera").AddComponent<GameScreenCameraAspectRatioBehavior>();
-                var lanes = new GameObject("lanes").AddComponent<LaneManager>();
-                lanes.summonBoss = true;
-                lanes.lanes = Enumerable.Range(0, 6).Select(i => new GameObject("Lane " + i)).ToArray();
-                foreach (GameObject lane in lanes.lanes)
-                {
-                    lane.transform.position = new Vector3(0, 0.5f - 0.25f * (lane.name[5] - '0'), 0);
-                }
-                lanes.spawns = lanes.lanes.Select(l => l.AddComponent<SpawnManager>()).ToArray();
-                foreach (Type spawner in Spawners)
-                {
-                    ((Behaviour)lanes.lanes[3].AddComponent(spawner)).enabled = false;
-                }
-                lanes.lanes[1].AddComponent<UnderConstructionSignSpawn>().enabled = false;
-            });
-            AchievementsManager.LoadAchievements();
-            Application.LoadLevel(4);
-            StandIn.Step();
+                lane.transform.position = new Vector3(0, 0.5f - 0.25f * (lane.name[5] - '0'), 0);
+            }
+            lanes.spawns = lanes.lanes.Select(l => l.AddComponent<SpawnManager>()).ToArray();
+            foreach (Type spawner in Spawners)
+            {
+                ((Behaviour)lanes.lanes[3].AddComponent(spawner)).enabled = false;
+            }
+            lanes.lanes[1].AddComponent<UnderConstructionSignSpawn>().enabled = false;
+            var arrows = new GameObject("control arrows");
+            foreach (string arrow in new[] { "up arrow", "down arrow" })
+            {
+                var go = Child(arrows.transform, arrow);
+                go.AddComponent<UISprite>();
+                go.AddComponent<TweenAlpha>();
+            }
+            arrows.AddComponent<ControlArrowManager>().enabled = false;
+            var managers = new GameObject("_GameManagers");
+            var speed = managers.AddComponent<SpeedManager>();
+            speed.summonersRiftSpeedCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+            speed.summonersRiftRowsToReachMaxSpeed = 10;
+            managers.AddComponent<BackgroundManager>();
+            managers.AddComponent<BossManager>().nextBoss = Enums.BossType.Singed;
+            managers.AddComponent<TimeManager>();
+            managers.AddComponent<PowerupManager>().enabled = false;
+            managers.AddComponent<GameManager>().gameTimeScale = 1f;
+            managers.AddComponent<ControlsManager>();
+            var web = Child(Child(managers.transform, "control scheme pressing hemispheres: left panel").transform, "web panels").transform;
+            Child(Child(web, "upper left panel").transform, "upper left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
+            Child(Child(web, "lower left panel").transform, "lower left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
+            managers.AddComponent<BossDefeatEffectManager>().enabled = false;
+            managers.AddComponent<HealthManager>().enabled = false;
         }
 
         static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn), typeof(LissandraSpawn), typeof(AnnieSpawn) };
@@ -490,11 +461,14 @@ namespace Game.Tests
         [Fact]
         public void EveryBossIsSummonedFoughtAndDefeatedInTurn()
         {
-            StandIn.persistentDataPath = System.IO.Directory.CreateTempSubdirectory().FullName;
-            StandIn.Reset();
             tk2dSpriteAnimation library = null;
-            LoadGameScreen(() =>
+            SetupHost.Start(4, () =>
             {
+                Constants constants = Scenes.universalManagersPrefab.GetComponent<Constants>();
+                foreach (var f in typeof(Constants).GetFields().Where(f => f.Name.EndsWith("_GOLD") && f.FieldType == typeof(int)))
+                {
+                    f.SetValue(constants, 1000);
+                }
                 library = Library(StandIn.Prefab(new GameObject("clips")));
                 foreach (string name in new[] { "gameScreenBackground", "bossTitleCardNGUI", "bossTitleCardNGUI-zh_CN", "levelTitleCard", "acid", "baronNasherExplosionBit", "primordialBurst", "coinTrail",
                     "lifeformDisintegrationRay", "plasmaFission", "plasmaFissionReticle", "plasmaFissionVertical",
@@ -503,7 +477,6 @@ namespace Game.Tests
                     Empty(name);
                 }
                 var tap = new GameObject("tap to escape");
-                UnityEngine.Object.DontDestroyOnLoad(tap);
                 var tapSprite = Child(tap.transform, "sprite");
                 tapSprite.AddComponent<MeshRenderer>();
                 tapSprite.AddComponent<tk2dSpriteAnimator>().Library = library;
@@ -572,6 +545,7 @@ namespace Game.Tests
                 Boss("tibbers", library, new[] { "body" }, new[] { typeof(MoveToPositionRelativeToTargetBehavior), typeof(TibbersGrowingMovementBehavior),
                     typeof(TibbersTossedBodyMovementBehavior), typeof(TibbersPunchedBodyMovementBehavior), typeof(TibbersChargeAttackBehavior), typeof(TibbersBehavior),
                     typeof(TibbersCollisionBehavior), typeof(TibbersAnimationController) });
+                GameScreen();
             });
             Assert.NotNull(GameManager.instance);
             Assert.NotNull(ChampionManager.instance.player);
