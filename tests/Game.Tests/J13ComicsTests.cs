@@ -3,7 +3,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J13: the intro comic before the first run, and the outro comic after the victory.</summary>
+    /// <summary>J13: the intro comic before the first run. (The outro comic after the victory is played at the end of
+    /// J3BossFightTests, from Baron Nashor's defeat.)</summary>
     public class J13ComicsTests
     {
         private static void Comic()
@@ -66,56 +67,6 @@ namespace Game.Tests
                 SetupHost.Click(GameObject.Find("comic"));
             }
             Assert.True(StandIn.RunUntil(() => Arrived(1), 600));
-        }
-
-        [Fact]
-        public void BeatingBaronCountsAGameBeatenAsTheChampionThenTheVictoryLeadsThroughTheOutroComicToTheResults()
-        {
-            GameObject player = null;
-            SetupHost.Start(4, () =>
-            {
-                SetupHost.GameScreen(false);
-                Transform target = GameObject.Find("camera target").transform;
-                GameObject flash = SetupHost.Child<UISprite>(target, "camera flash").gameObject;
-                FadeInOrOutSpriteBehavior fade = flash.AddComponent<FadeInOrOutSpriteBehavior>();
-                fade.isUI = true;
-                fade.endAlpha = 1f;
-                fade.alphaCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
-                fade.enabled = false;
-                new GameObject("cameras").AddComponent<CameraManager>().cameraTarget = target;
-                new GameObject("victory border").AddComponent<UISprite>().enabled = false;
-                player = new GameObject("blitzcrank");
-                player.AddComponent<PlayerVictoryMovementBehavior>().enabled = false;
-            });
-            GameObject results = GameObject.Find("results popup");
-            results.SetActive(false);
-            GameObject outro = new GameObject("outro comic popup");
-            SetupHost.Child<TweenScale>(outro.transform, "circle").enabled = false;
-            SetupHost.Child<UISprite>(outro.transform, "panel");
-            OutroComicBehavior comic = outro.AddComponent<OutroComicBehavior>();
-            comic.preCircleTime = comic.initialCircleScaleTime = comic.winkTime = comic.finalCircleScaleTime = comic.blackScreenTime = 0.5f;
-            outro.SetActive(false);
-            PopupCollection.instance.victoryPopup = new GameObject("victory popup");
-            PopupCollection.instance.victoryPopup.SetActive(false);
-            PopupCollection.instance.outroComicPopup = outro;
-            PopupCollection.instance.gameOverPopup = results;
-            Assert.False(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
-
-            // The champion's victory jump ends in the victory sequence.
-            player.GetComponent<PlayerVictoryMovementBehavior>().StartVictorySequence();
-            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.Victory, 120));
-            Assert.True(GameObject.Find("victory border").GetComponent<UISprite>().enabled);
-            Assert.Equal(1, StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey));
-            Assert.Single(AchievementsManager.achievements, a => a is CompleteStoryModeAsCharacterAchievement && a.completed);
-            Assert.True(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
-
-            // The victory hands on to the outro comic, which closes on the champion, then to the results of the end of the game.
-            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.OutroComic, 600));
-            Assert.Equal("comic-end-blitz", outro.transform.Find("panel").GetComponent<UISprite>().spriteName);
-            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.GameOver, 600));
-            Assert.True(results.activeSelf);
-            Assert.False(outro.activeSelf);
-            Assert.False(results.transform.Find("results panel/buttons/play again button").gameObject.activeSelf);
         }
     }
 }

@@ -7,7 +7,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>J3: in one run, each boss in story order is summoned, fights through its phases, takes the hits its health
-    /// allows and is defeated, paying out its gold; last Baron Nashor, beaten by punched minions and from inside his belly.</summary>
+    /// allows and is defeated, paying out its gold; last Baron Nashor, beaten by punched minions and from inside his belly,
+    /// whose defeat leads to the victory, the outro comic and the results (J13).</summary>
     public class J3BossFightTests
     {
         // Clips that end (and drive the fight onward); every other placeholder clip loops.
@@ -93,6 +94,10 @@ namespace Game.Tests
             victory.enabled = false;
             victory.movementTime = 1f;
             victory.horizontalMovementCurve = victory.verticalMovementCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
+            var jump = player.AddComponent<VictoryJumpMovementBehavior>();
+            jump.enabled = false;
+            jump.timeToComeToStop = 0.5f;
+            jump.yMovementCurve = victory.verticalMovementCurve;
             StandIn.RegisterPrefab("blitzcrank", StandIn.Prefab(player));
         }
 
@@ -182,8 +187,8 @@ namespace Game.Tests
         }
 
         /// <summary>The game screen, entered directly: its camera, title cards, punch and defeat effects,
-        /// lanes with the bosses' spawners, and its managers (the run's speed, background, bosses, time, powerups, controls
-        /// and health).</summary>
+        /// lanes with the bosses' spawners, its managers (the run's speed, background, bosses, time, powerups, controls,
+        /// health and end), and the victory's UI and popups.</summary>
         static void GameScreen()
         {
             var cam = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -274,6 +279,47 @@ namespace Game.Tests
             Child(Child(web, "lower left panel").transform, "lower left hemisphere").AddComponent<PressingHemisphereClickScript>().enabled = false;
             managers.AddComponent<BossDefeatEffectManager>().enabled = false;
             managers.AddComponent<HealthManager>().enabled = false;
+            managers.AddComponent<EndGameBehavior>().enabled = false;
+            // The victory: the top UI bar that comes back, the boss gold text, the camera flash and the victory border; the
+            // victory, outro comic and results popups (the results shown, so that they wake as the transition into the screen
+            // would wake them; the victory popup hides them).
+            var ui = new GameObject("game UI");
+            var bar = SetupHost.ChildPath(ui.transform, "UI Panel/top ui bar");
+            bar.AddComponent<TweenPosition>().enabled = false;
+            foreach (string unit in new[] { "story unit", "infinite unit", "gold unit/gold", "item 1 window", "item 2 window" })
+            {
+                SetupHost.ChildPath(bar.transform, unit);
+            }
+            ui.AddComponent<UIVisibilityManager>();
+            var goldText = Empty("bossPlusGoldNGUI");
+            goldText.AddComponent<TweenScale>();
+            goldText.AddComponent<TweenPosition>();
+            Child(goldText.transform, "breakthrough text").AddComponent<UILabel>();
+            Child(goldText.transform, "streak text").AddComponent<UILabel>();
+            var text = Child(goldText.transform, "text");
+            text.AddComponent<UILabel>();
+            var fade = text.AddComponent<FadeInOrOutTextBehavior>();
+            fade.isUI = true;
+            fade.alphaCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            fade.enabled = false;
+            text.AddComponent<TallyTextBehavior>().enabled = false;
+            var flash = SetupHost.Child<FadeInOrOutSpriteBehavior>(cameras.cameraTarget, "camera flash");
+            flash.gameObject.AddComponent<UISprite>();
+            flash.isUI = true;
+            flash.endAlpha = 1f;
+            flash.alphaCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+            flash.enabled = false;
+            new GameObject("victory border").AddComponent<UISprite>().enabled = false;
+            var popups = GameObject.Find("_ScreenAndPopupManager").GetComponent<PopupCollection>();
+            popups.victoryPopup = new GameObject("victory popup");
+            popups.victoryPopup.SetActive(false);
+            popups.outroComicPopup = new GameObject("outro comic popup");
+            popups.outroComicPopup.SetActive(false);
+            SetupHost.Child<TweenScale>(popups.outroComicPopup.transform, "circle").enabled = false;
+            SetupHost.Child<UISprite>(popups.outroComicPopup.transform, "panel");
+            var comic = popups.outroComicPopup.AddComponent<OutroComicBehavior>();
+            comic.preCircleTime = comic.initialCircleScaleTime = comic.winkTime = comic.finalCircleScaleTime = comic.blackScreenTime = 0.5f;
+            popups.gameOverPopup = SetupHost.ResultsPopup();
         }
 
         static readonly Type[] Spawners = { typeof(SingedSpawn), typeof(VeigarSpawn), typeof(TwitchSpawn), typeof(VelKozSpawn), typeof(KatarinaSpawn), typeof(LuluSpawn), typeof(GangplankSpawn), typeof(JinxSpawn), typeof(LissandraSpawn), typeof(AnnieSpawn) };
@@ -647,8 +693,10 @@ namespace Game.Tests
             Assert.True(StandIn.RunUntil(() => !GameManager.instance.baronNashor.GetComponent<BaronNasherEntranceBehavior>().enabled, 300));
             Assert.Same(baron, bosses.currentManager);
             Assert.True(StandIn.RunUntil(() => baron.numCyclesInPhase > 0, 120));
-            // The ground he froze thaws under each hit.
+            // The ground he froze thaws under each hit. (The chunk, ahead of the camera, is the one the next area's
+            // transition goes to after the victory.)
             var chunk = new GameObject("chunk");
+            chunk.transform.position = new Vector3(10, 0, 0);
             Child(Child(chunk.transform, "background").transform, "ice").AddComponent<MeshRenderer>().gameObject.AddComponent<tk2dSpriteAnimator>().Library = library;
             BackgroundManager.instance.backgroundChunks = new[] { chunk.AddComponent<SetBackgroundChunkBehavior>() };
             // Uppercut minions fly into him: two small hits make a big one.
@@ -686,6 +734,22 @@ namespace Game.Tests
             Assert.Equal(++kills, bosses.numBossesDefeatedThisGame);
             Assert.Equal(1000 + bosses.CalculateStreakBonusForBossesDefeated(kills) + 15000, CurrencyManager.instance.currentGold - baronGold);
             Assert.Equal(Enums.BossType.None, bosses.currentBoss);
+
+            // (J13, formerly J13ComicsTests' victory test.) The victory counts a game beaten as the champion, which
+            // unlocks Thresh, and hands on through the outro comic, which closes on the champion, to the results of the end of the game.
+            Assert.False(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.Victory, 1200));
+            Assert.True(GameObject.Find("victory border").GetComponent<UISprite>().enabled);
+            Assert.Equal(1, StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey));
+            Assert.Single(AchievementsManager.achievements, a => a is CompleteStoryModeAsCharacterAchievement && a.completed);
+            Assert.True(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
+            GameObject outro = PopupCollection.instance.outroComicPopup, results = PopupCollection.instance.gameOverPopup;
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.OutroComic, 600));
+            Assert.Equal("comic-end-blitz", outro.transform.Find("panel").GetComponent<UISprite>().spriteName);
+            Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.GameOver, 600));
+            Assert.True(results.activeSelf);
+            Assert.False(outro.activeSelf);
+            Assert.False(results.transform.Find("results panel/buttons/play again button").gameObject.activeSelf);
         }
     }
 }
