@@ -735,7 +735,7 @@ namespace Game.Tests
             Assert.Equal(1000 + bosses.CalculateStreakBonusForBossesDefeated(kills) + 15000, CurrencyManager.instance.currentGold - baronGold);
             Assert.Equal(Enums.BossType.None, bosses.currentBoss);
 
-            // (J13, formerly J13ComicsTests' victory test.) The victory counts a game beaten as the champion, which
+            // J13: the victory counts a game beaten as the champion, which
             // unlocks Thresh, and hands on through the outro comic, which closes on the champion, to the results of the end of the game.
             Assert.False(ChampionManager.instance.CanBePurchased(Enums.PlayableChampions.Thresh));
             Assert.True(StandIn.RunUntil(() => PopupManager.instance.currentPopup == Enums.PopupType.Victory, 1200));
