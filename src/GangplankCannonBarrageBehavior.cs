@@ -75,13 +75,8 @@ public class GangplankCannonBarrageBehavior : MonoBehaviour
 				markers.RemoveAt(i);
 
 				holePool.Spawn(landing);
-				// Toggled off then on so their OnEnable runs again on a reused pooled effect.
-				UnspawnAfterAnimationCompleteBehavior explosion = explosionPool.Spawn(landing).GetComponent<UnspawnAfterAnimationCompleteBehavior>();
-				explosion.enabled = false;
-				explosion.enabled = true;
-				UnspawnAfterAnimationCompleteBehavior fish = fishPool.Spawn(landing).GetComponent<UnspawnAfterAnimationCompleteBehavior>();
-				fish.enabled = false;
-				fish.enabled = true;
+				explosionPool.Spawn(landing).GetComponent<UnspawnAfterAnimationCompleteBehavior>().enabled = true;
+				fishPool.Spawn(landing).GetComponent<UnspawnAfterAnimationCompleteBehavior>().enabled = true;
 			}
 		}
 
