@@ -91,6 +91,7 @@ public class AngelPoroMovementBehavior : MonoBehaviour
 
         this.isReadyToShootArrow = false;
         this.hasShotArrow = false;
+        this.hasMovedToJoinLane = false;
 
         // The same handler is also registered for SoftPause, so this sequence keeps running while
         // the game is soft paused.
