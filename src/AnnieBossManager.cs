@@ -89,9 +89,9 @@ public class AnnieBossManager : BossAttackManager {
 
 			nextAction = currentPhaseActions[currentActionIndex];
 			// Summon and tibbers actions run only in the first cycle of a phase; later cycles skip
-			// them, and a phase with a single such action then stays idle.
+			// them, and a phase made only of such actions then stays idle.
 			if (numCyclesInPhase > 0 && (nextAction == Enums.AnnieActions.SummonPoros || nextAction == Enums.AnnieActions.TibbersBack || nextAction == Enums.AnnieActions.TibbersFront)) {
-				if (currentPhaseActions.Length > 1) {
+				if (System.Array.Exists (currentPhaseActions.actions, action => action != Enums.AnnieActions.SummonPoros && action != Enums.AnnieActions.TibbersBack && action != Enums.AnnieActions.TibbersFront)) {
 					currentActionIndex++;
 					SetNewAction ();
 				}
