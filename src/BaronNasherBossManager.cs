@@ -86,10 +86,10 @@ public class BaronNasherBossManager : BossAttackManager {
 
                 this.nextAction = phase[this.currentActionIndex];
                 // On repeat cycles non-Acid actions are skipped by recursion. A one-entry phase
-                // that isn't Acid idles with None instead of recursing forever. A multi-entry
-                // phase with no Acid would still recurse without end.
+                // that isn't Acid idles with None instead of recursing forever, as does a
+                // multi-entry phase with no Acid.
                 if (numCyclesInPhase > 0 && nextAction != Enums.BaronNasherActions.Acid){
-                    if (phase.Length > 1){
+                    if (phase.Length > 1 && phase.Contains(Enums.BaronNasherActions.Acid)){
                         currentActionIndex++;
                         SetNewAction();
                     } else {
