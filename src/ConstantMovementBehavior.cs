@@ -27,6 +27,8 @@ public class ConstantMovementBehavior : MonoBehaviour {
 		// flag only while disabled.
 		if (ignoreSoftPause) {
 			SoftPauseScript.instance.AddToHandler(Enums.UpdateType.FinalSoftPause, SoftUpdate);
+		} else {
+			SoftPauseScript.instance.AddToHandler(Enums.UpdateType.FinalSoftPause, RefreshLastTime);
 		}
 	}
 	
@@ -34,6 +36,8 @@ public class ConstantMovementBehavior : MonoBehaviour {
 		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.FinalSoftUpdate, SoftUpdate);
 		if (ignoreSoftPause) {
 			SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.FinalSoftPause, SoftUpdate);
+		} else {
+			SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.FinalSoftPause, RefreshLastTime);
 		}
 	}
 	
@@ -43,5 +47,9 @@ public class ConstantMovementBehavior : MonoBehaviour {
 		float timeDelta = !ignoreTimeScale ? Time.deltaTime : (Time.realtimeSinceStartup - lastTime);
 		lastTime = Time.realtimeSinceStartup;
 		myTransform.position += movement * timeDelta;
+	}
+	
+	private void RefreshLastTime (GameObject dispatcher) {
+		lastTime = Time.realtimeSinceStartup;
 	}
 }
