@@ -143,9 +143,12 @@ public class FirePoroOnOffBehavior : MonoBehaviour
         }
         else
         {
-            // Assigning every frame restarts the local countdown, which is harmless here because
+            // Assigning only on a change keeps the flame animation and sound from restarting;
             // the local timer is not read on this path.
-            isOn = GlobalFireOnOffBehavior.instance.isOn;
+            if (isOn != GlobalFireOnOffBehavior.instance.isOn)
+            {
+                isOn = GlobalFireOnOffBehavior.instance.isOn;
+            }
         }
     }
 }
