@@ -49,9 +49,9 @@ public class FrozenBehavior : MonoBehaviour
         else
         {
             this.enabled = false;
+            return;
         }
-        // Registered even when refused, because the disable above has already run and removed the
-        // handler.
+        // Registered only when freezing is accepted; a refused enable returns above.
         SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
     }
 
