@@ -97,7 +97,7 @@ public class GrabChainScaleBehavior : MonoBehaviour {
 
 		// Adds a small overshoot in the facing direction; a result of zero or less gives a
 		// near-zero width instead of a negative one.
-		float xDist = (targetLoc.x - arm.position.x) + (0.025f * player.localScale.x);
+		float xDist = ((targetLoc.x - arm.position.x) + (0.025f * player.localScale.x)) * Mathf.Sign(player.localScale.x);
 		float newX = xDist > 0 ? PixelPerfect.ToPixels(Mathf.Abs(xDist), CameraManager.instance.main) - (player.name.Contains("arcade") ? 20 : 0) :
 			0.0001f;
 		// The tiled sprite is drawn at half the pixel distance, e.g. 40 pixels gives a width of
