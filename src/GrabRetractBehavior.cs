@@ -144,7 +144,7 @@ public class GrabRetractBehavior : MonoBehaviour {
 		}
 
         myTransform.Translate(xDist, 0, 0);
-        speed += acceleration;
+        speed += acceleration * Time.deltaTime;
 
 		// Uses the same child counts as CheckPull to tell whether anything is still held.
 		if (collision != null && myTransform.childCount > 1 || collision == null && (topTransform.childCount > 0 || bottomTransform.childCount > 0)) {

@@ -90,7 +90,7 @@ namespace Game.Tests
             GameObject pickup = GameObject.Find("extraLifePickup(Clone)");
 
             // The player steps out of the lane and lets its next poro run past: it costs a life.
-            Assert.True(StandIn.RunUntil(() => lane3.laneContents.Count == 1, 300));
+            Assert.True(StandIn.RunUntil(() => lane3.laneContents.Count == 1 && ControlsManager.PlayerCanMove(), 300));
             StoryHost.Press(StoryHost.upper, 20);
             Assert.True(StandIn.RunUntil(() => HealthManager.instance.lives == 2, 1200));
             Assert.Equal(1, PoroManager.instance.numPorosCaught);
@@ -130,7 +130,7 @@ namespace Game.Tests
             StoryHost.Press(StoryHost.lower, 2);
             Assert.True(StandIn.RunUntil(() => GameObject.Find("poroSnaxPickup(Clone)") != null, 120));
             GameObject snax = GameObject.Find("poroSnaxPickup(Clone)");
-            Assert.True(StandIn.RunUntil(() => snax.transform.position.x - player.transform.position.x < 1.9f, 1200));
+            Assert.True(StandIn.RunUntil(() => snax.transform.position.x - player.transform.position.x < 1.9f && ControlsManager.PlayerCanMove(), 1200));
 
             // Lane 2's catch brings in a new row; a grabbed snax glitters it, and it comes on at a slow poro's pace.
             StoryHost.Press(StoryHost.upper, 20);
