@@ -110,10 +110,10 @@ public class KatarinaBossManager : BossAttackManager
             {
                 this.nextAction = currentActionPhase[this.currentActionIndex];
                 // Summoning happens only on the first pass through a phase; on later passes it is
-                // skipped, and a phase made of nothing but a summon goes idle.
+                // skipped, and a phase made of nothing but summons goes idle.
                 if (this.numCyclesInPhase > 0 && this.nextAction == KatarinaActions.SummonPoros)
                 {
-                    if (currentActionPhase.Length > 1)
+                    if (System.Array.Exists(currentActionPhase.actions, action => action != KatarinaActions.SummonPoros))
                     {
                         this.currentActionIndex++;
                         this.SetNewAction();
