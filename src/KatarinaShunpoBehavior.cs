@@ -144,6 +144,7 @@ public class KatarinaShunpoBehavior : MonoBehaviour
     private void OnArrivalBackAtEdge(GameObject e)
     {
         this.moveTo.OnArrival -= new MoveToPositionRelativeToTargetBehavior.EventHandler(this.OnArrivalBackAtEdge);
+        this.currentTime = 0f;
         this.hasAttacked = true;
     }
 
