@@ -81,6 +81,8 @@ public class LissandraMoveAroundPlayerBehavior : MonoBehaviour {
 						majorRadius = startMajorRadius;
 						hasHitBlitz = false;
 					}
+				} else {
+					majorRadius = Mathf.MoveTowards(majorRadius, 0.29f, radiusSpeed * Time.deltaTime);
 				}
 
 				// The minor radius never exceeds the major, so the ellipse never turns taller than
