@@ -77,7 +77,12 @@ public class LuluShieldPorosBehavior : MonoBehaviour
         for(int shieldedIndex = 0 ; shieldedIndex < shieldedPoros.Count ; shieldedIndex++) {
             availablePoros.Remove(shieldedPoros[shieldedIndex]);
         }
-        availablePoros.Sort(delegate(GameObject poro1, GameObject poro2) {return Random.Range(-1, 2);});
+        for(int shuffleIndex = availablePoros.Count - 1 ; shuffleIndex > 0 ; shuffleIndex--) {
+            int swapIndex = Random.Range(0, shuffleIndex + 1);
+            GameObject swapPoro = availablePoros[shuffleIndex];
+            availablePoros[shuffleIndex] = availablePoros[swapIndex];
+            availablePoros[swapIndex] = swapPoro;
+        }
         for(int index = 0 ; index < availablePoros.Count ; index++) {
             GameObject poro = availablePoros[index];
             shieldedPoros.Add(poro);
