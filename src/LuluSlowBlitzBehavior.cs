@@ -45,9 +45,9 @@ public class LuluSlowBlitzBehavior : MonoBehaviour
             currentTime = 0f;
             BPRSoundManager.instance.PlaySound(Constants.instance.PIX_SLOWING_SOUND);
         } else {
-            // The handler is still registered below, and OnDisable already ran, so the two stay
-            // paired.
+            // OnDisable already ran, so the handler below is not registered.
             enabled = false;
+            return;
         }
         SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
     }
