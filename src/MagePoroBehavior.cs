@@ -134,7 +134,13 @@ public class MagePoroBehavior : MonoBehaviour
             }
 
             // order by a random pick
-            validPoros.Sort(delegate(GameObject poro1, GameObject poro2) { return Random.Range(-1, 2); });
+            for (int i = validPoros.Count - 1; i > 0; --i)
+            {
+                int j = Random.Range(0, i + 1);
+                GameObject temp = validPoros[i];
+                validPoros[i] = validPoros[j];
+                validPoros[j] = temp;
+            }
 
             // get poros
             for (int i = 0; i < validPoros.Count; ++i)
