@@ -26,6 +26,8 @@ public class OscillatingMovementBehavior : MonoBehaviour
 
 	private float currentTime;
 
+	private float lastLocalOffset;
+
 	private void Awake()
 	{
 		myTransform = base.transform;
@@ -71,9 +73,8 @@ public class OscillatingMovementBehavior : MonoBehaviour
 			// With ignoreTimeScale the time is divided by timeScale, never below 0.0001, e.g. 0.01
 			// s at scale 0.5 counts as 0.02 s.
 			currentTime += Time.deltaTime / ((!ignoreTimeScale) ? 1f : Mathf.Max(Time.timeScale, 0.0001f));
-			// Local mode bases each frame on the y it set last frame, so the offsets accumulate
-			// instead of returning to a fixed base.
-			float value = (!useLocal) ? LaneManager.instance.lanes[move.currentLane].transform.position.y : myTransform.localPosition.y;
+			// Local mode removes the offset it applied last frame, so it bobs around a fixed base.
+			float value = (!useLocal) ? LaneManager.instance.lanes[move.currentLane].transform.position.y : (myTransform.localPosition.y - lastLocalOffset);
 			float f = currentTime / timeToExecuteCurve;
 			float num = movementCurve.Evaluate(f);
 			float num2 = value + num * yAmountToOscillate;
@@ -84,6 +85,7 @@ public class OscillatingMovementBehavior : MonoBehaviour
 			else
 			{
 				myTransform.localPosition = new Vector3(myTransform.localPosition.x, num2, myTransform.localPosition.z);
+				lastLocalOffset = num * yAmountToOscillate;
 			}
 			// The cycle restarts at the curve start, so the curve should begin and end at the same
 			// value for smooth looping.
