@@ -369,7 +369,7 @@ public class PlayerAnimationController : MonoBehaviour {
 				}
 				// Continue the stumble from the current body frame when one is already playing, so
 				// a repeated stun does not restart it.
-				int currentBodyFrame = !bodyAnimator.CurrentClip.name.Contains("stumble") ? 0 : bodyAnimator.CurrentFrame;
+				int currentBodyFrame = bodyAnimator.CurrentClip == null || !bodyAnimator.CurrentClip.name.Contains("stumble") ? 0 : bodyAnimator.CurrentFrame;
 				headAnimator.PlayFromFrame("stumble_blank", 0);
 				bodyAnimator.PlayFromFrame((!whimsy.enabled || overrideWhimsy ? "" : "cupcake_") + "stumble_body", currentBodyFrame);
 				leftArmAnimator.PlayFromFrame("stumble_blank", 0);
