@@ -163,10 +163,23 @@ public class PopulateLeaderboardWindowGridBehavior : MonoBehaviour
 				scores.Insert(0, playerCell);
 			}
 		}
+		List<GameObject> oldCells = new List<GameObject>();
+		foreach(Transform child in gridTransform)
+		{
+			if(child.name.StartsWith("leaderboard cell "))
+			{
+				oldCells.Add(child.gameObject);
+			}
+		}
+		foreach(GameObject oldCell in oldCells)
+		{
+			oldCell.transform.parent = null;
+			Destroy(oldCell);
+		}
 		for(int i = 0; i < scores.Count; i++)
 		{
-			// Cells are named by 1-based position; one that already exists is left as it is, so
-			// cells are never rebuilt or removed here.
+			// Cells are named by 1-based position; earlier cells are removed above, so every
+			// cell is built again here.
 			string cellName = string.Format("leaderboard cell {0}", (i + 1).ToString());
 			if(gridTransform.Find(cellName) == null)
 			{

@@ -64,6 +64,19 @@ namespace Game.Tests
                 Assert.True(boardPopup.activeSelf);
                 Assert.Equal(new[] { "2", Localization.Get("leaderboards me") + "PoroKing", "120" }, Row(1));
                 Assert.Equal(new[] { "1", "Rival", "500" }, Row(2));
+
+                // Two minutes on, a third player has passed both: the board opened again asks
+                // again and rebuilds its rows.
+                int ace = Call<server::poro.S_char_login>(poroServer, "index.charLogin", new server::poro.C_char_login { user_id = 30003 }).char_id;
+                Call<server::poro.S_char_update>(poroServer, "index.charUpdate", new server::poro.C_char_update { char_id = ace, char_name = "Ace" });
+                Call<server::poro.S_char_poro_update>(poroServer, "index.poroUpdate", new server::poro.C_char_poro_update { char_id = ace, poro_num = 900 });
+                UICamera.Notify(boardPopup.transform.Find("close button").gameObject, "OnClick", null);
+                StandIn.Step(121f);
+                UICamera.Notify(button, "OnClick", null);
+                Assert.True(StandIn.RunUntil(() => grid.transform.Find("leaderboard cell 3") != null, 300));
+                Assert.Equal(new[] { "3", Localization.Get("leaderboards me") + "PoroKing", "120" }, Row(1));
+                Assert.Equal(new[] { "1", "Ace", "900" }, Row(2));
+                Assert.Equal(new[] { "2", "Rival", "500" }, Row(3));
             }
             finally
             {
