@@ -228,9 +228,8 @@ public class PoroCollisionBehavior : GrabbableCollisionBehavior
 						// Bump
 						int lane = moveToLane.currentLane;
 						float laneY = LaneManager.instance.lanes[lane].transform.position.y;
-						// This reads lane + 1, so a bump from the last lane would index past the
-						// lane array.
-						float nextLaneY = LaneManager.instance.lanes[lane + 1].transform.position.y;
+						// This reads lane + 1. The last lane has no next lane, so it uses its own y.
+						float nextLaneY = lane + 1 < LaneManager.instance.lanes.Length ? LaneManager.instance.lanes[lane + 1].transform.position.y : laneY;
 
 						bool overridePositioning = snax.enabled;
 						if (!overridePositioning)
@@ -256,15 +255,18 @@ public class PoroCollisionBehavior : GrabbableCollisionBehavior
 			}
 			else if (currentCollidedTransform.name.Contains("standBehindBraum(Clone)"))
 			{
-				int lane = moveToLane.currentLane;
-				ExecuteBumpSequence(lane, true, true);
-				BPRSoundManager.instance.PlaySound(Constants.instance.BRAUM_BUMP_SOUND, 1.0f);
-
 				tk2dSpriteAnimator pAnimator = currentCollidedTransform.GetComponent<tk2dSpriteAnimator>();
-				pAnimator.Play("stand_behind_braum_disappear");
-				// The handler unsubscribes itself when the disappear clip ends, so reused pooled
-				// Braum objects do not collect duplicate handlers.
-				pAnimator.AnimationCompleted += OnShieldBumpAnimationComplete;
+				if (!pAnimator.IsPlaying("stand_behind_braum_disappear"))
+				{
+					int lane = moveToLane.currentLane;
+					ExecuteBumpSequence(lane, true, true);
+					BPRSoundManager.instance.PlaySound(Constants.instance.BRAUM_BUMP_SOUND, 1.0f);
+
+					pAnimator.Play("stand_behind_braum_disappear");
+					// The handler unsubscribes itself when the disappear clip ends, so reused pooled
+					// Braum objects do not collect duplicate handlers.
+					pAnimator.AnimationCompleted += OnShieldBumpAnimationComplete;
+				}
 			}
 			else if (currentCollidedTransform.name.Contains("poro hit box"))
 			{

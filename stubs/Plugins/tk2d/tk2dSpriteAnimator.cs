@@ -68,6 +68,14 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		UpdateAnimation(Time.deltaTime);
 	}
 
+	/// <summary>
+	/// Whether the clip of that name is the one playing.
+	/// </summary>
+	public bool IsPlaying(string name)
+	{
+		return playing && currentClip != null && currentClip.name == name;
+	}
+
 	public tk2dSpriteAnimationClip GetClipByName(string name)
 	{
 		return library != null ? library.GetClipByName(name) : null;
