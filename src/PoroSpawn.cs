@@ -256,8 +256,8 @@ public class PoroSpawn : SpawnBehavior {
         shadow.followParent = (l_poroType != Enums.SpecialPoroType.Ghost);
         shadow.followBlitz = false;
         // Ghost shadows stay at a fixed height based on the lane instead of following the poro;
-        // this reads the spawner's currentLane, not l_currentLane.
-        shadow.baseY = (l_poroType == Enums.SpecialPoroType.Ghost ? LaneManager.instance.lanes[currentLane].transform.position.y : 0) - 0.08145881f;
+        // this reads l_currentLane, the lane the poro is given.
+        shadow.baseY = (l_poroType == Enums.SpecialPoroType.Ghost ? LaneManager.instance.lanes[l_currentLane].transform.position.y : 0) - 0.08145881f;
         shadow.enabled = true;
         poroTransform.Find("shadow").GetComponent<tk2dSprite>().scale = new Vector3(l_poroType != Enums.SpecialPoroType.Fat ? 1 : 1.3f, 1, 1);
 
