@@ -69,7 +69,10 @@ public class PowerupBumpBehavior : MonoBehaviour
 			BPRSoundManager.instance.PlaySound(Constants.instance.BLITZ_BUMP_SOUND, 0.5f, null);
 			break;
 		}
-		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.EarlySoftUpdate, SoftUpdate);
+		if (base.enabled)
+		{
+			SoftPauseScript.instance.AddToHandler(Enums.UpdateType.EarlySoftUpdate, SoftUpdate);
+		}
 	}
 
 	private void OnDisable()
