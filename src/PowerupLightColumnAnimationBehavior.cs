@@ -32,6 +32,7 @@ public class PowerupLightColumnAnimationBehavior : MonoBehaviour {
 
 	void OnEnable() {
 		mesh.enabled = true;
+		animator.AnimationCompleted -= OnDisappearingAnimationComplete;
 		animator.AnimationCompleted += OnAppearingAnimationComplete;
 		animator.Play("light_column_appear");
         // Moves the parent player, not this object, so it stays in front for as long as adjustZ is
