@@ -27,6 +27,7 @@ public class PreloaderCheckToLoadGameBehavior : MonoBehaviour
 	private int numSocialAchievementsDone;
 	
 	private bool cannotContinueWithSocial = false;
+	private bool hasLoadedNickNames = false;
 	
 	private void OnEnable()
 	{
@@ -116,9 +117,12 @@ public class PreloaderCheckToLoadGameBehavior : MonoBehaviour
 			{		
 				SocialGamingManager.instance.isDoneLoading = true;
 			
-				// Runs on every frame this branch is reached, adding the nicknames again each
-				// time.
-				loadNickName();
+				// Loads the nicknames only the first time this branch is reached.
+				if(!hasLoadedNickNames)
+				{
+					hasLoadedNickNames = true;
+					loadNickName();
+				}
 				
 				if(SocialGamingManager.instance.isDoneLoading)
 				{
@@ -166,7 +170,7 @@ public class PreloaderCheckToLoadGameBehavior : MonoBehaviour
 								string achievementID = string.Empty;
 								// The ID stays empty when Google Play has no entry for the
 								// achievement at this index.
-								if(SA_Singleton<GooglePlayManager>.instance.achievements.ContainsKey(localAchievements[numSocialAchievementsDone].socialGamingID))
+								if(numSocialAchievementsDone < localAchievements.Count && SA_Singleton<GooglePlayManager>.instance.achievements.ContainsKey(localAchievements[numSocialAchievementsDone].socialGamingID))
 								{
 									achievementID = localAchievements[numSocialAchievementsDone].socialGamingID;
 								}					

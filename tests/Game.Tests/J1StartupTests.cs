@@ -1,5 +1,6 @@
 extern alias server;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,9 @@ namespace Game.Tests
                 Assert.True(GameObject.Find("Transition Panel").transform.Find("progress bar").GetComponent<UIProgressBar>().value >= 0.99f);
                 Assert.NotNull(GameObject.Find("Title Panel"));
                 Assert.Contains(StandIn.log, line => line.Contains("play menu-theme"));
+                // The nickname word lists were read once, through the frames of the sync.
+                Assert.NotEmpty(UserData.nickPre);
+                Assert.Equal(UserData.nickPre.Distinct().Count(), UserData.nickPre.Count);
             }
             finally
             {
