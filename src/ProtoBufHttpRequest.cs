@@ -113,6 +113,14 @@ public static class ProtoBufHttpRequest
 			requestHeaders.Add("Host", "api.example");
 		}
 
+		if (headers != null)
+		{
+			foreach (KeyValuePair<string, string> header in headers)
+			{
+				requestHeaders[header.Key] = header.Value;
+			}
+		}
+
 		WWW www = new WWW(url, postdata, requestHeaders);
 		// Waits until the request finishes or fails.
 		yield return www;
