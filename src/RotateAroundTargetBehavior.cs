@@ -27,7 +27,7 @@ public class RotateAroundTargetBehavior : MonoBehaviour {						//rotate around t
 		case Axis.X:
 			// Angle is taken from the current offset, so the orbit starts where the object already
 			// is rather than snapping to angle zero.
-			currentAngle = Mathf.Atan2 (myTransform.position.y - target.position.y, myTransform.position.z - target.position.z);	//an angle that can be used to find radius
+			currentAngle = Mathf.Atan2 (myTransform.position.z - target.position.z, myTransform.position.y - target.position.y);	//an angle that can be used to find radius
 			break;
 		case Axis.Y:
 			currentAngle = Mathf.Atan2 (myTransform.position.z - target.position.z, myTransform.position.x - target.position.x);	//an angle that can be used to find radius
