@@ -61,6 +61,7 @@ public class RunBackToRightSideBehavior : MonoBehaviour {
 		}
 		else {
 			this.enabled = false;
+			return;
 		}
 
 		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.EarlySoftUpdate, SoftUpdate);
