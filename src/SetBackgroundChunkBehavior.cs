@@ -441,19 +441,20 @@ public class SetBackgroundChunkBehavior : MonoBehaviour
     
     /// <summary>
     /// Disabling plays the disappear clip and hides the mesh only when it completes. The handler is
-    /// added on every disable call, so repeated calls before completion stack handlers, though each
-    /// removes itself when it runs.
+    /// subscribed at most once and is removed when it runs or when ice is enabled again.
     /// </summary>
     public void SetIceEnabled(bool enabled)
     {
         if (enabled)
         {
+            iceAnimator.AnimationCompleted -= OnIceDisappearComplete;
             iceMesh.enabled = enabled;
             iceAnimator.PlayFromFrame("ice_appear", 0);
         }
         else
         {
             iceAnimator.PlayFromFrame("ice_disappear", 0);
+            iceAnimator.AnimationCompleted -= OnIceDisappearComplete;
             iceAnimator.AnimationCompleted += OnIceDisappearComplete;
         }
     }
