@@ -40,7 +40,7 @@ public class ShareSdkCall1 : MonoBehaviour
     {
         int num = Screen.width;
         int num2 = Screen.height;
-        Rect rectangle3 = new Rect();
+        Rect rectangle3 = new Rect(0f, 0f, (float)num, (float)num2);
         EnumShareType type = shareType;
         if (type != EnumShareType.InfinitMode)
         {
