@@ -65,7 +65,7 @@ public class Simple2DPhysicsScript : MonoBehaviour
 		myTransform.position = position;
 		
 		var rotation = myTransform.rotation;
-		var rot = new Vector3(rotation.x, rotation.y, rotation.z + _rotation);
+		var rot = new Vector3(0f, 0f, _rotation);
 			
 		// The spin is applied on top of the current rotation every tick, so it accumulates per
 		// frame rather than per second.
