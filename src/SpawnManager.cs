@@ -529,7 +529,7 @@ public class SpawnManager : MonoBehaviour
 		int maxPorosPerCombo = 5;
 		if (patterns.Count > 0)
 		{
-			maxPorosPerCombo = MaxPorosPerPattern(patterns[0]);
+			maxPorosPerCombo = MaxPorosPerPattern(currentPattern);
 		}
 
 		// A combo can finish once the caught count in this lane reaches the poros in the current
