@@ -248,6 +248,12 @@ public class SpeedManager : MonoBehaviour
 				speedCurve = shurimaSpeedCurve;
 				maxRows = shurimaRowsToReachMaxSpeed;
 				break;
+			case Enums.BackgroundAreas.Noxus:
+				baseSpeed = noxusBaseSpeed;
+				maxSpeed = noxusEndSpeed;
+				speedCurve = noxusSpeedCurve;
+				maxRows = noxusRowsToReachMaxSpeed;
+				break;
 			default:
 				baseSpeed = summonersRiftBaseSpeed;
 				maxSpeed = summonersRiftEndSpeed;
