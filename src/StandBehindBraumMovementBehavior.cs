@@ -20,6 +20,7 @@ public class StandBehindBraumMovementBehavior : MonoBehaviour {
 	private float currentTime;
 	private Vector3 initialPosition;
 	private Vector3 magnetPosition;
+	private bool magnetStartLatched;
 
 	[HideInInspector]
 	public int lane;
@@ -31,6 +32,7 @@ public class StandBehindBraumMovementBehavior : MonoBehaviour {
 
 	void OnEnable() {
 		currentTime = 0;
+		magnetStartLatched = false;
 
 		// lane must be set before enabling.
 		Transform laneTransform = LaneManager.instance.lanes[lane].transform;
@@ -69,6 +71,10 @@ public class StandBehindBraumMovementBehavior : MonoBehaviour {
 			// Latches where phase one ended as the start of the magnet move.
 			initialPosition = myTransform.position;
 		} else if (currentTime < timeToReachInitialX + timeToWaitBeforeMagnetting + timeToReachUI) {
+			if (!magnetStartLatched) {
+				initialPosition = myTransform.position;
+				magnetStartLatched = true;
+			}
 			Vector3 targetVector = magnetPosition;
 			float timeDiff = (currentTime - (timeToReachInitialX + timeToWaitBeforeMagnetting)) / timeToReachUI;
 			float valueDiff = uiMovementCurve.Evaluate(timeDiff);
