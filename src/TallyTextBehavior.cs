@@ -142,7 +142,7 @@ public class TallyTextBehavior : MonoBehaviour
       {
         enabled = false;
         // Final increment covers the remainder so the OnTally sums reach endValue.
-        tallyDiff = Mathf.Min(endValue, NumberFormatTool.MAX_NUMBER) - Mathf.RoundToInt(Mathf.Min(currentValue, NumberFormatTool.MAX_NUMBER));
+        tallyDiff = Mathf.Min(endValue, NumberFormatTool.MAX_NUMBER) - Mathf.RoundToInt(Mathf.Min(currentValue - this.amountPerFrame, NumberFormatTool.MAX_NUMBER));
       }
       else
       {
