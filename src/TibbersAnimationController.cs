@@ -839,7 +839,7 @@ public class TibbersAnimationController : MonoBehaviour {
     }
 
     public void PlayChargeSmallAnimation() {
-        if (bodyAnimator.CurrentClip == null || (bodyAnimator.CurrentClip != null && !bodyAnimator.CurrentClip.name.Contains("charge_body_small"))) {
+        if (bodyAnimator.CurrentClip == null || (bodyAnimator.CurrentClip != null && bodyAnimator.CurrentClip.name != "charge_body_small")) {
             int initialFrame = 0;
 
             bodyMesh.enabled = true;
