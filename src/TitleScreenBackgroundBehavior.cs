@@ -43,10 +43,10 @@ public class TitleScreenBackgroundBehavior : MonoBehaviour {
 		grass2Tween = grass2.GetComponent<TweenPosition>();
 		grass3Tween = grass3.GetComponent<TweenPosition>();
 
-		// Slot 0 mirrors slot 2 to the left. For example, with strips at x = -800, 800 and 2400,
-		// the four slots are -800, 800, 2400 and -800 again. The tweens move pieces 1→0, 2→1 and
-		// 3→2.
-		grass0Position = -grass2.localPosition.x;
+		// Slot 0 sits one strip spacing left of slot 1. For example, with strips at x = -800, 800
+		// and 2400, the four slots are -2400, -800, 800 and 2400. The tweens move pieces 1→0, 2→1
+		// and 3→2.
+		grass0Position = 2f * grass1.localPosition.x - grass2.localPosition.x;
 		grass1Position = grass1.localPosition.x;
 		grass2Position = grass2.localPosition.x;
 		grass3Position = grass3.localPosition.x;
@@ -68,7 +68,7 @@ public class TitleScreenBackgroundBehavior : MonoBehaviour {
 		clouds2Tween = clouds2.GetComponent<TweenPosition>();
 		clouds3Tween = clouds3.GetComponent<TweenPosition>();
 
-		clouds0Position = -clouds2.localPosition.x;
+		clouds0Position = 2f * clouds1.localPosition.x - clouds2.localPosition.x;
 		clouds1Position = clouds1.localPosition.x;
 		clouds2Position = clouds2.localPosition.x;
 		clouds3Position = clouds3.localPosition.x;
