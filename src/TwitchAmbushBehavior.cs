@@ -78,7 +78,7 @@ public class TwitchAmbushBehavior : MonoBehaviour {
         // ensures proper behavior if the boss needs to move away / closer to adhere to the distance limits relative to the camera - avoids having it move closer to the camera when it's too close, etc
         if (xPosDistanceToCamera - minDistanceToMove < minBoundRelativeToCamera) {
             shouldMoveFurtherAway = false;
-        } else if (xPosDistanceToCamera - minDistanceToMove > maxBoundRelativeToCamera) {
+        } else if (xPosDistanceToCamera + minDistanceToMove > maxBoundRelativeToCamera) {
             shouldMoveFurtherAway = true;
         }
 
