@@ -108,7 +108,7 @@ public class TwitchBossManager : BossAttackManager {
 
                 // if we've already reached the end of one cycle, cut off manhole manhole attack and summon poros - we don't need all of them
                 if (numCyclesInPhase > 0 && (nextAction == Enums.TwitchActions.ManholeAttack || nextAction == Enums.TwitchActions.SummonPoros || nextAction == Enums.TwitchActions.RatTaTatTat || nextAction == Enums.TwitchActions.ManholeAttackX3)) {
-                    if (currentPhaseActions.Length > 1) {
+                    if (System.Array.Exists(currentPhaseActions.actions, action => action != Enums.TwitchActions.ManholeAttack && action != Enums.TwitchActions.SummonPoros && action != Enums.TwitchActions.RatTaTatTat && action != Enums.TwitchActions.ManholeAttackX3)) {
                         currentActionIndex++;
 
                         // new cycle, determine the next action
