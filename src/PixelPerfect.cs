@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Converts between world units and screen pixels for an orthographic camera, which shows
-/// 2 * orthographicSize units over the screen's height. Without a camera, the main camera's.
+/// 2 * orthographicSize units over the screen's height.
 /// </summary>
 public static class PixelPerfect
 {
@@ -13,7 +13,6 @@ public static class PixelPerfect
 
     public static float ToUnityUnits(float pixels, Camera cam)
     {
-        if (cam == null) cam = Camera.main;
         return pixels * 2f * cam.orthographicSize / Screen.height;
     }
 }

@@ -24,7 +24,7 @@ public class UnderConstructionSignBehavior : MonoBehaviour {
 			// width.
 			float length = Mathf.Max(0.0001f, _length);
 			middleSprite.dimensions = new Vector2(length + 0.25f, middleSprite.dimensions.y);
-			back.localPosition = new Vector3(middle.localPosition.x + PixelPerfect.ToUnityUnits(length, GetComponent<Camera>()) * 2, back.localPosition.y, back.localPosition.z);
+			back.localPosition = new Vector3(middle.localPosition.x + PixelPerfect.ToUnityUnits(length, mainCamera) * 2, back.localPosition.y, back.localPosition.z);
 		}
 	}
 
