@@ -22,6 +22,10 @@ public class UnspawnAfterAnimationCompleteBehavior : MonoBehaviour {
 		myAnimator.PlayFromFrame(clip, 0);
 	}
 
+	void OnDisable() {
+		myAnimator.AnimationCompleted -= OnAnimationComplete;
+	}
+
 	void OnAnimationComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip) {
 		// Unsubscribes first, since OnEnable subscribes again each time the object is reused.
 		myAnimator.AnimationCompleted -= OnAnimationComplete;
