@@ -73,13 +73,15 @@ public class VelKozLifeformDisintegrationRayBehavior : MonoBehaviour
 		moveToLane.overrideJump = true;
 		moveToLane.overrideAdjustZ = true;
 		
+		moveToLane.OnArrival -= StartFiringLaser;
+		moveToLane.OnArrival += StartFiringLaser;
+		
 		moveToLane.enabled = true;
 		
 		laneToSpawnIn = lane;
 		
-		// Called directly with null, so the laser starts right away. The unsubscribe also covers
+		// The laser starts once the mover reports arrival at the lane. The unsubscribe also covers
 		// any earlier OnArrival subscription.
-		StartFiringLaser(null);
 	}
 	
 	void StartFiringLaser(GameObject e)
@@ -118,8 +120,8 @@ public class VelKozLifeformDisintegrationRayBehavior : MonoBehaviour
 			currentTime += Time.deltaTime;
 			if (currentTime >= timeToFireLaserFor)
 			{
-				// hasStartedFiringLaser is never cleared here, so EndLaser runs again each frame
-				// until the behaviour is disabled.
+				// hasStartedFiringLaser is cleared here, so EndLaser runs only once.
+				hasStartedFiringLaser = false;
 				EndLaser();
 			}
 		}
