@@ -84,8 +84,13 @@ public class SelteNorSdk
     public static bool isHasServerInit = false;
     public static object CallPluginMethod (PluginMethod m,params string[] p)
     {  
-        TestNet(m, p);
-        return null;
+        if (Application.internetReachability == NetworkReachability.NotReachable && (m == PluginMethod.Login || m == PluginMethod.InitServer))
+        {
+            TestNet(m, p);
+            return null;
+        }
+        Debug.Log("do DoMethodCall");
+        return DoMethodCall(m, p);
     }
     public static bool bBackPress=false;
     public static void TestNet(PluginMethod m, params string[] p)
