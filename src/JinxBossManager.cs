@@ -87,9 +87,9 @@ public class JinxBossManager : BossAttackManager {
 			nextAction = phase[currentActionIndex];
 
 			// Summoning happens only on the first cycle; it is skipped later, and a phase holding
-			// only a summon goes idle.
+			// only summons goes idle.
 			if (numCyclesInPhase > 0 && nextAction == Enums.JinxActions.SummonPoros) {
-				if (phase.Length > 1) {
+				if (System.Array.Exists(phase.actions, action => action != Enums.JinxActions.SummonPoros)) {
 					currentActionIndex += 1;
 					SetNewAction();
 					return;

@@ -116,8 +116,7 @@ public class LissandraBossManager : BossAttackManager {
         // This runs after teardown too, so it does nothing while disabled.
         if(enabled) {
             LissandraActionPhase phase = phases[currentPhase - 1];
-            // On passing the end of the list it wraps to the start and counts a cycle. A phase
-            // made only of skippable actions would recurse without end once a cycle is done.
+            // On passing the end of the list it wraps to the start and counts a cycle.
             if(currentActionIndex >= phase.Length) {
                 currentActionIndex = 0;
                 
@@ -128,10 +127,14 @@ public class LissandraBossManager : BossAttackManager {
                 nextAction = phase[currentActionIndex];
                 
                 // Summon, bump and freeze-ground run only in the first cycle of a phase and are
-                // skipped after that.
+                // skipped after that; a phase made only of them then stays idle.
                 if(numCyclesInPhase > 0 && (nextAction == Enums.LissandraActions.SummonPoros || nextAction == Enums.LissandraActions.BumpBlitzToMiddle || nextAction == Enums.LissandraActions.FreezeGround)) {
-                    currentActionIndex++;
-                    SetNewAction();   
+                    if(System.Array.Exists(phase.actions, action => action != Enums.LissandraActions.SummonPoros && action != Enums.LissandraActions.BumpBlitzToMiddle && action != Enums.LissandraActions.FreezeGround)) {
+                        currentActionIndex++;
+                        SetNewAction();   
+                    } else {
+                        nextAction = Enums.LissandraActions.None;
+                    }
                 } else {
                     // The first action of a phase uses the new-phase delay, and an action after a
                     // decrement uses the old-phase delay. Other actions take their own delay, and

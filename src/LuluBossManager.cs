@@ -93,8 +93,8 @@ public class LuluBossManager : BossAttackManager {
 
                 // If you're into the second time through the sequence, don't bother summoning poros
                 if (numCyclesInPhase > 0 && nextAction == Enums.LuluActions.SummonPoros) {
-                    // If the sequence is multiple actions, skip to the next one
-                    if (currentPhaseActions.Length > 1) {
+                    // If the sequence has other actions, skip to the next one
+                    if (System.Array.Exists(currentPhaseActions.actions, action => action != Enums.LuluActions.SummonPoros)) {
                         currentActionIndex++;
                         SetNewAction();
                     } else {

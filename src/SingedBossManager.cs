@@ -78,10 +78,10 @@ public class SingedBossManager : BossAttackManager {
 			}
 
 			nextAction = currentPhaseActions[currentActionIndex];
-			// Poros are summoned only in the first cycle of a phase; a phase with the summon as its
-			// only action then stays idle.
+			// Poros are summoned only in the first cycle of a phase; a phase with summons as its
+			// only actions then stays idle.
 			if (numCyclesInPhase > 0 && nextAction == Enums.SingedActions.SummonPoros) {
-				if (currentPhaseActions.Length > 1) {
+				if (System.Array.Exists(currentPhaseActions.actions, action => action != Enums.SingedActions.SummonPoros)) {
 					currentActionIndex++;
 					SetNewAction ();
 				}

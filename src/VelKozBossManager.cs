@@ -105,7 +105,7 @@ public class VelKozBossManager : BossAttackManager
 			if (numCyclesInPhase > 0 && nextAction == Enums.VelKozActions.SummonPoros)
 			{
 				//this is assuming that summon poros is always at the start of a phase
-				if (phase.Length > 1)
+				if (System.Array.Exists(phase.actions, action => action != Enums.VelKozActions.SummonPoros))
 				{
 					//set to the next action in the queue
 					currentActionIndex++;
@@ -118,7 +118,7 @@ public class VelKozBossManager : BossAttackManager
 				}
 				else
 				{
-					//if there's only 1 action in our queue than set this phases action to none
+					//if summons are the only actions in our queue than set this phases action to none
 					nextAction = Enums.VelKozActions.None;
 				}
 			}

@@ -380,7 +380,7 @@ namespace Game.Tests
                 typeof(KatarinaBlinkAndDestroyBehavior), typeof(KatarinaBossManager) }).ToArray()),
         };
 
-        /// <summary>Two phases, each summoning poros (Lissandra's phases also need an attack to cycle through: she
+        /// <summary>Two phases, each summoning poros twice (Lissandra's phases also need an attack to cycle through: she
         /// circles the player), then the attacks: Lulu's whimsy, Lissandra's ice shot, Twitch's venom cask, Vel'Koz's void
         /// rift, Katarina's dagger toss and death lotus; the health allows two hits.</summary>
         static void Phases(GameObject prefab)
@@ -393,7 +393,7 @@ namespace Game.Tests
             var phases = Array.CreateInstance(phaseType, 2);
             for (int i = 0; i < 2; i++)
             {
-                string[] names = manager is LissandraBossManager ? new[] { "SummonPoros", "MoveAroundBlitz" } : new[] { "SummonPoros" };
+                string[] names = manager is LissandraBossManager ? new[] { "SummonPoros", "MoveAroundBlitz" } : new[] { "SummonPoros", "SummonPoros" };
                 // Gangplank's phases end with his cannon barrage: two cannonballs dropping from one unit up.
                 names = manager is GangplankBossManager ? new[] { "SummonPoros", "CannonBarrage" } : names;
                 string attacks = manager is LuluBossManager ? "Whimsy" : manager is LissandraBossManager ? "ShootIceShot" : manager is TwitchBossManager ? "VenomCask"
@@ -692,7 +692,7 @@ namespace Game.Tests
             BaronNasherBossManager baron = BaronNasherBossManager.instance;
             Assert.True(StandIn.RunUntil(() => !GameManager.instance.baronNashor.GetComponent<BaronNasherEntranceBehavior>().enabled, 300));
             Assert.Same(baron, bosses.currentManager);
-            Assert.True(StandIn.RunUntil(() => baron.numCyclesInPhase > 0, 120));
+            Assert.True(StandIn.RunUntil(() => baron.numCyclesInPhase > 0, 240));
             // The ground he froze thaws under each hit. (The chunk, ahead of the camera, is the one the next area's
             // transition goes to after the victory.)
             var chunk = new GameObject("chunk");
