@@ -47,9 +47,10 @@ public class WhimsyTransformBehavior : MonoBehaviour {
 		}
 		else {
 			enabled = false;
+			return;
 		}
 
-		// Registered even when refused, so OnDisable's removal always has a matching add.
+		// Registered only when the transformation is accepted; a refused enable returns above.
 		SoftPauseScript.instance.AddToHandler (Enums.UpdateType.SoftUpdate, SoftUpdate);
 	}
 
