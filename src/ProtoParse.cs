@@ -212,6 +212,14 @@ public static class ProtoParse
             requestHeaders.Add("Host", host);
         }
 
+        if (headers != null)
+        {
+            foreach (KeyValuePair<string, string> header in headers)
+            {
+                requestHeaders[header.Key] = header.Value;
+            }
+        }
+
         string sendUrl = URL_PREFIX + url;
         Debug.Log("sendurl:" + sendUrl);
 
