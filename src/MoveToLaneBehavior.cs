@@ -126,20 +126,20 @@ public class MoveToLaneBehavior : MonoBehaviour
 		}
 		if (!isCurrentlyMoving)
 		{
-			float num = 0f;
+			float moveDistance = 0f;
 			// When resting exactly on the previous lane, distance is lane count times spacing,
 			// e.g. from lane 1 to lane 3 it is 2 * laneDistance.
 			if (lastLane >= 1 && myTransform.position.y == lanes[lastLane].transform.position.y)
 			{
-				num = Mathf.Abs(currentLane - lastLane) * laneDistance;
+				moveDistance = Mathf.Abs(currentLane - lastLane) * laneDistance;
 			}
 			else
 			{
-				num = Mathf.Abs(lanes[currentLane].transform.position.y - myTransform.position.y);
+				moveDistance = Mathf.Abs(lanes[currentLane].transform.position.y - myTransform.position.y);
 			}
 			// A zero or negative arrival time gives a fixed speed of 100 units per second, so the
 			// move is near instant.
-			speed = ((!(timeToArriveAtDestinationLane > 0f)) ? 100f : (num / timeToArriveAtDestinationLane));
+			speed = ((!(timeToArriveAtDestinationLane > 0f)) ? 100f : (moveDistance / timeToArriveAtDestinationLane));
 			currentTime = 0f;
 		}
 		isCurrentlyMoving = true;

@@ -69,9 +69,9 @@ public class MoveToObjectAndAttachAsChildBehavior : MonoBehaviour
 		}
 		// Speed is remaining distance over remaining time, e.g. 2 units with 0.5 s left gives 4
 		// units per second; this is recomputed each frame.
-		float num = (target.position.x + localPositionOnArrival.x - myTransform.position.x) / (timeToArrive - currentTime);
-		float num2 = (target.position.y + localPositionOnArrival.y - myTransform.position.y) / (timeToArrive - currentTime);
-		myTransform.Translate(num * Time.deltaTime, num2 * Time.deltaTime, 0f);
+		float xSpeed = (target.position.x + localPositionOnArrival.x - myTransform.position.x) / (timeToArrive - currentTime);
+		float ySpeed = (target.position.y + localPositionOnArrival.y - myTransform.position.y) / (timeToArrive - currentTime);
+		myTransform.Translate(xSpeed * Time.deltaTime, ySpeed * Time.deltaTime, 0f);
 		currentTime += Time.deltaTime;
 		if (!(currentTime >= timeToArrive) && myTransform.position.x != target.position.x + localPositionOnArrival.x)
 		{

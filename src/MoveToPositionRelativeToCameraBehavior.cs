@@ -42,10 +42,10 @@ public class MoveToPositionRelativeToCameraBehavior : MonoBehaviour
 
 	private void OnEnable()
 	{
-		Vector3 vector = cameraTransform.position + relativeDestination;
+		Vector3 targetPosition = cameraTransform.position + relativeDestination;
 		// The y destination sits 0.1 below the camera-relative point.
-		vector = new Vector3(moveX ? vector.x : myTransform.position.x, moveY ? (vector.y - 0.1f) : myTransform.position.y, moveZ ? vector.z : myTransform.position.z);
-		speed = Vector3.Distance(myTransform.position, vector) / timeToArriveAtDestination;
+		targetPosition = new Vector3(moveX ? targetPosition.x : myTransform.position.x, moveY ? (targetPosition.y - 0.1f) : myTransform.position.y, moveZ ? targetPosition.z : myTransform.position.z);
+		speed = Vector3.Distance(myTransform.position, targetPosition) / timeToArriveAtDestination;
 		currentTime = 0f;
 		canStart = false;
 		// Runs in the early soft update so the camera-relative point is read before other
@@ -69,15 +69,15 @@ public class MoveToPositionRelativeToCameraBehavior : MonoBehaviour
 	private void SoftUpdate(GameObject dispatcher)
 	{
 		currentTime += Time.deltaTime;
-		Vector3 vector = cameraTransform.position + relativeDestination;
-		vector = new Vector3(moveX ? vector.x : myTransform.position.x, moveY ? (vector.y - 0.1f) : myTransform.position.y, moveZ ? vector.z : myTransform.position.z);
+		Vector3 targetPosition = cameraTransform.position + relativeDestination;
+		targetPosition = new Vector3(moveX ? targetPosition.x : myTransform.position.x, moveY ? (targetPosition.y - 0.1f) : myTransform.position.y, moveZ ? targetPosition.z : myTransform.position.z);
 		// After the delay the clock restarts and speed is taken from the position at that moment,
 		// so the object may have moved during the delay.
 		if (!canStart && currentTime >= delay)
 		{
 			currentTime = 0f;
 			canStart = true;
-			speed = Vector3.Distance(myTransform.position, vector) / (timeToArriveAtDestination - currentTime);
+			speed = Vector3.Distance(myTransform.position, targetPosition) / (timeToArriveAtDestination - currentTime);
 		}
 		if (canStart)
 		{
@@ -85,15 +85,15 @@ public class MoveToPositionRelativeToCameraBehavior : MonoBehaviour
 			// from the point the speed was based on.
 			if (currentTime >= timeToArriveAtDestination)
 			{
-				myTransform.position = vector;
+				myTransform.position = targetPosition;
 			}
 			else
 			{
-				myTransform.position = Vector3.MoveTowards(myTransform.position, vector, speed * Time.deltaTime);
+				myTransform.position = Vector3.MoveTowards(myTransform.position, targetPosition, speed * Time.deltaTime);
 			}
 			// OnArrival fires once, then the component disables itself; re-enabling starts a new
 			// move.
-			if (myTransform.position == vector)
+			if (myTransform.position == targetPosition)
 			{
 				if (this.OnArrival != null)
 				{

@@ -43,9 +43,9 @@ public class MoveToPositionRelativeToTargetBehavior : MonoBehaviour
 	{
 		// target must be set before enabling; the start speed here is replaced when the delay
 		// ends.
-		Vector3 vector = target.position + relativeDestination;
-		vector = new Vector3(moveX ? vector.x : myTransform.position.x, moveY ? vector.y : myTransform.position.y, moveZ ? vector.z : myTransform.position.z);
-		speed = Vector3.Distance(myTransform.position, vector) / timeToArriveAtDestination;
+		Vector3 targetPosition = target.position + relativeDestination;
+		targetPosition = new Vector3(moveX ? targetPosition.x : myTransform.position.x, moveY ? targetPosition.y : myTransform.position.y, moveZ ? targetPosition.z : myTransform.position.z);
+		speed = Vector3.Distance(myTransform.position, targetPosition) / timeToArriveAtDestination;
 		currentTime = 0f;
 		canStart = false;
 		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
@@ -67,15 +67,15 @@ public class MoveToPositionRelativeToTargetBehavior : MonoBehaviour
 	private void SoftUpdate(GameObject dispatcher)
 	{
 		currentTime += Time.deltaTime;
-		Vector3 vector = target.position + relativeDestination;
-		vector = new Vector3(moveX ? vector.x : myTransform.position.x, moveY ? vector.y : myTransform.position.y, moveZ ? vector.z : myTransform.position.z);
+		Vector3 targetPosition = target.position + relativeDestination;
+		targetPosition = new Vector3(moveX ? targetPosition.x : myTransform.position.x, moveY ? targetPosition.y : myTransform.position.y, moveZ ? targetPosition.z : myTransform.position.z);
 		// When the delay ends the clock restarts and speed is the distance then divided by the
 		// full arrival time.
 		if (!canStart && currentTime >= delay)
 		{
 			currentTime = 0f;
 			canStart = true;
-			speed = Vector3.Distance(myTransform.position, vector) / (timeToArriveAtDestination - currentTime);
+			speed = Vector3.Distance(myTransform.position, targetPosition) / (timeToArriveAtDestination - currentTime);
 		}
 		if (canStart)
 		{
@@ -83,14 +83,14 @@ public class MoveToPositionRelativeToTargetBehavior : MonoBehaviour
 			// object is gliding.
 			if (currentTime >= timeToArriveAtDestination)
 			{
-				myTransform.position = vector;
+				myTransform.position = targetPosition;
 			}
 			else
 			{
-				myTransform.position = Vector3.MoveTowards(myTransform.position, vector, speed * Time.deltaTime);
+				myTransform.position = Vector3.MoveTowards(myTransform.position, targetPosition, speed * Time.deltaTime);
 			}
 			// Arrival fires once, then the component disables itself.
-			if (myTransform.position == vector)
+			if (myTransform.position == targetPosition)
 			{
 				if (this.OnArrival != null)
 				{

@@ -76,16 +76,16 @@ public class OscillatingMovementBehavior : MonoBehaviour
 			// Local mode removes the offset it applied last frame, so it bobs around a fixed base.
 			float value = (!useLocal) ? LaneManager.instance.lanes[move.currentLane].transform.position.y : (myTransform.localPosition.y - lastLocalOffset);
 			float f = currentTime / timeToExecuteCurve;
-			float num = movementCurve.Evaluate(f);
-			float num2 = value + num * yAmountToOscillate;
+			float curveValue = movementCurve.Evaluate(f);
+			float newY = value + curveValue * yAmountToOscillate;
 			if (!useLocal)
 			{
-				myTransform.position = new Vector3(myTransform.position.x, num2, myTransform.position.z);
+				myTransform.position = new Vector3(myTransform.position.x, newY, myTransform.position.z);
 			}
 			else
 			{
-				myTransform.localPosition = new Vector3(myTransform.localPosition.x, num2, myTransform.localPosition.z);
-				lastLocalOffset = num * yAmountToOscillate;
+				myTransform.localPosition = new Vector3(myTransform.localPosition.x, newY, myTransform.localPosition.z);
+				lastLocalOffset = curveValue * yAmountToOscillate;
 			}
 			// The cycle restarts at the curve start, so the curve should begin and end at the same
 			// value for smooth looping.

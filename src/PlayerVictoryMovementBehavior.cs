@@ -65,15 +65,15 @@ public class PlayerVictoryMovementBehavior : MonoBehaviour
 		currentTime += Time.deltaTime;
 		if (!hasEnded)
 		{
-			float num = currentTime / movementTime;
-			float num2 = horizontalMovementCurve.Evaluate(num);
-			float x = (destinationX - baseX) * num2 + baseX;
-			float num3 = verticalMovementCurve.Evaluate(num);
+			float progress = currentTime / movementTime;
+			float horizontalProgress = horizontalMovementCurve.Evaluate(progress);
+			float x = (destinationX - baseX) * horizontalProgress + baseX;
+			float y = verticalMovementCurve.Evaluate(progress);
 			// The vertical curve gives the world y directly, not an offset from the start.
-			myTransform.position = new Vector3(x, num3, myTransform.position.z);
+			myTransform.position = new Vector3(x, y, myTransform.position.z);
 			// From halfway through the run the run animation is requested every frame until the
 			// end.
-			if (num >= 1f)
+			if (progress >= 1f)
 			{
 				hasEnded = true;
 				UIVisibilityManager.instance.TweenUIBar(true);
@@ -81,7 +81,7 @@ public class PlayerVictoryMovementBehavior : MonoBehaviour
 				BossDefeatEffectManager.instance.ShowGoldText();
 				Invoke("TweenTextOut", 4f);
 			}
-			else if (num >= 0.5f)
+			else if (progress >= 0.5f)
 			{
 				PlayerAnimationController.instance.PlayVictoryRunAnimation();
 			}

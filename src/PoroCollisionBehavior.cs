@@ -592,11 +592,11 @@ public class PoroCollisionBehavior : GrabbableCollisionBehavior
 	public override void PullSelf(bool fromPowerup = false)
 	{
 		// Gold
-		int num = iAmPoro.goldValue * (!wasGlittering ? 1 : 2);
-		CurrencyManager.instance.currentGold += num;
+		int gold = iAmPoro.goldValue * (!wasGlittering ? 1 : 2);
+		CurrencyManager.instance.currentGold += gold;
 		if (fromPowerup)
 		{
-			PowerupComboManager.instance.IncreaseCombo(num, true);
+			PowerupComboManager.instance.IncreaseCombo(gold, true);
 		}
 
 		// Animation

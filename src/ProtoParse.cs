@@ -67,14 +67,14 @@ public static class ProtoParse
         loginReq.char_id = UserData.id;
         PBpost(SEND_RANK, serial<C_char_single_rank>(loginReq));
     }
-    public static void rpcModifyPoroNum(int num1, int num2)
+    public static void rpcModifyPoroNum(int poroSum, int poroNum)
     {
         C_char_poro_update loginReq = new C_char_poro_update();
         loginReq.klsso = UserData.klsso;
         loginReq.user_id = UserData.kluid;
         loginReq.char_id = UserData.id;
-        loginReq.poro_sum = num1;
-        loginReq.poro_num = num2;
+        loginReq.poro_sum = poroSum;
+        loginReq.poro_num = poroNum;
         PBpost(SEND_ModifyPoro, serial<C_char_poro_update>(loginReq));
     }
 
