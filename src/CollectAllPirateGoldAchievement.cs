@@ -53,7 +53,7 @@ public class CollectAllPirateGoldAchievement : BPRAchievement
 	{
 		if (!this.completed)
 		{
-			bool flag = false;
+			bool hasCollectedAll = false;
 			// The cast assumes only PirateGoldCollectedEvent is sent on this channel; any other
 			// event type would throw.
 			int poroID = ((PirateGoldCollectedEvent)e).poroID;
@@ -61,15 +61,13 @@ public class CollectAllPirateGoldAchievement : BPRAchievement
 			{
 				this.currentCoinsCollectedInfo.Add(poroID, 0);
 			}
-			Dictionary<int, int> dictionary = this.currentCoinsCollectedInfo;
-			int key = poroID;
-			dictionary[key] = dictionary[key] + 1;
+			this.currentCoinsCollectedInfo[poroID]++;
 			// The threshold of 10 coins per poro is fixed here, not passed in or saved.
 			if (this.currentCoinsCollectedInfo[poroID] >= 10)
 			{
-				flag = true;
+				hasCollectedAll = true;
 			}
-			if (flag)
+			if (hasCollectedAll)
 			{
 				this._completed = true;
 				this.removeEventListeners();

@@ -101,35 +101,33 @@ public class PowerupBumpBehavior : MonoBehaviour
 			{
 				return;
 			}
-			float x = cameraTransform.position.x;
-			float x2 = x + destinationXModifier + GameScreenCameraAspectRatioBehavior.instance.distanceToAdd;
-			Vector3 b = new Vector3(x2, myTransform.position.y, myTransform.position.z);
+			float destinationX = cameraTransform.position.x + destinationXModifier + GameScreenCameraAspectRatioBehavior.instance.distanceToAdd;
+			Vector3 destination = new Vector3(destinationX, myTransform.position.y, myTransform.position.z);
 			currentTime += Time.deltaTime;
-			float num = speed;
+			float currentSpeed = speed;
 			// Over the last fifth of the return time speed falls linearly to zero, e.g. with 1 s
 			// total, from 0.8 s to 1 s.
 			if (currentTime >= 4f * Constants.instance.TIME_TO_RETURN_TO_RIGHT / 5f)
 			{
 				float t = (currentTime - 4f * Constants.instance.TIME_TO_RETURN_TO_RIGHT / 5f) / (Constants.instance.TIME_TO_RETURN_TO_RIGHT / 5f);
-				num = Mathf.Lerp(speed, 0f, t);
+				currentSpeed = Mathf.Lerp(speed, 0f, t);
 			}
-			float deltaTime = Time.deltaTime;
 			// With slowModifier at 1 the factor (2 - slowModifier) is 1.
-			myTransform.position = Vector3.MoveTowards(myTransform.position, b, num * deltaTime * (2f - slowModifier));
+			myTransform.position = Vector3.MoveTowards(myTransform.position, destination, currentSpeed * Time.deltaTime * (2f - slowModifier));
 			// Waiting starts once the object reaches the destination x or its speed has fallen to
 			// zero.
-			if (myTransform.position.x < b.x && !(num == 0f))
+			if (myTransform.position.x < destination.x && !(currentSpeed == 0f))
 			{
 				return;
 			}
 			timeToLull -= Time.deltaTime;
 			if (timeToLull <= 0f)
 			{
-				StandBehindBraumPickupCollisionBehavior component = GetComponent<StandBehindBraumPickupCollisionBehavior>();
-				if (component != null)
+				StandBehindBraumPickupCollisionBehavior pickup = GetComponent<StandBehindBraumPickupCollisionBehavior>();
+				if (pickup != null)
 				{
 					// The pickup's old lane is set to its new lane before control returns.
-					component.oldLane = component.newLane;
+					pickup.oldLane = pickup.newLane;
 				}
 				base.enabled = false;
 			}

@@ -15,14 +15,14 @@ public class ShareSdkCall1 : MonoBehaviour
     {
         ShareSDK.setCallbackObjectName("SDK");
         ShareSDK.open("YOUR_SHARESDK_APP_KEY");
-        Hashtable data = new Hashtable();
-        data.Add("app_key", "YOUR_WEIBO_APP_KEY");
-        data.Add("app_secret", "YOUR_WEIBO_APP_SECRET");
-        data.Add("redirect_uri", "http://www.sharesdk.cn");
-        ShareSDK.setPlatformConfig(PlatformType.SinaWeibo, data);
-        Hashtable table2 = new Hashtable();
-        table2.Add("app_id", "YOUR_WECHAT_APP_ID");
-        ShareSDK.setPlatformConfig(PlatformType.WeChatMoments, table2);
+        Hashtable weiboConfig = new Hashtable();
+        weiboConfig.Add("app_key", "YOUR_WEIBO_APP_KEY");
+        weiboConfig.Add("app_secret", "YOUR_WEIBO_APP_SECRET");
+        weiboConfig.Add("redirect_uri", "http://www.sharesdk.cn");
+        ShareSDK.setPlatformConfig(PlatformType.SinaWeibo, weiboConfig);
+        Hashtable weChatConfig = new Hashtable();
+        weChatConfig.Add("app_id", "YOUR_WECHAT_APP_ID");
+        ShareSDK.setPlatformConfig(PlatformType.WeChatMoments, weChatConfig);
 
 
         if(SeltenorSetting.isDebugMode)
@@ -38,15 +38,13 @@ public class ShareSdkCall1 : MonoBehaviour
 
     public static Rect getPicRect(EnumShareType shareType)
     {
-        int num = Screen.width;
-        int num2 = Screen.height;
-        Rect rectangle3 = new Rect(0f, 0f, (float)num, (float)num2);
-        EnumShareType type = shareType;
-        if (type != EnumShareType.InfinitMode)
+        int width = Screen.width;
+        int height = Screen.height;
+        if (shareType != EnumShareType.InfinitMode)
         {
-            return rectangle3;
+            return new Rect(0f, 0f, width, height);
         }
-        return new Rect(0f, 0f, (float)(num / 2), (float)num2);
+        return new Rect(0f, 0f, width / 2, height);
     }
 
     public static IEnumerator takePicture(EnumShareType enumShareType)

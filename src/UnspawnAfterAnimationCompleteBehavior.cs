@@ -17,7 +17,7 @@ public class UnspawnAfterAnimationCompleteBehavior : MonoBehaviour {
 
 	void OnEnable() {
 		// With findUppermostParent set, the whole root instance goes back to the pool.
-		myObject = findUppermostParent ? myObject = transform.FindUppermostParent().gameObject : gameObject;
+		myObject = findUppermostParent ? transform.FindUppermostParent().gameObject : gameObject;
 		myAnimator.AnimationCompleted += OnAnimationComplete;
 		myAnimator.PlayFromFrame(clip, 0);
 	}
