@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Common squeeze contract for things a grab can catch.
+/// Base for objects the player can grab: PrepSqueeze attaches to the grab transform, SqueezeSelf
+/// marks the squeeze, PullSelf marks it pulled.
 /// </summary>
 public abstract class GrabbableCollisionBehavior : MonoBehaviour 
 {
