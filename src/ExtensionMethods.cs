@@ -49,14 +49,14 @@ public static class ExtensionMethods
 	}
 
 	/// <summary>
-	/// Shuffles the list in place and returns the same list.
+	/// Shuffles the list in place and returns the same list (lists of poros too, not only ints).
 	/// </summary>
-	public static List<int> ShuffleIntList(this List<int> list)
+	public static List<T> ShuffleIntList<T>(this List<T> list)
 	{
 		for (int i = list.Count - 1; i > 0; i--)
 		{
 			int j = Random.Range(0, i + 1);
-			int swap = list[i];
+			T swap = list[i];
 			list[i] = list[j];
 			list[j] = swap;
 		}

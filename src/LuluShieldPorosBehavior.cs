@@ -77,12 +77,7 @@ public class LuluShieldPorosBehavior : MonoBehaviour
         for(int shieldedIndex = 0 ; shieldedIndex < shieldedPoros.Count ; shieldedIndex++) {
             availablePoros.Remove(shieldedPoros[shieldedIndex]);
         }
-        for(int shuffleIndex = availablePoros.Count - 1 ; shuffleIndex > 0 ; shuffleIndex--) {
-            int swapIndex = Random.Range(0, shuffleIndex + 1);
-            GameObject swapPoro = availablePoros[shuffleIndex];
-            availablePoros[shuffleIndex] = availablePoros[swapIndex];
-            availablePoros[swapIndex] = swapPoro;
-        }
+        availablePoros.ShuffleIntList();
         for(int index = 0 ; index < availablePoros.Count ; index++) {
             GameObject poro = availablePoros[index];
             shieldedPoros.Add(poro);

@@ -134,13 +134,7 @@ public class MagePoroBehavior : MonoBehaviour
             }
 
             // order by a random pick
-            for (int i = validPoros.Count - 1; i > 0; --i)
-            {
-                int j = Random.Range(0, i + 1);
-                GameObject temp = validPoros[i];
-                validPoros[i] = validPoros[j];
-                validPoros[j] = temp;
-            }
+            validPoros.ShuffleIntList();
 
             // get poros
             for (int i = 0; i < validPoros.Count; ++i)
