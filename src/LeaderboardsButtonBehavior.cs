@@ -31,11 +31,12 @@ public class LeaderboardsButtonBehavior : MonoBehaviour {
 			
 			confirmMessageText = PopupCollection.instance.confirmMessagePopup.transform.FindChild("text").GetComponent<UILabel>();
 
-			// Init sets DEBUG_UNLOCKED to true right before checking it, so in the shown code the
-			// button always ends up unlocked.
+			// Only a debug build unlocks the button before the game has been beaten.
 			locked = (StatisticsManager.numTimesGameBeaten < 1);
 			
-			DEBUG_UNLOCKED = true;
+			if (SeltenorSetting.isDebugMode) {
+				DEBUG_UNLOCKED = true;
+			}
 			Debug.Log($"leader_DEBUG_UNLOCKED:{DEBUG_UNLOCKED}");
 			if (DEBUG_UNLOCKED) {
 				locked = false;

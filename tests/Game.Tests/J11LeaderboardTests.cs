@@ -16,6 +16,8 @@ namespace Game.Tests
     public class J11LeaderboardTests
     {
         GameObject button, nickPopup, okButton, diceButton, boardPopup, grid;
+        // Games beaten by the player whose title screen is built.
+        int gamesBeaten = 1;
 
         [Fact]
         public void NicknameThenRanksFromTheServer()
@@ -113,6 +115,17 @@ namespace Game.Tests
             Assert.False(loading.activeSelf);
         }
 
+        [Fact]
+        public void TheButtonStaysLockedUntilTheGameIsBeaten()
+        {
+            gamesBeaten = 0;
+            SetupHost.Start(1, BuildTitle);
+            UICamera.Notify(button, "OnClick", null);
+            Assert.Equal(Enums.SecondaryPopupType.ConfirmMessage, PopupManager.instance.currentSecondaryPopup);
+            Assert.Equal(Localization.Get("unlock infinite mode"), PopupCollection.instance.confirmMessagePopup.transform.Find("text").GetComponent<UILabel>().text);
+            Assert.False(nickPopup.activeSelf);
+        }
+
         string[] Row(int n)
         {
             Transform cell = grid.transform.Find("leaderboard cell " + n);
@@ -139,6 +152,7 @@ namespace Game.Tests
         /// </summary>
         void BuildTitle()
         {
+            PlayerPrefs.SetInt("Stats-" + StatisticsManager.numTimesGameBeatenAsBlitzKey, gamesBeaten);
             PopupCollection popups = GameObject.Find("_ScreenAndPopupManager").GetComponent<PopupCollection>();
             new GameObject("SDK").AddComponent<SDKCall>();
 
