@@ -46,9 +46,7 @@ public class PoroManager : MonoBehaviour
     // called at start of game
     private void Initialize()
     {
-        // nextLifePoros is cleared first so the setters below add nothing to it, since each count
-        // is set to zero.
-        nextLifePoros = 0;
+        // nextLifePoros is cleared after the setters below, which take each old count off it.
         whitePorosCaught = 0;
         tanPorosCaught = 0;
         brownPorosCaught = 0;
@@ -66,6 +64,7 @@ public class PoroManager : MonoBehaviour
         // The high score is left alone here; it is not reset per run.
         this.poisonPorosCaught = 0;
         this.angelPorosCaught = 0;
+        nextLifePoros = 0;
         numRowsBumped = 0;
     }
 

@@ -10,8 +10,8 @@ namespace Game.Tests
     /// the champions in turn and their saved count survives a reload under the key the
     /// achievements read; Urf's boss kills count no victory; the last achievement unlocks Rusty
     /// Blitz, announced once; buying all that is sold (Rusty Blitz is not) and ghost poros in every
-    /// lane complete their achievements; a run's gold adds to the saved total and restarts on the
-    /// next screen.
+    /// lane complete their achievements; a run's gold adds to the saved total and, with the poros
+    /// counted toward the next life, restarts on the next screen.
     /// </summary>
     public class ProgressRulesTests
     {
@@ -148,9 +148,11 @@ namespace Game.Tests
             // Spending from the total (a purchase) takes no gold from the lifetime count.
             gold.totalGold -= 120;
             Assert.Equal(50, gold.lifetimeGold);
+            PoroManager.instance.whitePorosCaught += 3;
 
             ScreenManager.instance.ChangeScreen(2, false);
             StandIn.Step();
+            Assert.Equal(0, PoroManager.instance.nextLifePoros);
             Assert.Equal(0, gold.currentGold);
             Assert.Equal(30, gold.totalGold);
             gold.currentGold += 5;
