@@ -165,9 +165,15 @@ public class SDKCall : MonoBehaviour
                 Debug.Log("init fail");
             }
         }
-        // Login success is assumed from op alone; "result" is read but not checked before state
-        // changes.
-        if (num == 1)
+        // A failed login (a non-zero "result") leaves the player signed out, and the game loads
+        // as it does without internet.
+        if (num == 1 && Convert.ToInt32(hashtable[(object)"result"]) != 0)
+        {
+            Debug.Log("login fail");
+            if(CreateUniversalManagersScript.instance) 
+                CreateUniversalManagersScript.instance.doLoadGoToGame();
+        }
+        else if (num == 1)
         {
             hasLogined = true;
             // Server init is requested before the session fields below are stored, so any callback

@@ -37,11 +37,11 @@ namespace UnityEngine
         const string Activity = "com.unity3d.player.UnityPlayerActivity";
         internal const string SignedInUid = "10001";
 
-        // The sign-in service answers as the SDK does on success: op 1, result 0, the session token,
-        // the person, the user id (a string) and the package name.
+        // The sign-in service answers as the SDK does: op 1, the result (0 on success, set by the host),
+        // the session token, the person, the user id (a string) and the package name.
         static void AnswerLogin()
         {
-            string json = "{\"op\":1,\"result\":0,\"klsso\":\"sso-" + SignedInUid + "\",\"klperson\":\"player" + SignedInUid
+            string json = "{\"op\":1,\"result\":" + StandIn.loginResult + ",\"klsso\":\"sso-" + SignedInUid + "\",\"klperson\":\"player" + SignedInUid
                 + "\",\"uid\":\"" + SignedInUid + "\",\"packageName\":\"" + Application.bundleIdentifier + "\"}";
             foreach (GameObject go in Engine.objects.ToArray())
             {

@@ -20,6 +20,9 @@ namespace UnityEngine
         /// <summary>What Application.internetReachability returns.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
+        /// <summary>The "result" the KL SDK stand-in's login answers with (0: signed in).</summary>
+        public static int loginResult { get; set; }
+
         /// <summary>Every Debug.Log*, Application.OpenURL and toast line (also printed).</summary>
         public static List<string> log { get; } = new List<string>();
 

@@ -71,5 +71,25 @@ namespace Game.Tests
                 StandIn.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             }
         }
+
+        [Fact]
+        public void AFailedLoginLeavesThePlayerSignedOutAndTheTitleStillLoads()
+        {
+            server::PoroServer poroServer = new server::PoroServer();
+            ServerSetting.urlPrefix = "http://127.0.0.1:" + poroServer.Start(0) + "/index.php?act=";
+            StandIn.loginResult = 1;
+            try
+            {
+                Start();
+                Assert.True(StandIn.RunUntil(Scenes.TitleReached, 1800));
+                Assert.False(UserData.hasLogined);
+                Assert.DoesNotContain(StandIn.log, line => line.Contains("act=index.charLogin"));
+            }
+            finally
+            {
+                StandIn.loginResult = 0;
+                poroServer.Stop();
+            }
+        }
     }
 }
