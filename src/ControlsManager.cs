@@ -115,13 +115,13 @@ public class ControlsManager : MonoBehaviour
     /// <returns><c>true</c> if the player can move; otherwise, <c>false</c>.</returns>
     public static bool PlayerCanMove (bool countFire = true)
     {
-        // Lanes 1 to 5 count as forced; movement is blocked only when control is off and such a
-        // lane is set.
+        // Lanes 1 to 5 count as forced; movement is blocked when control is off or such a lane is
+        // set.
         bool moveState = !(EndGameBehavior.instance.gameIsOver ||
 
         PlayerAnimationController.instance.isPunching ||
         PlayerAnimationController.instance.isGrabbing ||
-        !canControl && (_forcedLane > 0 && _forcedLane <= 5));
+        !canControl || (_forcedLane > 0 && _forcedLane <= 5));
 
         if (shoot != null)
         {

@@ -56,8 +56,7 @@ public class SingedPoisonTrailHitBoxExpansionBehavior : MonoBehaviour {
         float xPos = myTransform.position.x;
         float xBounds = box.size.x / 2f;
 
-        // Sentinels; if no particle overlaps, top stays below bottom and the computed size goes
-        // negative.
+        // Sentinels; if no particle overlaps, top stays below bottom and the box is left as it is.
         float topMostY = -100000;
         float bottomMostY = 100000;
 
@@ -71,6 +70,9 @@ public class SingedPoisonTrailHitBoxExpansionBehavior : MonoBehaviour {
                 topMostY = Mathf.Max(topMostY, currentParticleY);
                 bottomMostY = Mathf.Min(bottomMostY, currentParticleY);
             }
+        }
+        if (topMostY < bottomMostY) {
+            return;
         }
 
         // Centre is the midpoint: particles between Y 1 and 3 give centre 2, and with a 0.8 height

@@ -504,6 +504,33 @@ namespace Game.Tests
             minion.GetComponent<PunchedMinionMovementBehavior>().bounceCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
         }
 
+        /// <summary>A hit box of Singed's poison trail that no trail particle lies across keeps its place and height.</summary>
+        [Fact]
+        public void APoisonTrailHitBoxWithNoParticleAcrossItKeepsItsHeight()
+        {
+            StandIn.Reset();
+            BoxCollider box = null;
+            StandIn.Build(() =>
+            {
+                new GameObject("_UniversalManagers").AddComponent<SoftPauseScript>();
+                var trail = new GameObject("poison trail").AddComponent<ParticleSystem>();
+                trail.transform.position = new Vector3(5, 0, 0);
+                trail.Emit(1);
+                var hitBox = new GameObject("singedPoisonTrailHitBox");
+                hitBox.transform.position = new Vector3(0, 0.25f, 0);
+                box = hitBox.AddComponent<BoxCollider>();
+                box.size = new Vector3(0.2f, 0.1f, 1);
+                var expansion = hitBox.AddComponent<SingedPoisonTrailHitBoxExpansionBehavior>();
+                expansion.originalYSize = 0.1f;
+                expansion.hitBoxHeightPercentage = 0.8f;
+                expansion.timeBetweenChecks = 0.1f;
+                expansion.trail = trail;
+            });
+            StandIn.Run(10);
+            Assert.Equal(0.25f, box.transform.position.y);
+            Assert.Equal(0.1f, box.size.y);
+        }
+
         [Fact]
         public void EveryBossIsSummonedFoughtAndDefeatedInTurn()
         {
@@ -618,6 +645,12 @@ namespace Game.Tests
                 bosses.SummonBoss(LaneManager.instance.spawns[3]);
                 Assert.True(StandIn.RunUntil(() => bosses.currentBossObject != null, 60));
                 Assert.Equal(boss + 1, bosses.nextBoss);
+                if (boss == Enums.BossType.Jinx)
+                {
+                    // Her entrance holds the player in lane 3: his presses don't move him meanwhile.
+                    Assert.Equal(3, ControlsManager.forcedLane);
+                    Assert.False(ControlsManager.PlayerCanMove());
+                }
 
                 // The title card starts the fight; the phase's poro summon (and attack) hands back to the manager, which cycles.
                 BossAttackManager manager = bosses.currentManager;
