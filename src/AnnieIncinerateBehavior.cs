@@ -68,8 +68,7 @@ public class AnnieIncinerateBehavior : MonoBehaviour {
 						if (validLanes.Count > 0) {
 							validLanes = validLanes.ShuffleIntList();
 							lane = validLanes[0];
-							// The subscription is removed only inside IncinerateLane, and only
-							// when its condition holds.
+							// IncinerateLane removes the subscription on arrival.
 							laneMovement.OnArrival += IncinerateLane;
 							laneMovement.overrideJump = true;
 							laneMovement.forceMovement = true;
@@ -88,10 +87,9 @@ public class AnnieIncinerateBehavior : MonoBehaviour {
 	}
 
 	private void IncinerateLane (GameObject e) {
-		// Skipped while the boss is being hit or another action is queued, leaving the handler
-		// subscribed.
+		laneMovement.OnArrival -= IncinerateLane;
+		// Skipped while the boss is being hit or another action is queued.
 		if (!AnnieBossManager.instance.isBeingHit && AnnieBossManager.instance.nextAction == Enums.AnnieActions.None) {
-			laneMovement.OnArrival -= IncinerateLane;
 			laneMovement.overrideJump = true;
 			List<GameObject> contents = spawns [lane].laneContents;
 			for (int i = 0; i < contents.Count; i++) {

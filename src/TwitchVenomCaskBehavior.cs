@@ -89,11 +89,11 @@ public class TwitchVenomCaskBehavior : MonoBehaviour
 
     private void ThrowCask(GameObject e)
     {
+        laneMovement.OnArrival -= ThrowCask;
         // The throw happens only if the boss is not being hit and its next action is not RatTaTatTat;
         // otherwise the cask stays in the hand.
         if (!TwitchBossManager.instance.isBeingHit && TwitchBossManager.instance.nextAction != Enums.TwitchActions.RatTaTatTat)
         {
-            laneMovement.OnArrival -= ThrowCask;
             laneMovement.overrideJump = true;
 
             TwitchAnimationController.instance.PlayThrowVenomCaskAnimation();
