@@ -132,15 +132,19 @@ public class AngelPoroMovementBehavior : MonoBehaviour
                 // Wait after shooting
                 if (this.currentTime >= this.timeToWaitAfterShooting)
                 {
-                    // Resume the game
-                    this.guardianAngel.ResumeGame();
+                    // Resume the game (once: the angel may wait below)
+                    if (this.guardianAngel.enabled)
+                        this.guardianAngel.ResumeGame();
                     this.sprite.scale = Vector3.one;
 
-                    // Find a poro to race with
+                    // Find a poro to race with; until a lane from 1 to 5 ends with one, the angel
+                    // waits and looks again next frame.
+                    if (System.Array.FindIndex(LaneManager.instance.spawns, 1, 5, spawn => spawn.laneContents.Count > 0 && spawn.laneContents[spawn.laneContents.Count - 1].name.Contains("poro")) < 0)
+                        return;
                     this.laneToJoin = 1;
                     List<GameObject> contents;
                     // Random.Range with ints excludes the upper bound, so this tries lanes 1 to 5
-                    // until one ends with a poro. It only finishes if such a lane exists.
+                    // until one ends with a poro, which the check above makes sure of.
                     do
                     {
                         this.laneToJoin = Random.Range(1, 6);
