@@ -131,7 +131,7 @@ public class VelKozLifeformDisintegrationRayBehavior : MonoBehaviour
 	{
 		poroMovement.shouldMove = true;
 		
-		// A factor of 0 freezes everything scaled by the uppermost parent's LocalTimeScale.
+		// A factor of 0 puts the boss's hierarchy back at the game's speed.
 		localTimeScale.factor = 0;
 		
 		// The hit effect is cleared before the ray goes back to the pool.
