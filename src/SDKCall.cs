@@ -170,7 +170,7 @@ public class SDKCall : MonoBehaviour
         if (num == 1 && Convert.ToInt32(hashtable[(object)"result"]) != 0)
         {
             Debug.Log("login fail");
-            if(CreateUniversalManagersScript.instance) 
+            if(CreateUniversalManagersScript.instance)
                 CreateUniversalManagersScript.instance.doLoadGoToGame();
         }
         else if (num == 1)
